@@ -1,0 +1,29 @@
+using System;
+using System.Linq.Expressions;
+using Renveto.ZPVIP.DB;
+
+// 数据库存储用户 refer 数据
+
+namespace WChatSDKLib.IM.IMRefer
+{
+    internal class IMReferDataDB<T> : DBBaseProxy<T> where T : DBBaseTypeModel, new()
+
+    {
+        public IMReferDataDB()
+        {
+
+        }
+
+        /// <summary>
+        /// Every query holds the base-class semaphore; an exception before the release leaves it
+        /// taken.
+        /// </summary>
+        public Array QueryDataWithIDAndSource(string id, string source)
+        {
+            SemaphoreWaitOne();
+            IMReferManagerData[] mArray = db.Queryable<IMReferManagerData>().Where(it => it.id == id && it.source == source).ToArray();
+            SemphoreRelease();
+            return mArray;
+        }
+    }
+}

@@ -1,0 +1,71 @@
+namespace Renveto.IMUILib.ImSdk.Helpers
+{
+    using System.Collections.Generic;
+    using WChatCPPWarpLib.Define;
+    using WChatSDKLib.IM.Msg;
+
+    public static class ImMessageHelper
+    {
+        public static bool IsLocalMsg(this ImMessage msg)
+        {
+            if (msg == null)
+            {
+                return false;
+            }
+
+            return msg.SendStatus == SendStatus.LOCAL;
+        }
+
+        public static bool IsAIHAutoMsg(this ImMessage msg)
+        {
+            if (!(msg is ImTextMsg))
+            {
+                return false;
+            }
+
+            return ((ImTextMsg)msg).AIHRAutoReply;
+        }
+
+        public static bool IsEffect(this ImMessage msg)
+        {
+            if (msg == null)
+            {
+                return false;
+            }
+
+            return !msg.IsLocalMsg() && (msg.ShowType == "text" || msg.ShowType == "image");
+        }
+
+        public static bool JudgeEffectiveChat(List<ImMessage> messages)
+        {
+            bool hasSendMessage = false;
+            bool hasReceviceMsg = false;
+            foreach (ImMessage m in messages)
+            {
+                if (m == null)
+                {
+                    continue;
+                }
+
+                if (m.IsEffect())
+                {
+                    if (m.IsSendBySelf)
+                    {
+                        hasSendMessage = true;
+                    }
+                    else
+                    {
+                        hasReceviceMsg = true;
+                    }
+                }
+
+                if (hasSendMessage && hasReceviceMsg)
+                {
+                    break;
+                }
+            }
+
+            return hasReceviceMsg && hasSendMessage;
+        }
+    }
+}

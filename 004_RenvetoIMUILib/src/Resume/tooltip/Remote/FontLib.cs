@@ -1,0 +1,217 @@
+using Renveto.IMUILib.Resume.Utils;
+using Newtonsoft.Json;
+using Renveto.ZPVIP.Protocol.ZLog;
+using System;
+using System.IO;
+using System.Net;
+
+namespace Renveto.IMUILib.Resume.tooltip.Remote
+{
+    public class FontLib
+    {
+        private static string TAG = "FontLib";
+
+        private static readonly object syncLocker = new object();
+        delegate FontBean GetFontLibDelegate(string baseUrl);
+        public interface LoadFontLibDataCallback
+        {
+            void OnFontBeanLoaded(FontBean fontBean);
+
+            void OnDataNotAvailable(int status, string errorMessage);
+        }
+
+        public static void Init()
+        {
+            lock (syncLocker)
+            {
+                try
+                {
+                    if (Directory.Exists(ZPEncryptConfig.FONT_PATH))
+                    {
+                        Directory.Delete(ZPEncryptConfig.FONT_PATH, true);
+                    }
+                    return;
+                }
+                catch (Exception)
+                {
+                    Renveto.ZPVIP.Protocol.ZLog.Log.Debug("删除全部字体文件失败", TAG);
+                    return;
+                }
+            }
+        }
+
+        public static void DownloadFontLib(LoadFontLibDataCallback callback)
+        {
+            var url = "https://font.recruit.example/font/create?serialize-type=str&font-type=ttf";
+            GetFontLibDelegate callbackDelegate = new GetFontLibDelegate(GetData);
+            callbackDelegate.BeginInvoke(url, (IAsyncResult ar) =>
+            {
+                FontBean fontBean = ((GetFontLibDelegate)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+                if (fontBean != null)
+                {
+                    Renveto.ZPVIP.Protocol.ZLog.Log.Debug("请求字体库成功", TAG);
+                    callback.OnFontBeanLoaded(fontBean);
+                }
+                else
+                {
+                    callback.OnDataNotAvailable(101, TAG + "下载新的字体库失败");
+                }
+            }, null);
+        }
+
+        public static FontBean DownloadFontLib()
+        {
+            var url = "https://font.recruit.example/font/create?serialize-type=str&font-type=ttf";
+            return GetData(url);
+        }
+
+        /// <summary>
+        /// 从资源文件中下载字体库
+        /// </summary>
+        /// <param name="baseUrl"></param>
+        /// <param name="savePath">下载临时路径</param>
+        /// <param name="cypePath">需要replace的路径</param>
+        /// <returns></returns>
+        public static bool DownloadFontLibFile(string baseUrl, string savePath, string cypePath)
+        {
+            lock (syncLocker)
+            {
+                if (!baseUrl.StartsWith("http:"))
+                {
+                    baseUrl = "http:" + baseUrl;
+                }
+                Stream outStream = null;
+                Stream inStream = null;
+                try
+                {
+                    WebRequest wReq = WebRequest.Create(baseUrl);
+                    WebResponse wResp = wReq.GetResponse();
+                    byte[] buffer = new byte[1024];
+                    if (!Directory.Exists(ZPEncryptConfig.TIP_FONT_PATH))
+                    {
+                        Directory.CreateDirectory(ZPEncryptConfig.TIP_FONT_PATH);
+                    }
+                    if (!Directory.Exists(ZPEncryptConfig.RESUME_FONT_PATH))
+                    {
+                        Directory.CreateDirectory(ZPEncryptConfig.RESUME_FONT_PATH);
+                    }
+                    if (File.Exists(savePath))
+                    {
+                        File.Delete(savePath);
+                    }
+                    outStream = File.Create(savePath);
+                    inStream = wResp.GetResponseStream();
+                    int l;
+                    do
+                    {
+                        l = inStream.Read(buffer, 0, buffer.Length);
+                        if (l > 0)
+                        {
+                            outStream.Write(buffer, 0, l);
+                        }
+
+                    } while (l > 0);
+                    return true;
+                }
+
+
+                catch (Exception exc)
+                {
+                    Renveto.ZPVIP.Protocol.ZLog.Log.Debug("SaveFile：" + exc.Message, TAG);
+                    return false;
+                }
+
+                finally
+                {
+                    if (outStream != null)
+                    {
+                        outStream.Close();
+                    }
+                    if (inStream != null)
+                    {
+                        inStream.Close();
+                    }
+
+                    // 如果临时文件存在则重命名文件
+                    if (File.Exists(savePath))
+                    {
+                        ZPEncryptUtil.CopyFontLib(savePath, cypePath);
+                    }
+
+                }
+            }
+        }
+
+        private static bool IsPlainFileName(string name)
+        {
+            return !string.IsNullOrEmpty(name) && name != "." && name != ".."
+                   && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0;
+        }
+
+        private static FontBean GetData(string url)
+        {
+            lock (syncLocker)
+            {
+                Renveto.ZPVIP.Protocol.ZLog.Log.Debug(TAG, "GetData");
+                FileStream fileStream = null;
+                FontBean fontBean = null;
+                String rootPath = null;
+                try
+                {
+                    WebRequest myRequest = WebRequest.Create(url);
+                    myRequest.Credentials = CredentialCache.DefaultCredentials;
+                    var response = myRequest.GetResponse();
+                    var result = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    fontBean = JsonConvert.DeserializeObject<FontBean>(result);
+                    if (!IsPlainFileName(fontBean.FontKey))
+                    {
+                        Renveto.ZPVIP.Protocol.ZLog.Log.Debug("请求字体库失败，字体库key无效", TAG);
+                        return null;
+                    }
+                    // 创建文件存储路径
+                    if (!Directory.Exists(ZPEncryptConfig.TIP_FONT_PATH))
+                    {
+                        Directory.CreateDirectory(ZPEncryptConfig.TIP_FONT_PATH);
+                    }
+                    if (!Directory.Exists(ZPEncryptConfig.RESUME_FONT_PATH))
+                    {
+                        Directory.CreateDirectory(ZPEncryptConfig.RESUME_FONT_PATH);
+                    }
+                    // 文件路径、名称
+                    rootPath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.TIP_FONT_PATH);
+                    if (File.Exists(rootPath))
+                    {
+                        File.Delete(rootPath);
+                    }
+                    // base64解码
+                    var c = Convert.FromBase64String(fontBean.Content);
+                    // 将解码的字节Buff生成文件
+                    fileStream = new FileStream(rootPath, FileMode.Create, FileAccess.Write);
+                    fileStream.Write(c, 0, c.Length);
+                    fontBean.PddPath = rootPath;
+                    return fontBean;
+                }
+
+                catch (Exception exception)
+                {
+                    Renveto.ZPVIP.Protocol.ZLog.Log.Debug("请求字体库失败" + exception, TAG);
+                    return null;
+                }
+                finally
+                {
+                    if (fileStream != null)
+                    {
+                        fileStream.Close();
+                    }
+
+                    // 临时文件的拷贝
+                    if (fontBean != null && rootPath != null)
+                    {
+                        var cypePath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.RESUME_FONT_PATH);
+                        ZPEncryptUtil.CopyFontLib(rootPath, cypePath);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using SqlSugar;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Renveto.ZPVIP.Utils;
+
+namespace Renveto.ZPVIP.DB
+{
+    /// <summary>
+    /// Generic record access over the per-user database; every operation waits on the one
+    /// process-wide semaphore.
+    /// </summary>
+    public class DBBaseProxy<T> where T : DBBaseTypeModel, new()
+    {
+        protected SqlSugarClient db;
+
+        /// <summary>
+        /// DBUtils.InitPrivateDB must have run first, or DBPath is null and the connection string
+        /// names no file.
+        /// </summary>
+        public DBBaseProxy()
+        {
+
+            ConnectionConfig config = new ConnectionConfig()
+            {
+                ConnectionString = "Data Source = " + DBUtils.DBPath,
+                DbType = DbType.Sqlite,
+                IsAutoCloseConnection = true,
+                InitKeyType = InitKeyType.Attribute
+            };
+
+            db = new SqlSugarClient(config);
+        }
+
+        protected void SemaphoreWaitOne()
+        {
+            DBUtils.SemaphoreInstance.WaitOne();
+        }
+
+        protected void SemphoreRelease()
+        {
+            DBUtils.SemaphoreInstance.Release();
+        }
+
+        /// <summary>
+        /// Creates or updates the table from the entity's SqlSugar attributes.
+        /// </summary>
+        public void CreateTable(Type entityType)
+        {
+            SemaphoreWaitOne();
+            db.CodeFirst.InitTables(entityType);
+            SemphoreRelease();
+        }
+
+        /// <summary>
+        /// Saveable inserts or updates by primary key, so inserting an existing key overwrites that
+        /// row.
+        /// </summary>
+        public int InsertItem(T item)
+        {
+            SemaphoreWaitOne();
+            int rows = db.Saveable<T>(item).ExecuteCommand();
+            SemphoreRelease();
+            return rows;
+        }
+
+        public int InsertItems(List<T> items)
+        {
+            SemaphoreWaitOne();
+            int rows = db.Saveable<T>(items).ExecuteCommand();
+            SemphoreRelease();
+            return rows;
+        }
+
+        public int UpdateItem(T item)
+        {
+            SemaphoreWaitOne();
+            int rows = db.Saveable<T>(item).ExecuteCommand();
+            SemphoreRelease();
+            return rows;
+        }
+
+        /// <summary>
+        /// Looks up by the property named in DBBaseTypeModelAttribute; returns null when the type
+        /// has no such attribute or no row matches.
+        /// </summary>
+        public T QueryableItem(T item)
+        {
+            foreach (var att in item.GetType().GetCustomAttributes(false))
+            {
+                DBBaseTypeModelAttribute dBBaseTypeModelAttribute = att as DBBaseTypeModelAttribute;
+
+                if (dBBaseTypeModelAttribute != null)
+                {
+                    var key = dBBaseTypeModelAttribute.Key;
+                    // Throws if the attribute names a property the type lacks.
+                    var prim = item.GetType().GetProperty(key).GetValue(item, null);
+                    SemaphoreWaitOne();
+                    var singleItem = db.Queryable<T>().InSingle(prim);
+                    SemphoreRelease();
+                    return singleItem;
+                }
+            }
+            return null;
+        }
+
+        public List<T> Queryable()
+        {
+            SemaphoreWaitOne();
+            var items = db.Queryable<T>().ToList();
+            SemphoreRelease();
+            return items;
+        }
+
+        public void DeleteableItem(T item)
+        {
+            SemaphoreWaitOne();
+            db.Deleteable<T>(item).ExecuteCommand();
+            SemphoreRelease();
+        }
+
+        /// <summary>
+        /// Deletes every row of the table.
+        /// </summary>
+        public void Deleteable()
+        {
+            SemaphoreWaitOne();
+            db.Deleteable<T>().ExecuteCommand();
+            SemphoreRelease();
+        }
+
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using static Renveto.ZPVIP.DB.DBPublicModelManager;
+
+namespace Renveto.ZPVIP.DB
+{
+    /// <summary>
+    /// Singleton key-value store in the shared database; every value is kept as text.
+    /// </summary>
+    public class DBPublicModelManager
+    {
+        public DBPublicBaseProxy<DBPublicBaseTypeModel> PublicBaseProxy { set; get; }
+
+        private enum TYPE
+        {
+            STRING = 0,
+            BOOL = 1,
+            INT = 2,
+        }
+
+        /// <summary>
+        /// GetInstance has no lock, so two threads calling it together could both build an
+        /// instance.
+        /// </summary>
+        private static DBPublicModelManager instance = null;
+        private static bool isCanNew = false;
+
+        public static DBPublicModelManager GetInstance()
+        {
+            if (instance == null)
+            {
+                // Opens the gate for exactly one construction; direct use of the public
+                // constructor throws.
+                isCanNew = true;
+                instance = new DBPublicModelManager();
+            }
+            return instance;
+        }
+
+        public DBPublicModelManager()
+        {
+            if (isCanNew)
+            {
+                isCanNew = false;
+
+                PublicBaseProxy = new DBPublicBaseProxy<DBPublicBaseTypeModel>();
+                PublicBaseProxy.CreateTable(typeof(DBPublicBaseTypeModel));
+            }
+            else
+            {
+                throw new Exception("DBPublicModelManager is the singleton model!");
+            }
+        }
+
+        /// <summary>
+        /// Saving under an existing key replaces its value, because InsertItem saves by primary
+        /// key.
+        /// </summary>
+        public void SetStringValueForKey(String value, String key)
+        {
+            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
+            obj.Key = key;
+            obj.Value = value;
+            obj.Type = (int)TYPE.STRING;
+            PublicBaseProxy.InsertItem(obj);
+        }
+
+        /// <summary>
+        /// Returns null when the key is missing.
+        /// </summary>
+        public String StringValuelForKey(String key)
+        {
+            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
+            obj.Key = key;
+            obj = PublicBaseProxy.QueryableItem(obj);
+            if (obj != null)
+            {
+                return obj.Value;
+            }
+            return null;
+        }
+
+        public void SetIntValueForKey(int value, String key)
+        {
+            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
+            obj.Key = key;
+            obj.Value = value.ToString();
+            // The stored type tag is STRING here as well; readers ignore it and parse the text.
+            obj.Type = (int)TYPE.STRING;
+            PublicBaseProxy.InsertItem(obj);
+        }
+
+        public int IntValueForKey(String key)
+        {
+            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
+            obj.Key = key;
+            obj = PublicBaseProxy.QueryableItem(obj);
+            // A missing key gives -1, but unparsable text gives 0, because TryParse sets result to
+            // 0 on failure.
+            int result = -1;
+            if (obj != null)
+            {
+                Int32.TryParse(obj.Value, out result);
+                return result;
+            }
+            return result;
+        }
+
+        public void SetBoolValueForKey(bool value, String key)
+        {
+            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
+            obj.Key = key;
+            // bool.ToString gives "True" or "False", which bool.TryParse reads back.
+            obj.Value = value.ToString();
+            obj.Type = (int)TYPE.STRING;
+            PublicBaseProxy.InsertItem(obj);
+        }
+
+        public bool BoolValueForKey(String key)
+        {
+            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
+            obj.Key = key;
+            obj = PublicBaseProxy.QueryableItem(obj);
+            // A missing key or unparsable text both give false.
+            bool result = false;
+            if (obj != null)
+            {
+                bool.TryParse(obj.Value, out result);
+                return result;
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Threading;
+using System.Data.SQLite;
+using System.IO;
+using Renveto.ZPVIP.Utils;
+
+namespace Renveto.ZPVIP.DB
+{
+    /// <summary>
+    /// Static paths and the shared lock for all database access.
+    /// </summary>
+    public class DBUtils
+    {
+        private static string dbFolder = null;
+
+        public static Semaphore SemaphoreInstance = null;
+
+        public static string DBPath { get; set; }
+        public static string DBPubPath { get; set; }
+
+        public static void InitSemaphore()
+        {
+            // The null check has no lock, so racing first calls could make two semaphores.
+            if (SemaphoreInstance == null)
+            {
+                // Starts with no free slots and one maximum; the Release below makes the single
+                // slot free, so the semaphore works as a mutex.
+                SemaphoreInstance = new Semaphore(0, 1);
+                SemaphoreInstance.Release();
+            }
+        }
+
+        public static string DBFolder
+        {
+            get
+            {
+                // Builds and creates the folder on first use only; later calls reuse the cached
+                // path.
+                if (dbFolder == null || dbFolder.Length <= 0)
+                {
+                    dbFolder = FolderHelper.AppDataLocal + "\\Renveto\\ZENLELIA\\Datebase";
+                    if (!Directory.Exists(dbFolder))
+                    {
+                        Directory.CreateDirectory(dbFolder);
+                    }
+                }
+                return dbFolder;
+            }
+        }
+
+        /// <summary>
+        /// Returns false and leaves DBPubPath unchanged if the file cannot be created.
+        /// </summary>
+        public static bool InitPublicDB(string dbName)
+        {
+            InitSemaphore();
+
+            string strPublicDBFolder = DBFolder + "\\" + "Public";
+            if (!Directory.Exists(strPublicDBFolder))
+            {
+                Directory.CreateDirectory(strPublicDBFolder);
+            }
+            string strPublicDBPath = strPublicDBFolder + "\\" + dbName + ".db";
+            // An existing file is kept as is, so stored data survives restarts.
+            if(!File.Exists(strPublicDBPath))
+            {
+                try
+                {
+                    SQLiteConnection.CreateFile(strPublicDBPath);
+
+                }catch(Exception exep)
+                {
+                    Console.WriteLine(exep.Message);
+                    return false;
+                }
+            }
+            DBPubPath = strPublicDBPath;
+            return true;
+        }
+
+        /// <summary>
+        /// Each uid gets its own folder; the last successful call decides DBPath for proxies built
+        /// after it.
+        /// </summary>
+        public static bool InitPrivateDB(string uid,string dbName)
+        {
+            InitSemaphore();
+            string strPublicDBFolder = DBFolder + "\\" + uid;
+            if (!Directory.Exists(strPublicDBFolder))
+            {
+                Directory.CreateDirectory(strPublicDBFolder);
+            }
+            string strPublicDBPath = strPublicDBFolder + "\\" + dbName + ".db";
+            if (!File.Exists(strPublicDBPath))
+            {
+                try
+                {
+                    SQLiteConnection.CreateFile(strPublicDBPath);
+
+                }
+                catch (Exception exep)
+                {
+                    Console.WriteLine(exep.Message);
+                    return false;
+                }
+            }
+            DBPath = strPublicDBPath;
+            return true;
+        }
+    }
+}

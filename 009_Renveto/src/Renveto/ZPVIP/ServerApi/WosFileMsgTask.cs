@@ -1,0 +1,106 @@
+using RestSharp;
+using System;
+using Renveto.ZPVIP.Utils;
+using ZENLELIA.Windows.ServerApi;
+
+namespace Renveto.ZPVIP.ServerApi
+{
+    /// <summary>
+    /// cmd api通用Request WosFileMsgTask
+    /// </summary>
+    public class WosFileMsgTask : RestTask<WosFileMsgData>
+    {
+        /// <summary>
+        /// 请求cmd指令
+        /// </summary>
+        private readonly string cmd;
+
+        private readonly string uid;
+        private readonly string index;
+
+        public WosFileMsgTask(string url, string cmd, string uid, string index) : base(url)
+        {
+            this.cmd = cmd;
+            this.uid = uid;
+            this.index = index;
+        }
+
+        protected override RestRequest GetRequest()
+        {
+            var request = new RestRequest(GetUrl());
+            request.AddParameter("cmd", cmd);
+            request.AddParameter("uniqueness_request_cmd", cmd);
+            var body = JsonUtils.ToJson(requestParams);
+            request.AddParameter("hbody", body);
+            request.AddParameter("zp-version", Utils.Utils.GetAppVersion());
+            var key = "123";
+            request.AddParameter("key", key);
+            request.AddParameter("index", index);
+            request.AddParameter("uid", uid);
+            var uuid = Guid.NewGuid().ToString("N");
+            request.AddParameter("uuid", uuid);
+
+            var sign = MD5Utils.GetMD5(uuid + "&hbody=" + body + "&cmd=" + cmd + "&key=" + key + "&" + index);
+            request.AddParameter("sign", sign);
+            return request;
+        }
+
+        protected override RestSharp.RestClient GetClient()
+        {
+            var client = base.GetClient();
+            client.AddDefaultHeaders(ServerApiHelper.GetDefaultHeaders());
+            return client;
+        }
+
+        public override bool IsSuccess(int code)
+        {
+            return code == 0;
+        }
+
+        public override bool IsLoginFailure(int code)
+        {
+            return false;
+        }
+
+        protected override Response<WosFileMsgData> Deserialize(string content)
+        {
+            var cmdTO = JsonUtils.ToObject<WosFileMsgResult>(typeof(WosFileMsgResult), content);
+
+            if (cmdTO != null)
+            {
+                var dataInfo = JsonUtils.ToObject<WosFileMsgData>(typeof(WosFileMsgData), cmdTO.result);
+                return new Response<WosFileMsgData>(cmdTO.resultcode, cmdTO.resultmsg, dataInfo);
+            }
+            return null;
+
+        }
+    }
+
+    class WosFileMsgResult
+    {
+        /// <summary>
+        /// 结果码
+        /// </summary>
+        public int resultcode;
+        /// <summary>
+        /// 数据
+        /// </summary>
+        public string result;
+
+        /// <summary>
+        /// 信息
+        /// </summary>
+        public string resultmsg;
+    }
+
+    /// <summary>
+    /// 服务器的消息发送时间戳
+    /// </summary>
+    public class WosFileMsgData
+    {
+        /// <summary>
+        /// 服务器发送消息的时间戳
+        /// </summary>
+        public string processDate;
+    }
+}

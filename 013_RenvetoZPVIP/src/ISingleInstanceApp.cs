@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Renveto.ZPVIP
+{
+    public interface ISingleInstanceApp
+    {
+        bool SignalExternalCommandLineArgs(IList<string> args);
+    }
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using SqlSugar;
+using Renveto.ZPVIP.DB;
+
+namespace Renveto.ZPVIP.ZLogDataServices.Trace
+{
+    /// <summary>
+    /// Trace-table access on the public DB. Each method holds the base class semaphore for its
+    /// whole query, so these calls run one at a time with other holders of it.
+    /// </summary>
+    class DBTraceProxy<T> : DBPublicBaseProxy<T> where T : DBBaseTypeModel, new()
+    {
+        public List<ZPTraceDBModel> GetTraceDBModels(int state)
+        {
+            SemaphoreWaitOne();
+            // State 0 marks rows waiting for upload. ResetAllTraceDBModels moves rows in state 1
+            // back to 0.
+            var ret = db.Queryable<ZPTraceDBModel>().Where(it => it.state == state).ToList();
+            SemphoreRelease();
+            return ret;
+        }
+
+        /// <summary>
+        /// Resets all the Traces with state of 1 to 0, them will attempt to upload again
+        /// </summary>
+        public void ResetAllTraceDBModels()
+        {
+            SemaphoreWaitOne();
+            db.Updateable<ZPTraceDBModel>()
+                .UpdateColumns((it) => new ZPTraceDBModel()
+                {
+                    state = 0
+                })
+                .Where((it) => it.state == 1)
+                .ExecuteCommand();
+            SemphoreRelease();
+        }
+
+        public void DeleteTraceDBModels(List<ZPTraceDBModel> list)
+        {
+            SemaphoreWaitOne();
+            db.Deleteable(list).ExecuteCommand();
+            SemphoreRelease();
+        }
+
+    }
+}
