@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using ICSharpCode.SharpZipLib.Zip;
+using Renveto.DataServices.Core.Utils;
+using Renveto.ZPVIP.Router;
+using Renveto.ZPVIP.Utils;
+using Xunit;
+
+namespace Renveto.Tests.Utils
+{
+    public class UtilsTests
+    {
+        [Fact]
+        public void CreateZipFile_ZipsExistingFilesFlatAndSkipsMissing()
+        {
+            var dir = Directory.CreateTempSubdirectory().FullName;
+            var a = Path.Combine(dir, "a.txt");
+            File.WriteAllText(a, "hello");
+            var zip = Path.Combine(dir, "out.zip");
+            bool ok = false;
+
+            ZipUtils.CreateZipFile(new List<string> { a, Path.Combine(dir, "missing.txt") }, zip, () => ok = true, e => throw e);
+
+            Assert.True(ok);
+            using (var file = new ZipFile(zip))
+            {
+                Assert.Equal(1, file.Count);
+                Assert.Equal("a.txt", file[0].Name);
+            }
+        }
+
+        [Fact]
+        public void CreateZipFile_FailureDeletesZipAndCallsFailed()
+        {
+            var dir = Directory.CreateTempSubdirectory().FullName;
+            var zip = Path.Combine(dir, "out.zip");
+            Exception error = null;
+
+            ZipUtils.CreateZipFile(null, zip, () => { }, e => error = e);
+
+            Assert.NotNull(error);
+            Assert.False(File.Exists(zip));
+        }
+
+        [Fact]
+        public void NetStatusWatchDog_RaisesBothEventsWhenTheStatusChanges()
+        {
+            using (var watchDog = new NetStatusWatchDog(50))
+            {
+                var statuses = new List<int>();
+                var available = new List<bool>();
+                watchDog.NetStatusChangedEvents += s => { lock (statuses) statuses.Add(s); };
+                watchDog.NetAvailableChangedEvents += a => { lock (available) available.Add(a); };
+                // The last known status is forgotten, so the next probe is a change.
+                typeof(NetStatusWatchDog).GetField("_netStatusCode", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(watchDog, NetStatusWatchDog.NetStatusUnknown);
+
+                SpinWait.SpinUntil(() => { lock (available) return available.Count > 0; }, 3000);
+
+                int expected = NetworkUtils.IsConnected() ? NetStatusWatchDog.NetStatusConnected : NetStatusWatchDog.NetStatusDisconnected;
+                Assert.Equal(new List<int> { expected }, statuses);
+                Assert.Equal(new List<bool> { watchDog.IsNetAvailable }, available);
+            }
+        }
+
+        [Fact]
+        public void DelayTimeWorker_OneShotFiresOnceAndLoopKeepsFiring()
+        {
+            int once = 0, loop = 0;
+            var oneShot = new DelayTimeWorker(() => Interlocked.Increment(ref once), 1);
+            using (var looping = new DelayTimeWorker(() => Interlocked.Increment(ref loop), 1, true))
+            {
+                Thread.Sleep(3600);
+                GC.KeepAlive(oneShot);
+                Assert.Equal(1, once);
+                Assert.True(loop >= 2, "loop fired " + loop);
+            }
+        }
+
+        [Fact]
+        public void SimpleLogServer_NewClientReceivesTheLastLines()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = SimpleLogServer.Get();
+            server.Start(new IPEndPoint(IPAddress.Loopback, port));
+            try
+            {
+                for (int i = 0; i < 12; i++)
+                {
+                    server.OnMsg("line" + i + "\n");
+                }
+                using (var client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, port);
+                    client.ReceiveTimeout = 3000;
+                    var text = new StringBuilder();
+                    var buf = new byte[4096];
+                    while (!text.ToString().Contains("line11\n"))
+                    {
+                        int n = client.GetStream().Read(buf, 0, buf.Length);
+                        Assert.True(n > 0);
+                        text.Append(Encoding.UTF8.GetString(buf, 0, n));
+                    }
+                    Assert.DoesNotContain("line1\n", text.ToString());
+                    Assert.Contains("line2\n", text.ToString());
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void RouterSchemeHelper_SplitsPathAndDecodedData()
+        {
+            var vo = RouterSchemeHelper.Convert(new Uri("zpvip://settings/startup/resetRegistry?data=%7B%22name%22%3A%22a%20b%22%7D"));
+
+            Assert.Equal("zpvip://settings/startup/resetRegistry", vo.FullPath);
+            Assert.Equal("{\"name\":\"a b\"}", vo.Data);
+        }
+    }
+}
