@@ -38,7 +38,7 @@ namespace Renveto.ZPVIP.DB
                 // path.
                 if (dbFolder == null || dbFolder.Length <= 0)
                 {
-                    dbFolder = FolderHelper.AppDataLocal + "\\Renveto\\ZENLELIA\\Datebase";
+                    dbFolder = Path.Combine(FolderHelper.AppDataLocal, "Renveto", "ZENLELIA", "Datebase");
                     if (!Directory.Exists(dbFolder))
                     {
                         Directory.CreateDirectory(dbFolder);
@@ -55,12 +55,12 @@ namespace Renveto.ZPVIP.DB
         {
             InitSemaphore();
 
-            string strPublicDBFolder = DBFolder + "\\" + "Public";
+            string strPublicDBFolder = Path.Combine(DBFolder, "Public");
             if (!Directory.Exists(strPublicDBFolder))
             {
                 Directory.CreateDirectory(strPublicDBFolder);
             }
-            string strPublicDBPath = strPublicDBFolder + "\\" + dbName + ".db";
+            string strPublicDBPath = Path.Combine(strPublicDBFolder, dbName + ".db");
             // An existing file is kept as is, so stored data survives restarts.
             if(!File.Exists(strPublicDBPath))
             {
@@ -85,12 +85,12 @@ namespace Renveto.ZPVIP.DB
         public static bool InitPrivateDB(string uid,string dbName)
         {
             InitSemaphore();
-            string strPublicDBFolder = DBFolder + "\\" + uid;
+            string strPublicDBFolder = Path.Combine(DBFolder, uid);
             if (!Directory.Exists(strPublicDBFolder))
             {
                 Directory.CreateDirectory(strPublicDBFolder);
             }
-            string strPublicDBPath = strPublicDBFolder + "\\" + dbName + ".db";
+            string strPublicDBPath = Path.Combine(strPublicDBFolder, dbName + ".db");
             if (!File.Exists(strPublicDBPath))
             {
                 try

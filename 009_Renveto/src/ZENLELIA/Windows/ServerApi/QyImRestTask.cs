@@ -2,6 +2,7 @@ using RestSharp;
 using Renveto.ZPVIP.Protocol;
 using Renveto.ZPVIP.ServerApi;
 using Renveto.ZPVIP.Utils;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace ZENLELIA.Windows.ServerApi
 {
@@ -71,7 +72,7 @@ namespace ZENLELIA.Windows.ServerApi
 
         protected override Response<T> Deserialize(string content)
         {
-            ZLog.Log.Debug(TAG, "QyImRestTask<T> The request is successful:" + content);
+            ZLog.Log.Debug("QyImRestTask<T> The request is successful:" + content, TAG);
             var qyImTo = JsonUtils.ToObject<QyImTO<T>>(content);
             if (qyImTo != null)
             {
@@ -94,7 +95,7 @@ namespace ZENLELIA.Windows.ServerApi
 
         protected override Response<string> Deserialize(string content)
         {
-            ZLog.Log.Debug(TAG, "QyImRestTask The request is successful:" + content);
+            ZLog.Log.Debug("QyImRestTask The request is successful:" + content, TAG);
 			return new Response(0, "", content);
         }
     }
