@@ -45,7 +45,7 @@ namespace Renveto.ZPVIP.ZLogDataServices
         }
 
         /// <summary>
-        /// true selects ZLogUploadType.UPLOAD_ALF, false selects UPLOAD.
+        /// true selects ZLogUploadType.UPLOAD_ALL, false selects UPLOAD.
         /// </summary>
         public void uploadLogFile(bool isUploadAll)
         {

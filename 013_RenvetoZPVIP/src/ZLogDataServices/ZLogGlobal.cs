@@ -24,7 +24,7 @@ namespace Renveto.ZPVIP.ZLogDataServices
         public const int TraceMaxTimes = 20;
 
         public const string TraceDebugUploadHost = "logger-test.example";
-        public const string TraceReleaseUploadHost = "logger.example";
+        public static string TraceReleaseUploadHost = "logger.example";
 
         public static string TraceAesKey
         {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Renveto.ZPVIP.Commons.Passport;
+using Renveto.ZPVIP.Utils;
 
 namespace Renveto.ZPVIP.ZLogDataServices
 {
@@ -15,7 +16,7 @@ namespace Renveto.ZPVIP.ZLogDataServices
         {
             // Uses the per-user LocalApplicationData folder, so logs are kept per Windows user and
             // per machine.
-            var dirPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"Renveto\ZENLELIA\ZLogFile");
+            var dirPath = Path.Combine(FolderHelper.AppDataLocal, "Renveto", "ZENLELIA", "ZLogFile");
             return dirPath;
         }
 

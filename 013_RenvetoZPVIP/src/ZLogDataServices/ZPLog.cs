@@ -16,29 +16,29 @@ namespace Renveto.ZPVIP.ZLogDataServices
 
         public static void D(string msg, string tag = null)
         {
-            PrintLog(ZLogPriority.D, tag, msg);
+            PrintLog(ZLogPriority.DEBUG, tag, msg);
         }
 
         public static void DN(string msg, string tag = null)
         {
-            PrintLog(ZLogPriority.D, tag, msg, true);
+            PrintLog(ZLogPriority.DEBUG, tag, msg, true);
         }
 
         public static void E(string msg, string tag = null)
         {
-            PrintLog(ZLogPriority.E, tag, msg);
+            PrintLog(ZLogPriority.ERROR, tag, msg);
         }
 
         public static void EN(string msg, string tag = null)
         {
-            PrintLog(ZLogPriority.E, tag, msg, true);
+            PrintLog(ZLogPriority.ERROR, tag, msg, true);
         }
 
         public static void upload(bool isUploadAll)
         {
             // The worker is picked by LogWorker's full type name, which must match the log worker
             // registered in ZLogInitialiser.
-            ZLog.upload(typeof(LogWorker).FullName, isUploadAll ? ZLogUploadType.UPLOAD_ALF : ZLogUploadType.UPLOAD);
+            ZLog.upload(typeof(LogWorker).FullName, isUploadAll ? ZLogUploadType.UPLOAD_ALL : ZLogUploadType.UPLOAD);
         }
 
         private static void PrintLog(ZLogPriority priority, string tag, string msg, bool onlyConsole = false)

@@ -1,7 +1,6 @@
 using System.IO;
 using Renveto.DataServices.Core.Entity;
 using Renveto.DataServices.Core.Interfaces;
-using Renveto.ZPVIP.Commons.Environ;
 
 namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
 {

@@ -5,7 +5,6 @@ using ZENLELIA.Windows.ServerApi;
 using Renveto.DataServices.Core.Entity;
 using Renveto.DataServices.Core;
 using Renveto.ZPVIP.Utils;
-using Renveto.ZPVIP.Commons.ConfigCenter;
 using Renveto.ZPVIP.Commons.ZLog;
 
 namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
@@ -49,7 +48,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             this.LargeFileEndRetryTimes = 0;
             this.WosFileMsgUploadRetryTimes = 0;
 
-            RestTask<WosTokenData> task = new WosTokenRestTask("https://logger.example/zenlelia/logger/api/common", "wos.pcgettoken", uid, userId);
+            RestTask<WosTokenData> task = new WosTokenRestTask("https://" + ZLogGlobal.TraceReleaseUploadHost + "/zenlelia/logger/api/common", "wos.pcgettoken", uid, userId);
             task.Param("bucket", bucket)
                 .Param("uid", uid)
                 .Param("filename", filename)
@@ -224,7 +223,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             // clientDate is the local date in yyyyMMdd, for example 20240105. This is a different
             // format from the yyMMdd used in the daily file names.
             var clientDate = DateTime.Now.ToString("yyyyMMdd");
-            RestTask<WosFileMsgData> task1 = new WosFileMsgTask("https://logger.example/zenlelia/logger/api/common", "pcclient.generallog", uid, userId);
+            RestTask<WosFileMsgData> task1 = new WosFileMsgTask("https://" + ZLogGlobal.TraceReleaseUploadHost + "/zenlelia/logger/api/common", "pcclient.generallog", uid, userId);
             task1.Param("uid", uid)
                 .Param("os", "3")
                 .Param("osv", Utils.Utils.GetOSVersion())

@@ -10,7 +10,6 @@ using System.IO;
 using ZENLELIA.Windows.ServerApi;
 using System.IO.Compression;
 using Renveto.ZPVIP.Commons.ZLog;
-using Renveto.ZPVIP.Commons.Environ;
 using Renveto.DataServices.Core;
 
 namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog

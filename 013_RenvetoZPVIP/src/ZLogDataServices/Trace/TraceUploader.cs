@@ -25,7 +25,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             FileUploadCheckTimes++;
             DBTraceProxy<ZPTraceDBModel> dbProxy = new DBTraceProxy<ZPTraceDBModel>();
             var logList = dbProxy.GetTraceDBModels(0);//获取未上传的日志
-            string debugDomain = ZLogConfig.TraceUseDebugHost ? "logger-test.example" : "logger.example";
+            string debugDomain = ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
             if (logList.Count >= 20 || FileUploadCheckTimes >= 20 || desc.IsTraceUploadAll)
             {
                 // At most 50 rows per call; with 120 pending, 50 go now and the other 70 wait for

@@ -27,7 +27,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
                 TraceImmediately(key, ex1, ex2, ex3, ex4, ex5, content);
             }
             TraceMsg msg = new TraceMsg.Builder(key).SetEx1(ex1).SetEx2(ex2).SetEx3(ex3).SetEx4(ex4).SetEx5(ex5).SetC(content).Build();
-            ZLog.Log(ZLogPriority.DefaultPriority, ZLogLevel.Info, Tag, msg, typeof(TraceWorker).FullName);
+            ZLog.Log(ZLogPriority.INFO, ZLogLevel.TRACE, Tag, msg, typeof(TraceWorker).FullName);
 
             // The 20-second timer is created lazily on the first trace and then runs for the life
             // of the process.
@@ -47,7 +47,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
         static void FileUploadTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             Log.Debug("ZPTrace: FileUploadTimer_Elapsed");
-            ZLog.upload(typeof(TraceWorker).FullName, ZLogUploadType.Force);
+            ZLog.upload(typeof(TraceWorker).FullName, ZLogUploadType.UPLOAD);
         }
 
         static Timer ImmediateUploadTimer;
@@ -112,7 +112,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             // the database queue instead of being queued again.
             ImmediateUploadList.RemoveRange(0, tempList.Count);
             logStr = Renveto.ZPVIP.Utils.Encryption.AesEncrypt(logStr, ZLogGlobal.TraceAesKey);
-            string debugDomain = Commons.ZLog.ZLogConfig.TraceUseDebugHost ? "logger-test.example" : "logger.example";
+            string debugDomain = Commons.ZLog.ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
             string targetUID = Commons.Passport.UserManager.Passport.UID;
             string index = "1";
             var task = new ServerApi.TraceRestTask("https://" + debugDomain + "/zenlelia/logger/api/post_log/common", "pc_clientlog.uploadstr", targetUID, index)
@@ -130,7 +130,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
                 {
                     // Failed items re-enter the database path so the periodic uploader retries
                     // them.
-                    ZLog.Log(ZLogPriority.DefaultPriority, ZLogLevel.Info, Tag, item, typeof(TraceWorker).FullName);
+                    ZLog.Log(ZLogPriority.INFO, ZLogLevel.TRACE, Tag, item, typeof(TraceWorker).FullName);
                 }
 
             })
