@@ -449,6 +449,8 @@ namespace WChatCPPWarpLib
         /// <summary>  Log tag.  </summary>
         const string Tag = "WChatLib";
 
+        public const string WChatCppTag = "WChatCpp";
+
         /// <summary>   Writes a log for error   </summary>
         ///
         /// <param name="msg">  The message.    </param>

@@ -1,0 +1,10 @@
+namespace WChatCPPWarpLib.Bean
+{
+    public static class ErrCodeHelper
+    {
+        public static int Code(this ErrCode code)
+        {
+            return (int)code;
+        }
+    }
+}
