@@ -11,14 +11,24 @@ namespace Renveto.ZPVIP.Utils
             return JsonConvert.SerializeObject(obj);
         }
 
+        /// <summary>
+        /// default(T) where the text is not JSON of that type.
+        /// </summary>
         public static T ToObject<T>(string json)
         {
-            return JsonConvert.DeserializeObject<T>(json);
+            return ToObject<T>(typeof(T), json);
         }
 
         public static T ToObject<T>(Type type, string json)
         {
-            return (T)JsonConvert.DeserializeObject(json, type);
+            try
+            {
+                return (T)JsonConvert.DeserializeObject(json, type);
+            }
+            catch (Exception)
+            {
+                return default(T);
+            }
         }
 
         public static JObject ToJsonObject(this string json)
