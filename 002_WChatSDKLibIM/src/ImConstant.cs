@@ -1,5 +1,5 @@
 using WChatCPPWarpLib;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 
 namespace WChatSDKLib.IM
 {
@@ -32,12 +32,12 @@ namespace WChatSDKLib.IM
         /// <summary>
         /// ServerType
         /// </summary>
-        public const ServerType ServerType = WChatCPPWarpLib.Define.ServerType.Release;
+        public const ServerType ServerType = WChatCPPWarpLib.Define.ServerType.ONLINE;
 
         /// <summary>
         /// 代理能力
         /// </summary>
-        public const HttpExtendFlag HttpExtendFlag = WChatCPPWarpLib.Define.HttpExtendFlag.None;
+        public const HttpExtendFlag HttpExtendFlag = WChatCPPWarpLib.Define.HttpExtendFlag.EXTEND_FLAG_NONE;
 
         /// <summary>
         /// 同账户单端模式
@@ -48,7 +48,7 @@ namespace WChatSDKLib.IM
         /// A static readonly field, not a const, because its value comes from a method call at type
         /// load.
         /// </summary>
-        public static readonly int Source = UserSourceHelper.Code(UserSource.Im);
+        public static readonly int Source = UserSourceHelper.Code(UserSource.RENVETO);
 
         /// <summary>
         /// Upper bound on chat list entries fetched in one request.

@@ -1,6 +1,6 @@
 using WChatCPPWarpLib;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatSDKLib.IM.Core;
 using WChatSDKLib.IM.Errors;
 using WChatSDKLib.IM.Interface;

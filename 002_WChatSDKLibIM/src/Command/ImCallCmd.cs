@@ -1,7 +1,7 @@
 using Newtonsoft.Json.Linq;
 using WChatCPPWarpLib;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 
 namespace WChatSDKLib.IM.Command {
     /// <summary>
@@ -36,11 +36,11 @@ namespace WChatSDKLib.IM.Command {
             // some properties at their old values.
             var json = JsonHelper.OptJObject(contentJson, "data");
             SenderId = JsonHelper.OptString(json, "sender_id");
-            SenderSource = JsonHelper.OptInt(json, "sender_source", UserSourceHelper.Code(UserSource.UserSource_Passport));
+            SenderSource = JsonHelper.OptInt(json, "sender_source", UserSourceHelper.Code(UserSource.RENVETO));
             SenderName = JsonHelper.OptString(json, "sender_name");
             SenderUrl = JsonHelper.OptString(json, "sender_url");
             ToId = JsonHelper.OptString(json, "to_id");
-            ToSource = JsonHelper.OptInt(json, "to_source", UserSourceHelper.Code(UserSource.UserSource_Passport));
+            ToSource = JsonHelper.OptInt(json, "to_source", UserSourceHelper.Code(UserSource.RENVETO));
             KfId = JsonHelper.OptString(json, "kf_id");
             KfSource = JsonHelper.OptString(json, "kf_source");
             CmdId = JsonHelper.OptString(json, "cmd_id");

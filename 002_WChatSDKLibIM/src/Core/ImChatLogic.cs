@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using WChatCPPWarpLib;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatCPPWarpLib.PBBean;
 using WChatSDKLib.IM.Interface;
 // ReSharper disable ConvertIfStatementToSwitchStatement
@@ -130,7 +130,7 @@ namespace WChatSDKLib.IM.Core
                     List<ImTalk> talkList = null;
                     // On any non-Ok code the list passed on is null, not empty; listeners must
                     // handle null.
-                    if (code == ErrCodeHelper.Code(ErrCode.Ok))
+                    if (code == ErrCodeHelper.Code(ErrCode.SUCCEED))
                     {
                         talkList = ImTalk.FromList(talks);
                     }
@@ -289,7 +289,7 @@ namespace WChatSDKLib.IM.Core
         #endregion -----------------会话已读状态回执@end--------------------
 
         #region 会话草稿@begin
-        public void UpdateDraft(ImUser user, ImDraft draft, Action<int, ImUser> cb = null, TalkType talkType = TalkType.Friend)
+        public void UpdateDraft(ImUser user, ImDraft draft, Action<int, ImUser> cb = null, TalkType talkType = TalkType.NORMAL)
         {
             if (draft == null)
             {
@@ -307,7 +307,7 @@ namespace WChatSDKLib.IM.Core
             });
         }
         //仅更新时间
-        public void OnlyUpdateDraftTime(ImUser user, long time = 0, Action<int, ImUser> cb = null, TalkType talkType = TalkType.Friend)
+        public void OnlyUpdateDraftTime(ImUser user, long time = 0, Action<int, ImUser> cb = null, TalkType talkType = TalkType.NORMAL)
         {
             if (user == null || user.CheckIdInvalid())
             {
@@ -324,7 +324,7 @@ namespace WChatSDKLib.IM.Core
             // time changes.
             FetchTalk(user, (talk, code) =>
             {
-                if (code == ErrCodeHelper.Code(ErrCode.Ok) && talk != null)
+                if (code == ErrCodeHelper.Code(ErrCode.SUCCEED) && talk != null)
                 {
                     var draft = talk.Draft;
                     draft.UpdateTime = time;

@@ -110,7 +110,7 @@ namespace WChatSDKLib.IM.Core
             {
                 // Transport errors pass through unchanged; afterwards the code comes from the
                 // body's error_code.
-                if (errCode != ErrCodeHelper.Code(ErrCode.Ok))
+                if (errCode != ErrCodeHelper.Code(ErrCode.SUCCEED))
                 {
                     callback(errCode, errMsg, content);
                     return;
@@ -169,7 +169,7 @@ namespace WChatSDKLib.IM.Core
 
             RequestGet("/msg/validate_captcha", param, (errCode, errMsg, content) =>
             {
-                if (errCode != ErrCodeHelper.Code(ErrCode.Ok))
+                if (errCode != ErrCodeHelper.Code(ErrCode.SUCCEED))
                 {
                     callback(errCode, errMsg, content);
                     return;

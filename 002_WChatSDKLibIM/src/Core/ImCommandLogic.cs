@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatCPPWarpLib.PBBean;
 using WChatSDKLib.IM.Command;
 using WChatSDKLib.IM.Interface;

@@ -33,7 +33,7 @@ namespace WChatSDKLib.IM.Core
             {
                 WChatCPPWarpLib.WChatCpp.FetchContactsCb cb = (code, contacts) =>
                 {
-                    if (code == ErrCodeHelper.Code(ErrCode.Ok))
+                    if (code == ErrCodeHelper.Code(ErrCode.SUCCEED))
                     {
                         // Contacts are converted only on success; any failure code yields a null
                         // list.

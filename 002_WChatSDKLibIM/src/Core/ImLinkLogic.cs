@@ -2,7 +2,7 @@
  * 连接通信管理逻辑
  */
 
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatSDKLib.IM.Interface;
 
 namespace WChatSDKLib.IM.Core
@@ -41,21 +41,21 @@ namespace WChatSDKLib.IM.Core
 
             switch (info.Status)
             {
-                case ConnectionStatus.Kicked://强制下线 通知登录流程登出 让用户决定是否重新登录
+                case ConnectionStatus.KICK_OFF://强制下线 通知登录流程登出 让用户决定是否重新登录
                     // Being kicked logs out instead of reconnecting; listeners are still notified
                     // below.
                     ImSdkMgr.Get().LoginLogic.Logout(ImLogoutCode.ERR_CODE_KICKOUT);
                     break;
-                case ConnectionStatus.ConnectSuccess:
+                case ConnectionStatus.CONNECTED:
                     //nop
                     break;
-                case ConnectionStatus.Connecting:
+                case ConnectionStatus.CONNECTING:
                     //nop
                     break;
-                case ConnectionStatus.Disconnected:
+                case ConnectionStatus.DISCONNECTED:
                     //nop
                     break;
-                case ConnectionStatus.Unknown:
+                case ConnectionStatus.UnKnown:
                     //nop
                     break;
             }

@@ -2,7 +2,7 @@ using System;
 using System.Security.AccessControl;
 using WChatCPPWarpLib;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatSDKLib.IM.Interface;
 using WChatSDKLib.IM.Utils;
 
@@ -269,6 +269,31 @@ namespace WChatSDKLib.IM.Core
             }
         }
 
+        private class SafeAuthInfo
+        {
+            private ImAuthInfo _authInfo;
+
+            private static readonly object SAuthInfoLock = new object();
+            public ImAuthInfo AuthInfo
+            {
+                get
+                {
+                    lock (SAuthInfoLock)
+                    {
+                        return _authInfo;
+                    }
+                }
+
+                set
+                {
+                    lock (SAuthInfoLock)
+                    {
+                        _authInfo = value;
+                    }
+                }
+            }
+        }
+
         private readonly SafeLoginStatus _status = new SafeLoginStatus();
         private readonly SafeAuthInfo _auth = new SafeAuthInfo();
 
@@ -324,14 +349,14 @@ namespace WChatSDKLib.IM.Core
                     // Login, since Cleanup may have reset the native instance.
                     _logic.WChat
                         .SetServerType(ImSdkMgr.Instance.AppContext.GetServerType())
-                        .SetHttpExtendFlag(HttpExtendFlag.Flag_None)
+                        .SetHttpExtendFlag(HttpExtendFlag.EXTEND_FLAG_NONE)
                         .SetNetworkStatus(true);
                     _logic.WChat
                         .Login(info.User, info.DeviceId, info.ImToken, (code, msg) =>
                         {
                             // Success is only the exact OK code; any other code is reported as
                             // "code#msg" and triggers a retry.
-                            _logic.DoLoginFinish(code == ErrCodeHelper.Code(ErrCode.ERR_OK), $"{code}#{msg}");
+                            _logic.DoLoginFinish(code == ErrCodeHelper.Code(ErrCode.SUCCEED), $"{code}#{msg}");
                         });
                 });
             }

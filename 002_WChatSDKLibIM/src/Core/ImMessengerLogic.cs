@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatSDKLib.IM.Interface;
 using WChatSDKLib.IM.Msg;
 using WChatSDKLib.IM.Utils;
@@ -51,7 +51,7 @@ namespace WChatSDKLib.IM.Core
             ImUser to,
             ISendMsgListener listener = null,
             string refer = null,
-            TalkType talkType = TalkType.TALK_TYPE_C2C)
+            TalkType talkType = TalkType.NORMAL)
         {
 
             if (msg == null) throw new ArgumentNullException(nameof(msg));
@@ -81,7 +81,7 @@ namespace WChatSDKLib.IM.Core
             bool isPlayed = true,
             bool isRead = true,
             bool hideOnTalkList = false,
-            TalkType talkType = TalkType.TALK_TYPE_C2C)
+            TalkType talkType = TalkType.NORMAL)
         {
             if (msg == null) throw new ArgumentNullException(nameof(msg));
             if (to == null) throw new ArgumentNullException(nameof(to));
@@ -92,8 +92,8 @@ namespace WChatSDKLib.IM.Core
                 MsgType = talkType,
                 Refer = refer,
                 Sender = sender ?? CreateCurSendUser(),
-                PlayStatus = isPlayed ? PlayStatus.PLAY_STATUS_YES : PlayStatus.PLAY_STATUS_NO,
-                ReadStatus = isRead ? ReadStatus.READ_STATUS_YES : ReadStatus.READ_STATUS_NO,
+                PlayStatus = isPlayed ? PlayStatus.MSG_PLAYED : PlayStatus.MSG_NOT_PLAYED,
+                ReadStatus = isRead ? ReadStatus.MSG_READ : ReadStatus.MSG_UNREAD,
                 TalkListHide = hideOnTalkList
             };
             ImParserLogic.Get().FillBufContent(msg, buf);
@@ -316,12 +316,12 @@ namespace WChatSDKLib.IM.Core
 
         private static void LogD(string msg)
         {
-            ImLog.D(msg, Tag: TAG);
+            ImLog.D(msg, tag: TAG);
         }
 
         private static void LogE(string msg, Exception err = null)
         {
-            ImLog.E(err, msg, Tag: TAG);
+            ImLog.E(err, msg, tag: TAG);
         }
 
         #endregion

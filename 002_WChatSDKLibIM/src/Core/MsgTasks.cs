@@ -3,7 +3,7 @@ using System.IO.Ports;
 using Newtonsoft.Json.Linq;
 using WChatCPPWarpLib;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatCPPWarpLib.PBBean;
 using WChatSDKLib.IM.Interface;
 using WChatSDKLib.IM.Msg;
@@ -128,7 +128,7 @@ namespace WChatSDKLib.IM.Core
                 {
                     _listener?.OnInsertLocalMsgResult(
                         _msg,
-                        ErrCodeHelper.Code(ErrCode.ERR_EMPTY_SENDER)
+                        ErrCodeHelper.Code(ErrCode.ERR_SEND_MSG_SENDER_INVALID)
                     );
                     return;
                 }
@@ -151,7 +151,7 @@ namespace WChatSDKLib.IM.Core
                     var fb = ToWarpBuf(fakeMsg);
                     // Ids and time from storage are copied only on success; on failure the
                     // listener still gets the message with its old values.
-                    if (code == ErrCodeHelper.Code(ErrCode.ERR_OK))
+                    if (code == ErrCodeHelper.Code(ErrCode.SUCCEED))
                     {
                         _msg.LocalId = fb.LocalId;
                         _msg.MsgId = fb.MsgId;
@@ -165,14 +165,14 @@ namespace WChatSDKLib.IM.Core
                 LogE("SaveFakeMsg", e);
                 // Argument and native library failures both mark the message failed, stamp it with
                 // the current time and report a matching error code.
-                _msg.SendStatus = SendStatus.SEND_STATUS_FAIL;
+                _msg.SendStatus = SendStatus.MSG_SEND_FAILED;
                 _msg.UpdateTime = TimeUtils.CurrentTimeMillis();
-                _listener?.OnInsertLocalMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_PARAM_INVALID));
+                _listener?.OnInsertLocalMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_ARGS_EMPTY_OR_NULL));
             }
             catch (ImDllException e)
             {
                 LogE("SaveFakeMsg", e);
-                _msg.SendStatus = SendStatus.SEND_STATUS_FAIL;
+                _msg.SendStatus = SendStatus.MSG_SEND_FAILED;
                 _msg.UpdateTime = TimeUtils.CurrentTimeMillis();
                 _listener?.OnInsertLocalMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_DLL));
             }

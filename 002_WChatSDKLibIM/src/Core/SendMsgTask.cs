@@ -1,7 +1,7 @@
 using System;
 using WChatCPPWarpLib;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatCPPWarpLib.PBBean;
 using WChatSDKLib.IM.Interface;
 using WChatSDKLib.IM.Msg;
@@ -29,12 +29,12 @@ namespace WChatSDKLib.IM.Core {
         private bool CheckInvalid() {
             MsgBufWarp buf = _msg.Buf;
             if (buf == null) {
-                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_PARAM_ERROR));
+                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_ARGS_EMPTY_OR_NULL));
                 return true;
             }
 
             if (buf.CheckToInvalid()) {
-                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_PARAM_TARGET_USER));
+                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_SEND_MSG_TO_INVALID));
                 return true;
             }
 
@@ -45,12 +45,12 @@ namespace WChatSDKLib.IM.Core {
             }
 
             if (buf.CheckSenderInvalid()) {
-                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_PARAM_SENDER_USER));
+                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_SEND_MSG_SENDER_INVALID));
                 return true;
             }
 
             if (buf.CheckContentEmptyOrOverMax()) {
-                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_PARAM_MSG_CONTENT));
+                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_SEND_MSG_CONTENT_INVALID));
                 return true;
             }
 
@@ -62,9 +62,9 @@ namespace WChatSDKLib.IM.Core {
                 return;
             }
 
-            // A cancelled message is reported with the busy code and is neither saved nor sent.
+            // A cancelled message is reported with the canceled code and is neither saved nor sent.
             if (_msg.IsCancelSending) {
-                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_SEND_MESSAGE_VIP_BUSY));
+                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_SEND_MSG_CANCELED));
                 return;
             }
 
@@ -79,7 +79,7 @@ namespace WChatSDKLib.IM.Core {
             // A positive local id means the row already exists, as on a resend, so only its status
             // is updated before sending. Otherwise the message is saved first.
             if (_msg.LocalId > 0) {
-                _msg.SendStatus = SendStatus.SendStatus_Sending;
+                _msg.SendStatus = SendStatus.MSG_SENDING;
                 _UpdateMsgSendStatus();
                 _SendMsg();
             } else {
@@ -102,26 +102,26 @@ namespace WChatSDKLib.IM.Core {
         /// </summary>
         private void _SaveAndSendMsg() {
             try {
-                _msg.SendStatus = SendStatus.SendStatus_New;
-                _msg.ReadStatus = ReadStatus.ReadStatus_UnRead;
+                _msg.SendStatus = SendStatus.MSG_UNSEND;
+                _msg.ReadStatus = ReadStatus.MSG_UNREAD;
                 WChat.SaveAsync(_msg.Buf.Build(), (int saveCode, WChatCPPWarpLib.PBBean.Msg saveMsg) => {
                     MsgBufWarp save = ToWarpBuf(saveMsg);
                     LogD("SendMsg SaveAsync retCode:" + saveCode);
                     LogD("SendMsg SaveAsync ===>:" + save);
 
-                    if (saveCode == ErrCodeHelper.Code(ErrCode.ERR_CODE_SUCCESS)) {
+                    if (saveCode == ErrCodeHelper.Code(ErrCode.SUCCEED)) {
                         // The ids from the saved copy must be on the message before the status
                         // update, which looks the row up by local id.
                         _msg.LocalId = save.LocalId;
                         _msg.MsgId = save.MsgId;
                         _msg.UpdateTime = save.UpdateTime;
-                        _msg.SendStatus = SendStatus.SendStatus_Sending;
+                        _msg.SendStatus = SendStatus.MSG_SENDING;
                         _UpdateMsgSendStatus();
                         _SendMsg();
                     } else {
                         // A failed save leaves no stored row, so only the in-memory status and
                         // time are set here and nothing is written back.
-                        _msg.SendStatus = SendStatus.SendStatus_Failed;
+                        _msg.SendStatus = SendStatus.MSG_SEND_FAILED;
                         _msg.UpdateTime = TimeUtils.CurrentTimeMillis();
                     }
 
@@ -129,14 +129,14 @@ namespace WChatSDKLib.IM.Core {
                 });
             } catch (ArgumentNullException e) {
                 LogE("_SaveAndSendMsg", e);
-                _msg.SendStatus = SendStatus.SendStatus_Failed;
+                _msg.SendStatus = SendStatus.MSG_SEND_FAILED;
                 _msg.UpdateTime = TimeUtils.CurrentTimeMillis();
-                _listener.OnAfterSaveMsg(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_PARAM_ERROR));
+                _listener.OnAfterSaveMsg(_msg, ErrCodeHelper.Code(ErrCode.ERR_ARGS_EMPTY_OR_NULL));
             } catch (ImDllException e) {
                 LogE("_SaveAndSendMsg", e);
-                _msg.SendStatus = SendStatus.SendStatus_Failed;
+                _msg.SendStatus = SendStatus.MSG_SEND_FAILED;
                 _msg.UpdateTime = TimeUtils.CurrentTimeMillis();
-                _listener.OnAfterSaveMsg(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_NATIVE_ERROR));
+                _listener.OnAfterSaveMsg(_msg, ErrCodeHelper.Code(ErrCode.ERR_DLL));
             }
         }
 
@@ -147,7 +147,7 @@ namespace WChatSDKLib.IM.Core {
         private void _SendMsg() {
             try {
                 if (_msg.IsCancelSending) {
-                    _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_SEND_MESSAGE_VIP_BUSY));
+                    _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_SEND_MSG_CANCELED));
                     return;
                 }
 
@@ -158,10 +158,10 @@ namespace WChatSDKLib.IM.Core {
                     LogD("_SendMsg  retCode:" + sendCode);
                     LogD("_SendMsg  ===>:" + buf);
 
-                    if (sendCode == ErrCodeHelper.Code(ErrCode.ERR_CODE_SUCCESS)) {
-                        _msg.SendStatus = SendStatus.SendStatus_Successed;
+                    if (sendCode == ErrCodeHelper.Code(ErrCode.SUCCEED)) {
+                        _msg.SendStatus = SendStatus.MSG_SENT;
                     } else {
-                        _msg.SendStatus = SendStatus.SendStatus_Failed;
+                        _msg.SendStatus = SendStatus.MSG_SEND_FAILED;
                     }
 
                     // The status is persisted on both success and failure before the listener
@@ -175,14 +175,14 @@ namespace WChatSDKLib.IM.Core {
                 });
             } catch (ArgumentNullException e) {
                 LogE("_SendMsg", e);
-                _msg.SendStatus = SendStatus.SendStatus_Failed;
+                _msg.SendStatus = SendStatus.MSG_SEND_FAILED;
                 _UpdateMsgSendStatus();
-                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_PARAM_ERROR));
+                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_ARGS_EMPTY_OR_NULL));
             } catch (ImDllException e) {
                 LogE("_SendMsg", e);
-                _msg.SendStatus = SendStatus.SendStatus_Failed;
+                _msg.SendStatus = SendStatus.MSG_SEND_FAILED;
                 _UpdateMsgSendStatus();
-                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_CODE_NATIVE_ERROR));
+                _listener.OnSendMsgResult(_msg, ErrCodeHelper.Code(ErrCode.ERR_DLL));
             }
         }
     }

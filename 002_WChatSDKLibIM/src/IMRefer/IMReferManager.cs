@@ -103,71 +103,71 @@ namespace WChatSDKLib.IM.IMRefer
             }
 
             ri.id = JsonUtils.OptString(invitation, "id", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.id);
+            if (IsKeyAvailable(ri.id)) {
+                hasKey = true;
             } else {
                 ri.id = "";
             }
 
             ri.title = JsonUtils.OptString(invitation, "title", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.title);
+            if (IsKeyAvailable(ri.title)) {
+                hasKey = true;
             } else {
                 ri.title = "";
             }
 
             ri.url = JsonUtils.OptString(invitation, "url", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.url);
+            if (IsKeyAvailable(ri.url)) {
+                hasKey = true;
             } else {
                 ri.url = "";
             }
 
             ri.rootcateid = JsonUtils.OptString(invitation, "rootcateid", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.rootcateid);
+            if (IsKeyAvailable(ri.rootcateid)) {
+                hasKey = true;
             } else {
                 ri.rootcateid = "";
             }
 
             ri.cateid = JsonUtils.OptString(invitation, "cateid", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.cateid);
+            if (IsKeyAvailable(ri.cateid)) {
+                hasKey = true;
             } else {
                 ri.cateid = "";
             }
 
             ri.transfer_info = JsonUtils.OptString(invitation, "transfer_info", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.transfer_info);
+            if (IsKeyAvailable(ri.transfer_info)) {
+                hasKey = true;
             } else {
                 ri.transfer_info = "";
             }
 
             ri.cate_extra = JsonUtils.OptString(invitation, "cate_extra", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.cate_extra);
+            if (IsKeyAvailable(ri.cate_extra)) {
+                hasKey = true;
             } else {
                 ri.cate_extra = "";
             }
 
             ri.role = JsonUtils.OptString(invitation, "role", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.role);
+            if (IsKeyAvailable(ri.role)) {
+                hasKey = true;
             } else {
                 ri.role = "";
             }
 
             ri.scene = JsonUtils.OptString(invitation, "scene", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.scene);
+            if (IsKeyAvailable(ri.scene)) {
+                hasKey = true;
             } else {
                 ri.scene = "";
             }
 
             ri.cityid = JsonUtils.OptString(invitation, "cityid", "");
-            if (!hasKey) {
-                hasKey = IsKeyAvailable(ri.cityid);
+            if (IsKeyAvailable(ri.cityid)) {
+                hasKey = true;
             } else {
                 ri.cityid = "";
             }

@@ -1,5 +1,5 @@
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatSDKLib.IM.Core;
 using WChatSDKLib.IM.Msg;
 namespace WChatSDKLib.IM.Interface
@@ -11,7 +11,7 @@ namespace WChatSDKLib.IM.Interface
 		/// </summary>
 		public static readonly int[] DefTalkTypes =
 		{
-			WChatCPPWarpLib.TalkTypeHelper.Code(TalkType.CHATTING),
+			WChatCPPWarpLib.TalkTypeHelper.Code(TalkType.NORMAL),
 		};
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using WChatCPPWarpLib.Bean;
 using WChatCPPWarpLib.PBBean;
+using static WChatCPPWarpLib.Define;
 using WChatSDKLib.IM.Command;
 using WChatSDKLib.IM.Msg;
 using WChatSDKLib.IM.MsgParsers;
@@ -110,13 +111,13 @@ namespace WChatSDKLib.IM.Interface {
         /// 更新草稿
         /// </summary>
         void UpdateDraft(ImUser user, ImDraft draft, Action<int, ImUser> cb = null,
-            TalkType talkType = TalkType.TalkType_Private);
+            TalkType talkType = TalkType.NORMAL);
 
         /// <summary>
         /// 单独更新草稿时间
         /// </summary>
         void OnlyUpdateDraftTime(ImUser user, long time = 0, Action<int, ImUser> cb = null,
-            TalkType talkType = TalkType.TalkType_Private);
+            TalkType talkType = TalkType.NORMAL);
     }
 
     public interface IMessengerApi {
@@ -126,14 +127,14 @@ namespace WChatSDKLib.IM.Interface {
         /// refer and talkType are optional. The send task fills in an empty refer through the refer
         /// manager before sending.
         /// </summary>
-        void SendMsg(ImMessage msg, ImUser to, ISendMsgListener listener = null, string refer = null, TalkType talkType = TalkType.TalkType_Private);
+        void SendMsg(ImMessage msg, ImUser to, ISendMsgListener listener = null, string refer = null, TalkType talkType = TalkType.NORMAL);
 
         /// <summary>
         /// isPlayed, isRead and hideOnTalkList set the local state of a message that is inserted
         /// but never sent.
         /// </summary>
         void InsertLocalMsg(ImMessage msg, ImUser to, InsertLocalMsgListener listener, string refer = null,
-            ImUser sender = null, bool isPlayed = true, bool isRead = true, bool hideOnTalkList = false, TalkType talkType = TalkType.TalkType_Private);
+            ImUser sender = null, bool isPlayed = true, bool isRead = true, bool hideOnTalkList = false, TalkType talkType = TalkType.NORMAL);
 
         /// <summary>
         /// 目前该方法只会被Ui情况下调用；重发消息不会重新获取refer，会继续使用之前的消息中的refer

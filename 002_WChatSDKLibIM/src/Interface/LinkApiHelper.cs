@@ -1,13 +1,5 @@
-using WChatCPPWarpLib.Define;
-using WChatSDKLib.Config;
-using WChatSDKLib.IM.Define;
-using WChatSDKLib.IM.Interface.Base;
-using WChatSDKLib.IM.Interface.Referer;
-using WChatSDKLib.IM.Interface.V2;
+using static WChatCPPWarpLib.Define;
 using WChatSDKLib.IM.Msg;
-using WChatSDKLib.Json;
-using WChatSDKLib.NetWork;
-using WChatSDKLib.NetWork.Api;
 using static WChatSDKLib.IM.Interface.UserDataHelper;
 
 namespace WChatSDKLib.IM.Interface

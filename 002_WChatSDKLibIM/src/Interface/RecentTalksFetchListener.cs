@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using WChatSDKLib.IM.Interface.V2;
 
 namespace WChatSDKLib.IM.Interface
 {

@@ -1,7 +1,5 @@
-using WChatSDKLib.IM.Interface.V2;
 using WChatSDKLib.IM.Utils;
 using System.Collections.Generic;
-using WChatSDKLib.IM.Define;
 using WChatSDKLib.IM.UserInfoData;
 
 namespace WChatSDKLib.IM.Interface

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using WChatCPPWarpLib.Bean;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatCPPWarpLib.PBBean;
 using WChatSDKLib.IM.Core;
 using WChatSDKLib.IM.MsgParsers;
@@ -98,7 +98,7 @@ namespace WChatSDKLib.IM.Msg
 	    /// A failed message needs resending only when the current user sent it.
 	    /// </summary>
 	    public bool IsNeedReSend => IsSendBySelf && IsSendFailed;
-	    public bool IsSendFailed => SendStatus == SendStatus.FAILURE;
+	    public bool IsSendFailed => SendStatus == SendStatus.MSG_SEND_FAILED;
 
 	    /// <summary>
 	    /// 阅读状态
@@ -108,7 +108,7 @@ namespace WChatSDKLib.IM.Msg
 		    get => Buf.ReadStatus;
 		    internal set => Buf.ReadStatus = value;
 	    }
-	    public bool IsRead => ReadStatus == ReadStatus.READ;
+	    public bool IsRead => ReadStatus == ReadStatus.MSG_READ;
         
 
 	    /// <summary>

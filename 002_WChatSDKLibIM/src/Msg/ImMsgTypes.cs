@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using WChatSDKLib.Json.JsonObj;
 
 namespace WChatSDKLib.IM.Msg
 {

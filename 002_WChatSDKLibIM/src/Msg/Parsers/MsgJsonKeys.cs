@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using WChatSDKLib.IM.Interface;
-using WChatSDKLib.IM.Interface.V2;
 using WChatSDKLib.IM.Utils;
-using WChatSDKLib.Json;
 
 namespace WChatSDKLib.IM.Msg.Parsers
 {

@@ -65,7 +65,7 @@ namespace WChatSDKLib.ExampleUI {
         /// </summary>
         public void OnFetchRecentTalks(int retCode, List<ImTalk> talks, int unReadCount) {
             LogD($"retCode:{retCode};;talksCount:{talks?.Count};;unReadCount:{unReadCount}");
-            if (retCode == ErrCodeHelper.Code(ErrCode.ERR_CODE_SUCCESS)) {
+            if (retCode == ErrCodeHelper.Code(ErrCode.SUCCEED)) {
                 foreach (ImTalk talk in talks) {
                     LogD("-->" + talk);
                 }

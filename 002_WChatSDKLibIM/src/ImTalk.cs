@@ -1,12 +1,15 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using WChatCPPWarpLib;
 using WChatCPPWarpLib.Bean;
 using WChatCPPWarpLib.PBBean;
 using Newtonsoft.Json;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 
 namespace WChatSDKLib.IM
 {
-    internal class ImTalkBuf
+    public class ImTalk
     {
         /// <summary>
         /// talk id
@@ -51,7 +54,7 @@ namespace WChatSDKLib.IM
         /// <summary>
         /// 草稿
         /// </summary>
-        public string Draft { get; }
+        public ImDraft Draft { get; }
 
         /// <summary>
         /// 最后一条消息
@@ -81,7 +84,7 @@ namespace WChatSDKLib.IM
         /// <summary>
         /// 未读消息数
         /// </summary>
-        public long UnreadMsgCount { get; }
+        public int UnreadMsgCount { get; }
 
         /// <summary>
         /// 上次读消息ID
@@ -107,7 +110,7 @@ namespace WChatSDKLib.IM
         /// Copies one native Talk record into an immutable snapshot; nothing here changes after
         /// construction.
         /// </summary>
-        public ImTalkBuf(Talk buf)
+        public ImTalk(Talk buf)
         {
             // Byte fields are read as UTF-8 text; an empty byte field gives an empty string, not
             // null.
@@ -121,7 +124,7 @@ namespace WChatSDKLib.IM
                 // flag before using it.
                 Contact = ImContact.From(buf.Contact);
             }
-            Draft = buf.Draft.ToStringUtf8();
+            Draft = ImDraft.FromJsonStr(buf.Draft.ToStringUtf8());
             Top = buf.Top > 0;
             CreateTime = buf.CreateTime;
             IsDeleted = buf.IsDeleted > 0;
@@ -136,7 +139,7 @@ namespace WChatSDKLib.IM
             // range-checked.
             TalkSortTime = (long)buf.TalkSortTime;
             TalkUpdateTime = (long)buf.TalkUpdateTime;
-            UnreadMsgCount = buf.UnreadMsgCount;
+            UnreadMsgCount = (int)buf.UnreadMsgCount;
             LastShowedMsgId = buf.LastShowedMsgId;
             OtherLastShowedMsgId = buf.OtherLastShowedMsgId;
             // A TalkLocalId of -1 skips converting the last message, leaving LastMsg null even
@@ -145,6 +148,28 @@ namespace WChatSDKLib.IM
             {
                 LastMsg = Msg.ImMessage.Convert(buf.LastMsg);
             }
+        }
+
+        public static ImTalk From(Talk buf)
+            => buf == null ? null : new ImTalk(buf);
+
+        /// <summary>
+        /// Gives null, not an empty list, when list or its Talks is null.
+        /// </summary>
+        public static List<ImTalk> FromList(TalkList list)
+            => list?.Talks?.Select(From).ToList();
+
+        public bool CheckInvalid()
+            => OtherUser == null || OtherUser.CheckIdInvalid();
+
+        /// <summary>
+        /// 获取对方的备注
+        /// </summary>
+        public Task<ImRemark> FetchRemark()
+        {
+            var tcs = new TaskCompletionSource<ImRemark>();
+            ImSdkMgr.Instance.Contact.FetchTargetRemark(OtherUser, (code, remark) => tcs.TrySetResult(remark));
+            return tcs.Task;
         }
 
         public override string ToString()
