@@ -35,11 +35,11 @@ namespace Renveto.IMUILib.Captcha
         /// </summary>
         public void OnSendMsgResult(ImMessage msg, int errCode)
         {
-            if (ErrCodeHelper.Code(ErrCode.CAPTCHA_CODE_LIMIT) == errCode)
+            if (ErrCodeHelper.Code(ErrCode.API_NEED_GET_CAPTCHA_FIAL) == errCode)
             {
                 // The dialog must be shown on the UI thread because the send result may arrive on
                 // another thread.
-                Utils.InvokeOnUIThread(() =>
+                Renveto.ZPVIP.Utils.Utils.InvokeOnUIThread(() =>
                 {
                     CaptchaDialogWindow captcha = CaptchaDialogWindow.ShowDialog(window);
                     if (MessageBoxResult.OK.Equals(captcha.Result))

@@ -5,24 +5,22 @@ namespace Renveto.IMUILib.ImSdk
     using Renveto.IMUILib.ImSdk.Helpers;
     using Renveto.IMUILib.ImSdk.Msgs.SysMsg;
     using Renveto.IMUILib.ImSdk.Tasks;
-    using Renveto.IMUILib.List.Models;
-    using Renveto.IMUILib.WebRTC;
     using Renveto.ZPVIP.Commons.Passport;
     using Renveto.ZPVIP.Protocol;
-    using Renveto.ZPVIP.Protocol.Upgrade;
     using Renveto.ZPVIP.ServerApi;
     using Renveto.ZPVIP.Utils;
     using ZENLELIA.Windows.ServerApi;
     using Renveto.IMUILib.ImSdk.Msgs;
     using Newtonsoft.Json;
     using WChatCPPWarpLib.Bean;
-    using WChatCPPWarpLib.Define;
+    using static WChatCPPWarpLib.Define;
     using WChatSDKLib.IM;
     using WChatSDKLib.IM.Interface;
     using WChatSDKLib.IM.IMRefer;
     using WChatSDKLib.IM.Msg;
     using WChatSDKLib.IM.UserInfoData;
     using WChatSDKLib.IM.Utils;
+    using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
     public static class ImInitializer
     {
@@ -37,7 +35,6 @@ namespace Renveto.IMUILib.ImSdk
             MsgNotifyHelper.Get().Init();
             InitUserData();
             ImSdkMgr.Instance.Account.LogoutEvents += OnImLogout;
-            UserManager.RegistryRequireLoginWindow(typeof(VideoWindow));
         }
 
         private static void RegMsgParsers()
@@ -88,19 +85,19 @@ namespace Renveto.IMUILib.ImSdk
         {
             switch (code)
             {
-                case ImLogoutCode.KIT_OUT:
+                case ImLogoutCode.ERR_CODE_KICKOUT:
                     {
                         ServerApiHelper.Factory().OnLoginFailure();
                         ZLog.Log.Trace("login_out_kitout");
                     }
                     break;
-                case ImLogoutCode.OTHER_LOGIN:
+                case ImLogoutCode.ERR_CODE_ERROR:
                     {
                         ServerApiHelper.Factory().OnLoginFailure();
                         ZLog.Log.Trace("login_out_other");
                     }
                     break;
-                case ImLogoutCode.USER_LOGOUT:
+                case ImLogoutCode.ERR_CODE_USER_LOGOUT:
                     {
                         ZLog.Log.Trace("login_out_userself");
                         break;
@@ -149,7 +146,7 @@ namespace Renveto.IMUILib.ImSdk
 
             public ServerType GetServerType()
             {
-                return ServerType.Release;
+                return ServerType.ONLINE;
             }
 
             public void SetNetAvailableListener(INetAvailableListener listener)

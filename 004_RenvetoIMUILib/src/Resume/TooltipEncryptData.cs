@@ -4,6 +4,7 @@ using Renveto.IMUILib.Resume.tooltip.Local;
 using Renveto.IMUILib.Resume.tooltip.Remote;
 using Renveto.IMUILib.Resume.Utils;
 using Renveto.ZPVIP.Protocol.ZLog;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.Resume
 {
@@ -46,12 +47,10 @@ namespace Renveto.IMUILib.Resume
             {
 
                 GetFontLibDelegate getFontLibDelegate = FontLib.DownloadFontLib;
-                getFontLibDelegate.BeginInvoke(
-                    ar =>
+                System.Threading.Tasks.Task.Run(
+                    () =>
                     {
-                        var delegateKey = (GetFontLibDelegate) ((System.Runtime.Remoting.Messaging.AsyncResult) ar)
-                            .AsyncDelegate;
-                        var fontBean = delegateKey.EndInvoke(ar);
+                        var fontBean = getFontLibDelegate();
 
                         if (fontBean != null)
                         {
@@ -64,7 +63,7 @@ namespace Renveto.IMUILib.Resume
                             ZLog.Log.Debug("首次获得字体库失败", TAG);
                             mTooltipContractView.OnTooltipError(101, "首次获得字体库失败");
                         }
-                    }, null);
+                    });
             }
 
         }

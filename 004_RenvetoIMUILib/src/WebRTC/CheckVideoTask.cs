@@ -1,7 +1,6 @@
 namespace Renveto.IMUILib.WebRTC
 {
 using ZENLELIA.Windows.ServerApi;
-    using ZENLELIA.Windows.ServerApi.Config;
     using Renveto.ZPVIP.Commons.Passport;
     using Renveto.ZPVIP.ServerApi;
 

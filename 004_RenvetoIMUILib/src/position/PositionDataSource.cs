@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Protocol;
 using Renveto.ZPVIP.Utils;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.position
 {

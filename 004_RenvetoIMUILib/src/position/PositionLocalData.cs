@@ -2,6 +2,7 @@ using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Protocol;
 using System.Collections.Generic;
 using Renveto.ZPVIP.Utils;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.position
 {

@@ -4,6 +4,7 @@ using Renveto.IMUILib.position.Task;
 using Renveto.ZPVIP.Protocol.ZLog;
 using ZENLELIA.Windows.ServerApi;
 using Newtonsoft.Json;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.position
 {

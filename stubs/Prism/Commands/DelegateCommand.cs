@@ -20,3 +20,24 @@ namespace Prism.Commands
         void ICommand.Execute(object parameter) => _executeMethod();
     }
 }
+
+namespace Prism.Commands
+{
+    public class DelegateCommand<T> : ICommand
+    {
+        private readonly Action<T> _executeMethod;
+        private readonly Func<T, bool> _canExecuteMethod;
+
+        public DelegateCommand(Action<T> executeMethod, Func<T, bool> canExecuteMethod)
+        {
+            _executeMethod = executeMethod;
+            _canExecuteMethod = canExecuteMethod;
+        }
+
+        event EventHandler ICommand.CanExecuteChanged { add { } remove { } }
+
+        bool ICommand.CanExecute(object parameter) => _canExecuteMethod == null || _canExecuteMethod((T)parameter);
+
+        void ICommand.Execute(object parameter) => _executeMethod((T)parameter);
+    }
+}

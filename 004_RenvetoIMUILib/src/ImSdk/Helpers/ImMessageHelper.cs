@@ -1,7 +1,7 @@
 namespace Renveto.IMUILib.ImSdk.Helpers
 {
     using System.Collections.Generic;
-    using WChatCPPWarpLib.Define;
+    using static WChatCPPWarpLib.Define;
     using WChatSDKLib.IM.Msg;
 
     public static class ImMessageHelper
@@ -13,7 +13,7 @@ namespace Renveto.IMUILib.ImSdk.Helpers
                 return false;
             }
 
-            return msg.SendStatus == SendStatus.LOCAL;
+            return msg.SendStatus == SendStatus.MSG_FAKE_MSG;
         }
 
         public static bool IsAIHAutoMsg(this ImMessage msg)

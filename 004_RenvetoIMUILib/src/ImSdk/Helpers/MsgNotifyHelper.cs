@@ -88,7 +88,7 @@ namespace Renveto.IMUILib.ImSdk.Helpers
                         {
                             if (!msg.IsRead)
                             {
-                                ServiceProvider.GetService<IRouterManager>().RouterHandler(sysMsg.Url);
+                                ServiceProvider.GetService<IRouterManager>().RouterHandler(sysMsg.Url, null);
                             }
                         }
 

@@ -1,11 +1,12 @@
 using System.Windows;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 namespace Renveto.IMUILib.Resume.Resume
 {
     using System.Collections.Generic;
 
     using Renveto.ZPVIP.Protocol;
 
-    using Renveto.ZPVIP.ZPImage.Utils;
+    using Renveto.ZPVIP.Picture.ZPImage.Utils;
 
     using Renveto.IMUILib.Resume.Utils;
 

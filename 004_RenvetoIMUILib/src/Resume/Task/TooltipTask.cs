@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Renveto.ZPVIP.Protocol.ZLog;
-using Renveto.ZPVIP.ServerApi.Api;
 using ZENLELIA.Windows.ServerApi;
 
 namespace Renveto.IMUILib.Resume.Task

@@ -55,7 +55,7 @@ namespace Renveto.IMUILib.Resume.Views
         ///   自我优势布局
         /// </summary>
         /// <returns></returns>
-        public static WrapPanel getAdvantageLayout(List<Resume.Resume.Advantage2list> str, string fontKey, string fontPath)
+        public static WrapPanel getAdvantageLayout(List<Resume.Advantage2list> str, string fontKey, string fontPath)
         {
             WrapPanel f = new WrapPanel();
             f.Width = 280;
@@ -92,7 +92,7 @@ namespace Renveto.IMUILib.Resume.Views
         ///   项目经历布局
         /// </summary>
         /// <returns></returns>
-        public static WrapPanel getProjectLayout(List<Resume.Resume.Project> projects, string fontKey, string fontPath)
+        public static WrapPanel getProjectLayout(List<Resume.Project> projects, string fontKey, string fontPath)
         {
             WrapPanel f = new WrapPanel();
             var marginTopWrapPanel = new Thickness(0, 10, 0, 0);
@@ -163,7 +163,7 @@ namespace Renveto.IMUILib.Resume.Views
         ///   工作经历布局
         /// </summary>
         /// <returns></returns>
-        public static WrapPanel getExperienceLayout(List<Resume.Resume.Experience> Experiences, string fontKey, string fontPath)
+        public static WrapPanel getExperienceLayout(List<Resume.Experience> Experiences, string fontKey, string fontPath)
         {
             WrapPanel f = new WrapPanel();
             f.Orientation = Orientation.Vertical;
@@ -235,7 +235,7 @@ namespace Renveto.IMUILib.Resume.Views
         ///   教育经历布局
         /// </summary>
         /// <returns></returns>
-        public static WrapPanel getEducationLayout(List<Resume.Resume.Education> educations, string fontKey, string fontPath)
+        public static WrapPanel getEducationLayout(List<Resume.Education> educations, string fontKey, string fontPath)
         {
             WrapPanel f = new WrapPanel();
             f.Orientation = Orientation.Vertical;
@@ -279,7 +279,7 @@ namespace Renveto.IMUILib.Resume.Views
         ///   获奖情况与在校职务布局
         /// </summary>
         /// <returns></returns>
-        public static WrapPanel getSchoolLayout(List<Resume.Resume.Scholarship> scholarships, List<Resume.Resume.Award> awards, List<Resume.Resume.PerformanceBean> performances, string fontKey, string fontPath)
+        public static WrapPanel getSchoolLayout(List<Resume.Scholarship> scholarships, List<Resume.Award> awards, List<Resume.PerformanceBean> performances, string fontKey, string fontPath)
         {
             WrapPanel f = new WrapPanel();
             f.Orientation = Orientation.Vertical;
@@ -417,7 +417,7 @@ namespace Renveto.IMUILib.Resume.Views
         ///   获得证书与专业技能布局
         /// </summary>
         /// <returns></returns>
-        public static WrapPanel getCertificateSkillsLayout(List<Resume.Resume.Certificate> certificates, List<Resume.Resume.Skill> skills, List<Resume.Resume.Language> languages, string fontKey, string fontPath)
+        public static WrapPanel getCertificateSkillsLayout(List<Resume.Certificate> certificates, List<Resume.Skill> skills, List<Resume.Language> languages, string fontKey, string fontPath)
         {
             WrapPanel f = new WrapPanel();
             f.Orientation = Orientation.Vertical;

@@ -1,7 +1,7 @@
 using Renveto.IMUILib.Resume.tooltip.Local;
 using Renveto.IMUILib.Resume.tooltip.Remote;
 using Renveto.ZPVIP.Protocol.ZLog;
-using Renveto.ZPVIP.ZPImage.Utils;
+using Renveto.ZPVIP.Picture.ZPImage.Utils;
 
 namespace Renveto.IMUILib.Resume.tooltip
 {

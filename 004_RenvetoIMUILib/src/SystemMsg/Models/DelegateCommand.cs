@@ -1,4 +1,5 @@
 using System;
+using Prism.Commands;
 
 namespace Renveto.IMUILib.SystemMsg.Models
 {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 
 using Renveto.ZPVIP.Protocol;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 
 namespace Renveto.IMUILib.Resume.Resume.Local

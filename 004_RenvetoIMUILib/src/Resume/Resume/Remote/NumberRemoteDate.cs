@@ -5,7 +5,8 @@ using Renveto.ZPVIP.Protocol;
 using Renveto.ZPVIP.Utils;
 using ZENLELIA.Windows.ServerApi;
 using Renveto.IMUILib.Resume.Task;
-using Renveto.ZPVIP.ZPImage.Utils;
+using Renveto.ZPVIP.Picture.ZPImage.Utils;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.Resume.Resume.Remote
 {

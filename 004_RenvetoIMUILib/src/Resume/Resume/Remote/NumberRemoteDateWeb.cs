@@ -3,13 +3,14 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Renveto.IMUILib.Resume.Task;
 using Renveto.ZPVIP.Commons;
-using Renveto.ZPVIP.ZPImage.Utils;
+using Renveto.ZPVIP.Picture.ZPImage.Utils;
 using ZENLELIA.Windows.ServerApi;
 using Renveto.IMUILib.Resume.Utils;
 using Renveto.ZPVIP.Protocol;
 using Renveto.ZPVIP.Utils;
 using Renveto.ZPVIP.UserControls;
 using Renveto.ZPVIP.Web.Handler;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.Resume.Resume.Remote
 {

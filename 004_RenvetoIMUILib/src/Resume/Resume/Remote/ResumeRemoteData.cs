@@ -10,7 +10,8 @@ using ZENLELIA.Windows.ServerApi;
 using Renveto.IMUILib.Resume.Task;
 using Renveto.ZPVIP.Commons;
 
-using Renveto.ZPVIP.ZPImage.Utils;
+using Renveto.ZPVIP.Picture.ZPImage.Utils;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.Resume.Resume.Remote
 {
@@ -115,11 +116,9 @@ namespace Renveto.IMUILib.Resume.Resume.Remote
 
             string copyPath = ZPEncryptConfig.TIP_FONT_PATH + lastName;
 
-            new DownloadFontLibFileDelegate(FontLib.DownloadFontLibFile).BeginInvoke(fontUrl, filePath, copyPath, ar =>
+            System.Threading.Tasks.Task.Run(() =>
             {
-                // EndInvoke has to be called on the same delegate instance that started the call,
-                // so it is recovered from the AsyncResult.
-                bool result = ((DownloadFontLibFileDelegate)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+                bool result = new DownloadFontLibFileDelegate(FontLib.DownloadFontLibFile)(fontUrl, filePath, copyPath);
                 if (result)
                 {
                     ZLog.Log.Debug("下载字体库成功", TAG);
@@ -132,7 +131,7 @@ namespace Renveto.IMUILib.Resume.Resume.Remote
                 {
                     callback.OnDataNotAvailable(101, TAG + "下载新的字体库失败");
                 }
-            }, null);
+            });
         }
 
         private delegate Boolean DownloadFontLibFileDelegate(string baseUrl, string savePath,

@@ -44,9 +44,9 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         {
             var url = "https://font.recruit.example/font/create?serialize-type=str&font-type=ttf";
             GetFontLibDelegate callbackDelegate = new GetFontLibDelegate(GetData);
-            callbackDelegate.BeginInvoke(url, (IAsyncResult ar) =>
+            System.Threading.Tasks.Task.Run(() =>
             {
-                FontBean fontBean = ((GetFontLibDelegate)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+                FontBean fontBean = callbackDelegate(url);
                 if (fontBean != null)
                 {
                     Renveto.ZPVIP.Protocol.ZLog.Log.Debug("请求字体库成功", TAG);
@@ -56,7 +56,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                 {
                     callback.OnDataNotAvailable(101, TAG + "下载新的字体库失败");
                 }
-            }, null);
+            });
         }
 
         public static FontBean DownloadFontLib()

@@ -93,9 +93,9 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                            var savePath = ZPEncryptConfig.TIP_FONT_PATH + fontLibName;
                            var cypePath = ZPEncryptConfig.RESUME_FONT_PATH + fontLibName;
                            DownloadFontLibFileDelegate callbackDelegate = new DownloadFontLibFileDelegate(FontLib.DownloadFontLibFile);
-                           callbackDelegate.BeginInvoke(fontLibUrl, savePath, cypePath, (IAsyncResult ar) =>
+                           System.Threading.Tasks.Task.Run(() =>
                            {
-                               bool result = ((DownloadFontLibFileDelegate)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+                               bool result = callbackDelegate(fontLibUrl, savePath, cypePath);
                                if (result)
                                {
                                    Renveto.ZPVIP.Protocol.ZLog.Log.Debug("下载字体库成功", TAG);
@@ -107,7 +107,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                                    callback.OnDataNotAvailable(101, TAG + "下载新的字体库失败");
                                }
                                
-                           }, null);
+                           });
                        }
                    }).OnFail(exception =>
                 {
