@@ -7,7 +7,6 @@ using ToastNotifications.Messages;
 using Renveto.ZPVIP.Protocol.ZLog;
 using message = Renveto.ZPVIP.Notification.Message;
 using ToastNotifications;
-using Renveto.ZPVIP.UserControls.UITool;
 using ToastNotifications.Core;
 
 namespace Renveto.ZPVIP.Notification
@@ -18,7 +17,7 @@ namespace Renveto.ZPVIP.Notification
         {
             // Each branch needs both the matching type and the matching model class; a mismatch
             // falls through and returns null, showing nothing.
-            if (info.Type == message.NotifyType.CHAT)
+            if (info.Type == message.NotifyType.IM)
             { //普通聊天消息
                 if (info is NotifyMessageModel nm)
                 {

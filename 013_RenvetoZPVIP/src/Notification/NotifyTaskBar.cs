@@ -15,10 +15,8 @@ using System.Collections.Generic;
 using Renveto.IMUILib.ImSdk.Cache;
 using Renveto.ZPVIP.Notification.AppIconOverlay;
 using Renveto.ZPVIP.AutoUpdate;
-using WChatSDKLib.IM.ImSdkMgr.UserInfo;
 using WChatSDKLib.IM;
 using WChatSDKLib.IM.Utils;
-using WChatSDKLib.IM.Enums;
 using ZLog = Renveto.ZPVIP.Protocol.ZLog.Log;
 
 namespace Renveto.ZPVIP.Notification
@@ -53,7 +51,7 @@ namespace Renveto.ZPVIP.Notification
         /// </summary>
         static bool AreaVisibility = true;
 
-        static List<MenuItem> AreaMenuItems;
+        static List<ToolStripMenuItem> AreaMenuItems;
 
         /// <summary>
         /// 启动托盘
@@ -67,7 +65,8 @@ namespace Renveto.ZPVIP.Notification
             notifyIcon.Visible = AreaVisibility;
             if (AreaMenuItems != null && AreaMenuItems.Count > 0)
             {
-                notifyIcon.ContextMenu = new ContextMenu(AreaMenuItems.ToArray());
+                notifyIcon.ContextMenuStrip = new ContextMenuStrip();
+                notifyIcon.ContextMenuStrip.Items.AddRange(AreaMenuItems.ToArray());
             }
             notifyIcon.Click += NotifyIconClick;
             notifyIcon.MouseMove += NotifyIconMouseMove;
@@ -212,24 +211,24 @@ namespace Renveto.ZPVIP.Notification
         /// <summary>
         /// 初始化类型集合
         /// </summary>
-        private static List<MenuItem> MenuItemsArray()
+        private static List<ToolStripMenuItem> MenuItemsArray()
         {
-            var items = new List<MenuItem>();
+            var items = new List<ToolStripMenuItem>();
 
             //打开
-            MenuItem items_open = new MenuItem("打开");
+            ToolStripMenuItem items_open = new ToolStripMenuItem("打开");
             items_open.Click += ItemActivate_Click;
 
             //系统设置
-            MenuItem items_settting = new MenuItem("系统设置");
+            ToolStripMenuItem items_settting = new ToolStripMenuItem("系统设置");
             items_settting.Click += ItemSetting_Click;
 
             //检查更新
-            MenuItem items_update = new MenuItem("检查更新");
+            ToolStripMenuItem items_update = new ToolStripMenuItem("检查更新");
             items_update.Click += ItemUpdate_Click;
 
             //退出
-            MenuItem items_exit = new MenuItem("退出");
+            ToolStripMenuItem items_exit = new ToolStripMenuItem("退出");
             items_exit.Click += ItemExit_Click;
 
 
@@ -242,7 +241,7 @@ namespace Renveto.ZPVIP.Notification
             if (IsShowDevTools())
             {
                 //开发工具
-                MenuItem items_devtools = new MenuItem("开发工具");
+                ToolStripMenuItem items_devtools = new ToolStripMenuItem("开发工具");
                 items_devtools.Click += ItemDevTools_Click;
                 items.Add(items_devtools);
             }

@@ -115,13 +115,13 @@ namespace Renveto.ZPVIP.Notification
                 if (info == null) return;
 
                 //未开启提醒配置
-                if (info.Type == NotifyType.CHAT
+                if (info.Type == NotifyType.IM
                     && !DBPublicModelManager.GetInstance().BoolValueForKey("is_chat_tip"))
                     return;
 
                 //微聊
-                if (info.Type == NotifyType.CHAT
-                    && AppInfo.MainWindow.IsActive )
+                if (info.Type == NotifyType.IM
+                    && IsMainWindowActive())
                     return;
 
                 //系统消息
@@ -145,6 +145,11 @@ namespace Renveto.ZPVIP.Notification
             });
         }
 
+        private static bool IsMainWindowActive()
+        {
+            return AppInfo.MainWindow.IsActive;
+        }
+
         //所有合并处理完毕弹框回调
         private static void notifyMergeComplete(NotifyMessageBase info)
         {
@@ -154,7 +159,7 @@ namespace Renveto.ZPVIP.Notification
             try
             {
                 //微聊 直接弹出
-                if (info.Type == NotifyType.CHAT)
+                if (info.Type == NotifyType.IM)
                 {
                     // The same message id as the chat toast on screen is ignored, so a repeated
                     // merge callback does not flash or beep twice.
@@ -215,7 +220,7 @@ namespace Renveto.ZPVIP.Notification
 
                 // Checked again because the window may have gained focus between queueing and
                 // showing.
-                if (info.Type == NotifyType.CHAT && AppInfo.MainWindow.IsActive)
+                if (info.Type == NotifyType.IM && AppInfo.MainWindow.IsActive)
                     return;
 
                 new SoundPlayer {Stream = globle.Resources.NotifySound}.Play();
@@ -338,7 +343,7 @@ namespace Renveto.ZPVIP.Notification
             {
                 if (item.NotifyInfo is NotifyMessageBase info)
                 {
-                    if (info.Type == NotifyType.CHAT)
+                    if (info.Type == NotifyType.IM)
                         _NotificationMessageIM = null;
                     else
                         _NotificationMessage = null;
