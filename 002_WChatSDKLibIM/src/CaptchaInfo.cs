@@ -9,8 +9,10 @@ namespace WChatSDKLib.IM
     /// </summary>
     public class CaptchaInfo
     {
+        [JsonProperty("pic_base64_data")]
         public string PicBase64Data { get; set; }
 
+        [JsonProperty("response_id")]
         public string ResponseId { get; set; }
 
         /// <summary>
