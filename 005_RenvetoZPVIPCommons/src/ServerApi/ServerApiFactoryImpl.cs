@@ -17,7 +17,6 @@ namespace Renveto.ZPVIP.Commons.ServerApi
         {
             Dictionary<string, string> headers = new Dictionary<string, string>();
             headers.Add("zp-version", Utils.Utils.GetAppVersion());
-            headers.Add("zp-os", Utils.Utils.GetOSVersion());
             return headers;
         }
 

@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using Renveto.DataServices.Core.Entity;
 using Renveto.ZPVIP.Utils;
 
