@@ -6,6 +6,7 @@ using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Protocol;
 using Renveto.ZPVIP.UserControls;
 using Renveto.ZPVIP.Utils;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.ZPVIP.Main.Pages
 {

@@ -4,6 +4,7 @@ using Renveto.ZPVIP.AutoUpdate;
 using Renveto.ZPVIP.Protocol;
 using Renveto.ZPVIP.UserControls;
 using Renveto.ZPVIP.Utils;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 using Renveto.ZPVIP.Web;
 
 namespace Renveto.ZPVIP.Main.Pages
