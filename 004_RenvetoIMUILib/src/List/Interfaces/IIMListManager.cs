@@ -1,6 +1,3 @@
-using Renveto.IMUILib.List.Bean;
-using Renveto.IMUILib.List.Events;
-
 namespace Renveto.IMUILib.List.Interfaces
 {
     /// <summary>
