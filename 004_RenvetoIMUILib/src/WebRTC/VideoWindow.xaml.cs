@@ -12,14 +12,12 @@ namespace Renveto.IMUILib.WebRTC
     using Renveto.ZPVIP.ServerApi;
     using Renveto.ZPVIP.UserControls;
     using Renveto.ZPVIP.UserControls.Alert;
-    using Renveto.ZPVIP.UserControls.Images;
     using Renveto.ZPVIP.UserControls.Windows;
     using Renveto.ZPVIP.Utils;
     using Renveto.ZPVIP.Web;
     using CefSharp;
     using WPFMediaKit.DirectShow.Controls;
     using WPFMediaKit.DirectShow.MediaPlayers;
-    using ZENLELIA.Windows.ServerApi.Config;
     using Action = System.Action;
     using IFrame = CefSharp.IFrame;
 
@@ -90,7 +88,7 @@ namespace Renveto.IMUILib.WebRTC
 
             Log.Trace("video_interview_finish_receivecall");
             WindowUtils.SetWindowSize(instance, Convert.ToInt32(args["windowWidth"]), Convert.ToInt32(args["windowHeight"]));
-            WindowUtils.SetWindowLocation(instance, WindowLocation.CENTER);
+            WindowUtils.SetWindowLocation(instance, WindowLocation.Center);
             WindowUtils.DragMoveEnable(instance.Header);
             instance.MaximizeButton.Visibility = Visibility.Visible;
         }
@@ -191,14 +189,14 @@ namespace Renveto.IMUILib.WebRTC
                 WindowUtils.DragMoveEnable(instance.Header);
                 instance.MaximizeButton.Visibility = Visibility.Visible;
                 WindowUtils.SetWindowSize(instance, 360, 686);
-                WindowUtils.SetWindowLocation(instance, WindowLocation.CENTER);
+                WindowUtils.SetWindowLocation(instance, WindowLocation.Center);
             }
             else
             {
                 instance.MaximizeButton.Visibility = Visibility.Collapsed;
                 WindowUtils.DragMoveDisable(instance.Header);
                 WindowUtils.SetWindowSize(instance, 231, 306);
-                WindowUtils.SetWindowLocation(instance, WindowLocation.BOTTOM_RIGHT);
+                WindowUtils.SetWindowLocation(instance, WindowLocation.RightBottom);
             }
 
             return instance;
@@ -221,9 +219,6 @@ namespace Renveto.IMUILib.WebRTC
                 throw new Exception("VideoWindow 不能被重复创建");
             }
 
-            // Created before InitializeComponent because OnInitialized, called during it, uses
-            // this handler.
-            windowResizeHandler = new WindowResizeHandler(this);
             InitializeComponent();
             Closed += OnClosed;
             MaximizeButton.Click += OnClickRestoreButton;
@@ -300,13 +295,6 @@ namespace Renveto.IMUILib.WebRTC
             instance = null;
         }
 
-        protected override void OnInitialized(EventArgs e)
-        {
-            windowResizeHandler.OnInitialized(e);
-            base.OnInitialized(e);
-        }
-
-        private readonly WindowResizeHandler windowResizeHandler;
         private IMResultInterceptor imHandler;
 
         private string Url { get; set; }

@@ -16,7 +16,7 @@ using Renveto.IMUILib.Dependency;
 using Renveto.IMUILib.Chat.Helpers;
 using WChatSDKLib.IM;
 using WChatSDKLib.IM.Msg;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using Renveto.ZPVIP.Web;
 using Renveto.ZPVIP.Picture.picture;
 using Renveto.ZPVIP.Protocol;
@@ -187,7 +187,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
                         break;
                     case "ZPPC_CustomTip":
                         var imCustomMsg = tipmessage.Message as ImCustomTipMsg;
-                        if (imCustomMsg != null && imCustomMsg.RichTextInfo.TipType == TipViewType.Video)
+                        if (imCustomMsg != null && imCustomMsg.RichTextInfo.TipType == CustomTipType.CustomTipType_Video)
                         {
                             //视频面试入口
                             Log.Trace("video_interview_tip_click");
@@ -199,7 +199,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
         }
         public void OpenVideoInterview()
         {
-            Log.Debug(TAG, "和当前用户发起视频面试");
+            Log.Debug("和当前用户发起视频面试", TAG);
             if (ChatUser != null)
             {
                 WebRCTManager.openVideoCall(ChatUser.userName, ChatUser.User.Id, ChatUser.Header);

@@ -186,14 +186,14 @@ namespace Renveto.IMUILib.Chat.ViewModels
 
             if (!tooltipBean.hasResume)
             {
-                Log.Trace("tooltip_have_resume");
+                Log.Trace("tooltip_without_resume");
                 UserInfo = "对方已将简历设为不公开";
                 SetInfoFontFamily = new FontFamily("宋体");
             }
             else
             {
-                Log.Trace("tooltip_without_resume");
-                if (tooltipBean.sex == 0)
+                Log.Trace("tooltip_have_resume");
+                if (tooltipBean.sex == 1)
                 {
                     //男
                     UserSexImage = "pack://application:,,,/Renveto.IMUILib;component/Res/Imgs/tooltip_sex_boy.png";

@@ -5,17 +5,15 @@ using Renveto.IMUILib.Chat.Interfaces;
 using Renveto.IMUILib.List.Models;
 using Prism.Commands;
 using Prism.Mvvm;
-using Renveto.ZPVIP.Protocol.AReport;
 using Renveto.IMUILib.Chat.Helpers;
 using Renveto.ZPVIP.UserControls;
 using Renveto.ZPVIP.Protocol;
 using Renveto.IMUILib.Dependency;
 using Unity;
 using WChatSDKLib.IM;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using Renveto.IMUILib.ImSdk;
 using Renveto.IMUILib.WebRTC;
-using Renveto.ZPVIP.Utils.Convertion;
 using Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.Chat.ViewModels
@@ -60,7 +58,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
                 if (UserInfo.tTalk?.Draft?.Content != null)
                 {
                     ImDraft Draft = ImDraft.BuildTextDraft(null);
-                    ImSdkMgr.Get().Chat.UpdateDraft(UserInfo.tTalk.OtherUser, Draft, null, TalkType.Ptp);
+                    ImSdkMgr.Get().Chat.UpdateDraft(UserInfo.tTalk.OtherUser, Draft, null, TalkType.NORMAL);
                 }
             }
         }
@@ -132,7 +130,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
                     if (!string.IsNullOrEmpty(content))
                     {
                         ImDraft Draft = ImDraft.BuildTextDraft(content);
-                        ImSdkMgr.Get().Chat.UpdateDraft(UserInfo.tTalk.OtherUser, Draft, null, TalkType.Ptp);
+                        ImSdkMgr.Get().Chat.UpdateDraft(UserInfo.tTalk.OtherUser, Draft, null, TalkType.NORMAL);
                     }
                 }
                 UserInfo = user;
@@ -154,7 +152,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
                                 if (user.tTalk?.Draft?.Content != null)
                                 {
                                     ImDraft Draft = ImDraft.BuildTextDraft(null);
-                                    ImSdkMgr.Get().Chat.UpdateDraft(UserInfo.tTalk.OtherUser, Draft, null, TalkType.Ptp);
+                                    ImSdkMgr.Get().Chat.UpdateDraft(UserInfo.tTalk.OtherUser, Draft, null, TalkType.NORMAL);
                                 }
                             }
                         }

@@ -18,7 +18,7 @@ using WChatSDKLib.IM.Msg;
 using System.Collections.Generic;
 using WChatSDKLib.IM;
 using Renveto.IMUILib.Chat.Helpers;
-using WChatCPPWarpLib.Define;
+using static WChatCPPWarpLib.Define;
 using WChatSDKLib.IM.Command;
 using Renveto.ZPVIP.Protocol;
 using WChatCPPWarpLib.Bean;
@@ -26,9 +26,8 @@ using Renveto.IMUILib.Chat.Events;
 using Renveto.IMUILib.Events;
 using Renveto.IMUILib.WebRTC;
 using Renveto.IMUILib.ImSdk.Msgs;
-using WChatSDKLib.IM.Cross;
 using Newtonsoft.Json;
-using Renveto.IMUILib.ImSdk.Models;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 
 namespace Renveto.IMUILib.Chat.ViewModels
 {
@@ -213,7 +212,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
                     Window window = AppInfo.MainWindow;
                     // The talk is acked as read only while the user can see it: the main window is
                     // focused and the IM tab is selected.
-                    if (window != null && window.IsActive && AppInfo.CurrentTab == EnumMainWindowTab.IM)
+                    if (window != null && window.IsActive && AppInfo.CurrentTab == EnumMainWindowTab.EnumMainTab_IM)
                     {
 
                         // 消息已读
@@ -251,9 +250,9 @@ namespace Renveto.IMUILib.Chat.ViewModels
                 _isLoadingHistory = false;
                 return;
             }
-            else if (messages == null && firstHistory)
+            else if ((messages == null || messages.Count == 0) && firstHistory)
             {
-                // A null first reply still triggers a top-up fetch. The next reply is then treated
+                // A null or empty first reply still triggers a top-up fetch. The next reply is then treated
                 // as a later page, because firstHistory becomes false.
                 p_ReloadFirstNextHistry();
                 firstHistory = false;
@@ -364,7 +363,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
             var source = param.Source;
             var sendBySelf = param.SendBySelf;
 
-            ZLog.Log.Debug(TAG, "插入音视频消息：content: " + content + "cuid: " + cuid + "sendBySelf: " + sendBySelf);
+            ZLog.Log.Debug("插入音视频消息：content: " + content + "cuid: " + cuid + "sendBySelf: " + sendBySelf, TAG);
 
             ImVideoMsg videoMsg = new ImVideoMsg(content);
 
@@ -391,7 +390,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
 
                     Application.Current.Dispatcher.Invoke(() =>
                     {
-                        if (AppInfo.CurrentTab == EnumMainWindowTab.IM && ChatUser.User != null)
+                        if (AppInfo.CurrentTab == EnumMainWindowTab.EnumMainTab_IM && ChatUser.User != null)
                         {
                             ImSdkMgr.Get().Chat.AckTalkShow(ChatUser.User);
                         }
@@ -408,7 +407,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
             if (ChatUser != null && ChatUser.User != null)
             {
                 Window window = AppInfo.MainWindow;
-                if (window != null && window.IsActive && AppInfo.CurrentTab == EnumMainWindowTab.IM)
+                if (window != null && window.IsActive && AppInfo.CurrentTab == EnumMainWindowTab.EnumMainTab_IM)
                 {
 
                     // 消息已读

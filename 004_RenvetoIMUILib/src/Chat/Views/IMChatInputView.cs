@@ -27,31 +27,17 @@ using Renveto.IMUILib.Chat.Data.Tag;
 using Renveto.IMUILib.Chat.Data.Tag.Task;
 using Renveto.IMUILib.Chat.Interfaces;
 using Renveto.IMUILib.Chat.Models;
-using Renveto.IMUILib.Chat.ViewModels.Input;
 using Renveto.IMUILib.Chat.ViewModels.Msg;
 using Renveto.IMUILib.Chat.Views.Msg;
 using Renveto.IMUILib.Events;
 using Renveto.IMUILib.List.Models;
-using Renveto.IMUILib.Mgr;
-using Renveto.IMUILib.Util;
 using Renveto.ZPVIP.Protocol.ZLog;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 using Renveto.ZPVIP.Utils;
 using WChatSDKLib.IM;
-using Renveto.IMUILib.Chat.Model;
-using Renveto.IMUILib.Chat.ViewModels.Base;
 using Unity;
-using Renveto.IMUILib.Contract;
-using WChatSDKLib;
-using Renveto.IMUILib.Thread;
-using Renveto.IMUILib.Chat.Views.Content;
-using Renveto.IMUILib.Mgr.Listener;
-using Renveto.ZPVIP.Commons.Listener;
-using Renveto.ZPVIP.Commons.MsgSender;
 using CefSharp;
-using Renveto.ZPVIP.Web.WebImage;
-using Renveto.ZPVIP.Commons.MsgSender.Task;
 using CefSharp.Wpf;
-using Renveto.IMUILib.Chat.Model.Message;
 
 namespace Renveto.IMUILib.Chat.Views
 {

@@ -60,6 +60,21 @@ namespace Renveto.IMUILib.ImSdk.Cache
             get { lock (chats) return chats.Sum(c => c.UnreadMsgCount); }
         }
 
+        /// <summary>
+        /// Hands each cached chat, newest first, to the accessor.
+        /// </summary>
+        public void AccessChats(IChatAccessor accessor)
+        {
+            List<ImChatBean> list;
+            lock (chats) list = chats.ToList();
+            accessor.OnAccessBegin();
+            foreach (var chat in list)
+            {
+                accessor.OnAccessChat(chat);
+            }
+            accessor.OnAccessEnd();
+        }
+
         public void OnFetchRecentTalks(int retCode, List<ImTalk> talks, int unReadCount)
         {
             if (talks == null)

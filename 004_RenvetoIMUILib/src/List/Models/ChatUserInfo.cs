@@ -14,6 +14,12 @@ namespace Renveto.IMUILib.List.Models
 
         public string id { get; set; }
 
+        // 最后一条消息的描述，列表显示用
+        public string LastMsgDesc
+        {
+            get { return tTalk?.LastMsg?.DisplayDesc(); }
+        }
+
         /// <summary>
         /// 岗位信息id: the id in the refer the SDK keeps for the user, "" when none.
         /// </summary>

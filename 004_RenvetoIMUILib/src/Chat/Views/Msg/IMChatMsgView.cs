@@ -10,8 +10,8 @@ using Renveto.IMUILib.Chat.Data;
 using Renveto.IMUILib.Chat.Data.FastReply;
 using Renveto.IMUILib.Chat.Data.FastReply.Bean;
 using Renveto.IMUILib.Chat.ViewModels.Msg;
-using Renveto.IMUILib.Util;
 using Renveto.ZPVIP.Protocol.ZLog;
+using ZLog = Renveto.ZPVIP.Protocol.ZLog;
 using Renveto.ZPVIP.Utils;
 
 namespace Renveto.IMUILib.Chat.Views.Msg
