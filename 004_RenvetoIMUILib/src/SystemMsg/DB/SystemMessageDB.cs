@@ -9,7 +9,7 @@ namespace Renveto.IMUILib.SystemMsg.DB
         {
             SystemMessageDBProxy<SystemMessage> proxy = new SystemMessageDBProxy<SystemMessage>();
 
-            var result = proxy.QueryablePage(pageIndex, PageNumber, Unread, -1);
+            var result = proxy.QueryablePage(pageIndex, PageNumber, Unread, lastTime);
 
             if (result != null && result.Count > 0)
             {

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Renveto.IMUILib.SystemMsg.DB;
+using Renveto.IMUILib.SystemMsg.Events;
+using Renveto.IMUILib.SystemMsg.Models;
+using Renveto.IMUILib.SystemMsgr;
+using Xunit;
+
+namespace Renveto.Tests.IMUILib
+{
+    [Collection("WChatCPPLib")]
+    public class SystemMsgTests
+    {
+        [Fact]
+        public void Received_StoredWhenMarked_PagedNewestFirst_UnreadCounted()
+        {
+            Storage.Init();
+            var manager = SystemMessageManager.GetInstance();
+            manager.Init();
+            long t = 9000000000000L + new Random().Next(1000000) * 10L;
+            string Id(int i) => t + "_" + i;
+            var raised = new List<SystemMessage>();
+            ReceivedMessageEventHandler onMessage = (s, e) => raised.Add(e.Message);
+            manager.ReceivedMessage += onMessage;
+            int unread = SystemMessageDB.UnreadMessageCount();
+
+            for (int i = 1; i <= 4; i++)
+            {
+                manager.ReceiveMessage(new SystemMessage { Id = Id(i), Time = t + i, Title = "m" + i, BStore = i < 4 });
+            }
+            manager.ReceivedMessage -= onMessage;
+
+            Assert.Equal(4, raised.Count);
+            Assert.Equal(unread + 3, SystemMessageDB.UnreadMessageCount());
+            Assert.Equal(Id(3), SystemMessageDB.GetLastUnReadMessage().Id);
+            Assert.Equal(new[] { Id(3), Id(2) }, SystemMessageDB.QueryablePage(1, 2).Select(m => m.Id));
+            Assert.Equal(Id(1), SystemMessageDB.QueryablePage(2, 2).First().Id);
+            Assert.Equal(new[] { Id(2), Id(1) }, SystemMessageDB.QueryablePage(1, 2, false, t + 3).Select(m => m.Id));
+
+            var read = SystemMessageDB.QueryablePage(1, 1).Single();
+            read.UnRead = false;
+            SystemMessageDB.UpdateItem(read);
+            Assert.Equal(unread + 2, SystemMessageDB.UnreadMessageCount());
+            Assert.Equal(Id(2), SystemMessageDB.QueryablePage(1, 1, true).Single().Id);
+        }
+    }
+}
