@@ -208,6 +208,12 @@ namespace Renveto.IMUILib.WebRTC
 
         private static VideoWindow instance;
 
+        // 需要登录的窗口: closed on logout
+        static VideoWindow()
+        {
+            UserManager.RegistryRequireLoginWindow(typeof(VideoWindow));
+        }
+
         /// <summary>
         /// Private so windows are created only through ShowWindow; a second construction throws
         /// while one exists.
