@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using Prism.Ioc;
 
@@ -12,9 +13,19 @@ namespace Renveto.IMUILib.Dependency
         /// </summary>
         public static void RegisterAssembly(this IContainerRegistry containerRegistry, Assembly assembly)
         {
-            foreach (var type in assembly.GetTypes())
+            Type[] types;
+            try
             {
-                var attribute = type.GetCustomAttribute<ExposeServicesAttribute>();
+                types = assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                // Types whose dependencies cannot be loaded are skipped.
+                types = e.Types;
+            }
+            foreach (var type in types)
+            {
+                var attribute = type?.GetCustomAttribute<ExposeServicesAttribute>();
                 if (attribute == null || !type.IsClass || type.IsAbstract)
                 {
                     continue;

@@ -65,9 +65,13 @@ namespace Renveto.IMUILib.Chat.Views
 
 
         #region 方法
-        public IMChatInputView(IEventAggregator ea)
+        public IMChatInputView(IEventAggregator ea, IChatInputManager inputManager)
         {
             InitializeComponent();
+            // 输入框的内容即输入管理的Message，发送按钮绑定到它的命令
+            var viewModel = (Chat.ViewModels.IMChatInputViewModel)inputManager;
+            this.DataContext = viewModel;
+            textBox.Document = viewModel.Message;
             //注册选中联系人发生切换
             ea.GetEvent<SelectChatEvent>().Subscribe(CurrentChatUser);
             TagPopUp.Opened += TagPopUp_Opened;

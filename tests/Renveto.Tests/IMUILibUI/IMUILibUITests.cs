@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Google.Protobuf;
+using Prism.Events;
+using Prism.Ioc;
+using Renveto.IMUILib;
+using Renveto.IMUILib.Chat.Interfaces;
+using Renveto.IMUILib.Events;
+using Renveto.IMUILib.Interfaces;
+using Renveto.IMUILib.List.Interfaces;
+using Renveto.IMUILib.List.Models;
+using Renveto.IMUILib.List.ViewModels;
+using Renveto.Tests.IMUILib;
+using Unity;
+using WChatCPPWarpLib.PBBean;
+using WChatSDKLib.IM;
+using Xunit;
+
+namespace Renveto.Tests.IMUILibUI
+{
+    /// <summary>
+    /// 004's module, page and list view-models, as far as their paths touch no WPF type: the chat head, chat and
+    /// input view-models hold WPF values (Visibility, FontFamily, FlowDocument), so recording managers stand in for
+    /// them. The SDK is started by the IMUILib tests' start-up (same collection).
+    /// </summary>
+    [Collection("WChatCPPLib")]
+    public class IMUILibUITests
+    {
+        private static void StartSdk()
+        {
+            var started = (Lazy<bool>)typeof(ImStartTests).GetField("Started", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            _ = started.Value;
+        }
+
+        private static ImTalk Talk(string id, ulong updateTime, long unread = 0, string remark = "")
+        {
+            return new ImTalk(new Talk
+            {
+                OtherId = ByteString.CopyFromUtf8(id), OtherSource = 2, TalkType = 2, TalkLocalId = -1,
+                TalkUpdateTime = updateTime, UnreadMsgCount = unread, ContactInfoReady = 1,
+                Contact = new Contact { UserId = ByteString.CopyFromUtf8(id), UserSource = 2, UserName = ByteString.CopyFromUtf8("u" + id), RemarkInfo = ByteString.CopyFromUtf8(remark) }
+            });
+        }
+
+        private class Managers : IChatHeadManager, IChatManager, IChatInputManager
+        {
+            public readonly List<string> Calls = new List<string>();
+            public void CurrentChatUser(ChatUserInfo userInfo) => Calls.Add("user " + userInfo.id);
+            public void ExpandHandleCallBack(AddEventHandle _ExpandHandle) { }
+            public void ClearHeadData() { }
+            public void SelectTalk(ImTalk talk, string username, string header) => Calls.Add("talk " + talk.OtherUser.Id + " " + username + " " + header);
+            public void SendTextMessage(string msg) { }
+            public void UpdateUserRemarkInfo(ImRemark remark, UpdateDataRemarkFinish finishDelegate) { }
+        }
+
+        private class Registry : IContainerRegistry
+        {
+            public readonly UnityContainer Container = new UnityContainer();
+            public void Register(Type from, Type to) => Container.RegisterType(from, to);
+            public void RegisterSingleton(Type from, Type to) => Container.RegisterSingleton(from, to);
+        }
+
+        [Fact]
+        public void PageViewModel_SelectCurrentTalk_ReachesHeadChatInputThenPublishes()
+        {
+            var managers = new Managers();
+            var ea = new EventAggregator();
+            ea.GetEvent<SelectChatEvent>().Subscribe(u => managers.Calls.Add("event " + u.id));
+            var page = new IMPageViewModel(managers, ea) { ChatManager = managers, ChatInputManager = managers };
+
+            page.SelectCurrentTalk(new ChatUserInfo { tTalk = Talk("50000000000001", 1), id = "50000000000001", userName = "张三", Header = "h.png" });
+
+            Assert.Equal(new[] { "user 50000000000001", "talk 50000000000001 张三 h.png", "user 50000000000001", "event 50000000000001" }, managers.Calls);
+        }
+
+        [Fact]
+        public void Module_RegisterTypes_InterfacesShareOneSingletonEach()
+        {
+            StartSdk();
+            var registry = new Registry();
+            var container = registry.Container;
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            new IMModule().RegisterTypes(registry);
+            var managers = new Managers();
+            container.RegisterInstance<IChatHeadManager>(managers);
+            container.RegisterInstance<IChatManager>(managers);
+            container.RegisterInstance<IChatInputManager>(managers);
+
+            var page = container.Resolve<IIMPageManager>();
+            Assert.IsType<IMPageViewModel>(page);
+            Assert.Same(page, container.Resolve<IIMPageManager>());
+            var list = container.Resolve<IIMListManager>();
+            Assert.Same(list, container.Resolve<IMListViewModel>());
+        }
+    }
+}
