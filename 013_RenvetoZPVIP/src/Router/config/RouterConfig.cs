@@ -28,6 +28,10 @@ namespace Renveto.ZPVIP.Router.config
             Hashtable table = new Hashtable();
             table.Add(RouterMap.ZLOG_UPLOAD_LOG, typeof(UploadLogHandler));
             table.Add(RouterMap.ZLOG_UPLOAD_TRACE, typeof(UploadTraceHandler));
+            table.Add(RouterMap.MAIN, typeof(MainHandler));
+            table.Add(RouterMap.MAIN_IM, typeof(MainIMHandler));
+            table.Add(RouterMap.MAIN_USER, typeof(MainUserHandler));
+            table.Add(RouterMap.MAIN_SETTING, typeof(MainSettingsHandler));
             return table;
         }
     }
