@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using Google.Protobuf;
+using Renveto.IMUILib.SystemMsg.Events;
 using Renveto.IMUILib.SystemMsg.Models;
+using Renveto.ZPVIP.DB;
+using Renveto.ZPVIP.Notification;
 using Renveto.ZPVIP.Notification.Convertor;
 using Renveto.ZPVIP.Notification.Handler;
 using Renveto.ZPVIP.Notification.Message;
@@ -18,8 +22,9 @@ using Xunit;
 namespace Renveto.Tests.Notification
 {
     /// <summary>
-    /// 013's notifications where no WPF type is reached: IM and system messages converted into notification models and
-    /// passed through NotifyWaitHandler (a process-wide singleton, so the tests stay in one class).
+    /// 013's notifications where no WPF type is reached: IM and system messages converted into notification models,
+    /// filtered by the settings keys of the public key-value store and passed through NotifyWaitHandler (a process-wide
+    /// singleton, so the tests stay in one class).
     /// </summary>
     public class NotificationTests
     {
@@ -29,6 +34,10 @@ namespace Renveto.Tests.Notification
 
         public NotificationTests()
         {
+            if (DBUtils.DBPubPath == null)
+            {
+                Environment.SetEnvironmentVariable("LOCALAPPDATA", Directory.CreateTempSubdirectory().FullName);
+            }
             NotifyWaitHandler.Get().registerHandle(n => { lock (handled) handled.Add(n); });
         }
 
@@ -69,25 +78,41 @@ namespace Renveto.Tests.Notification
         }
 
         [Fact]
-        public void SystemMessage_BecomesSystemNotification_NextWaitsUntilClosed()
+        public void SystemMessage_ThroughManager_BecomesSystemNotification_NextWaitsUntilClosed()
         {
+            Settings(("is_push_tip", true), ("is_visitor_tip", true));
             var message = new SystemMessage { Id = "s1", Biz = "interview", NTitle = "面试提醒", NDesc = "明天10点面试", NRouter = "zpvip://native/main/im?data=c7" };
 
-            var info = Assert.IsType<NotifySystemModel>(new SystemMessageConvertor().Convert(message));
-            Assert.Equal(NotifyType.SYSTEM_MSG, info.Type);
-            Assert.Equal(("s1", "interview", "面试提醒", "明天10点面试", "zpvip://native/main/im?data=c7"),
-                (info.Id, info.Biz, info.Title, info.Content, info.RouterURI));
+            ZPNoticationManager.OnReceivedSystemMessage(null, new ReceivedMessageEventArgs(message));
+            var info = Assert.IsType<NotifySystemModel>(Assert.Single(HandledAfter(1)));
+            Assert.Equal((NotifyType.SYSTEM_MSG, "s1", "interview", "面试提醒", "明天10点面试", "zpvip://native/main/im?data=c7"),
+                (info.Type, info.Id, info.Biz, info.Title, info.Content, info.RouterURI));
 
             var visitors = new NotifyVisitorsModel { Type = NotifyType.VISITORS, NotifyNum = 3 };
-            NotifyWaitHandler.Get().addMergeNotify(info);
-            Assert.Equal(new NotifyMessageBase[] { info }, HandledAfter(1));
-            NotifyWaitHandler.Get().addMergeNotify(visitors);
+            NotifyToastMessage.ShowMessage(visitors);
             Thread.Sleep(1500);
             Assert.Single(HandledAfter(2, 0));
 
             NotifyWaitHandler.Get().closedNotify(info);
             Assert.Equal(new NotifyMessageBase[] { info, visitors }, HandledAfter(2));
             NotifyWaitHandler.Get().closedNotify(visitors);
+        }
+
+        [Fact]
+        public void ChatAndSystemNotifications_DroppedWhenTheirTipsAreOff()
+        {
+            Settings(("is_chat_tip", false), ("is_push_tip", false));
+
+            NotifyToastMessage.ShowMessage(new NotifyMessageModel { Type = NotifyType.IM, Id = "3" });
+            ZPNoticationManager.OnReceivedSystemMessage(null, new ReceivedMessageEventArgs(new SystemMessage { Id = "s2" }));
+            Thread.Sleep(1500);
+            Assert.Empty(HandledAfter(1, 0));
+        }
+
+        private static void Settings(params (string key, bool on)[] values)
+        {
+            foreach (var (key, on) in values)
+                DBPublicModelManager.GetInstance().SetBoolValueForKey(on, key);
         }
     }
 }
