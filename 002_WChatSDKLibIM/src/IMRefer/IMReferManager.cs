@@ -280,9 +280,8 @@ namespace WChatSDKLib.IM.IMRefer
                 MergeNullValueHandling = MergeNullValueHandling.Ignore,
             });
 
-            // The merged result is stored under the new refer's own source and id, not the user's,
-            // and stamped with the current local time.
-            updateIMReferData(DateTime.Now, newReferObject.ToJson(), newReferInfo?.source.ToString() ?? "2",  newReferInfo.id);
+            // The merged result is stored for the user, stamped with the current local time.
+            updateIMReferData(DateTime.Now, newReferObject.ToJson(), source, id);
 
             return newReferObject.ToJson();
         }

@@ -228,12 +228,16 @@ namespace Renveto.Tests.IMSdk
             ImSdkMgr.ReferMgr.UpdateRefer(user, "{\"invitation\":{\"source\":2,\"id\":\"123\",\"title\":\"Job\"}}", now, 1);
             ImSdkMgr.ReferMgr.UpdateRefer(user, "{\"invitation\":{\"id\":\"456\"}}", now - 60000, 1);
             var refer = JObject.Parse(ImSdkMgr.ReferMgr.GetReferStrUnEmpty(user));
-            var none = JObject.Parse(ImSdkMgr.ReferMgr.GetReferStrUnEmpty(new ImUser("30000000000006", 2)));
+            var other = new ImUser("30000000000006", 2);
+            var none = JObject.Parse(ImSdkMgr.ReferMgr.GetReferStrUnEmpty(other));
+            ImSdkMgr.ReferMgr.GetReferStrUnEmpty(other, "{\"invitation\":{\"id\":\"789\"}}");
+            var sent = JObject.Parse(ImSdkMgr.ReferMgr.GetReferStrUnEmpty(other));
 
             Assert.Equal("123", (string)refer["id"]);
             Assert.Equal("Job", (string)refer["title"]);
             Assert.Equal("c1", (string)refer["flow_source"]["channel_id"]);
             Assert.Equal("", (string)none["id"]);
+            Assert.Equal("789", (string)sent["id"]);
         }
 
         [Fact]
