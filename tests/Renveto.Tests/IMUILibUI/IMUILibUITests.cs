@@ -12,6 +12,10 @@ using Renveto.IMUILib.Interfaces;
 using Renveto.IMUILib.List.Interfaces;
 using Renveto.IMUILib.List.Models;
 using Renveto.IMUILib.List.ViewModels;
+using Renveto.IMUILib.ImSdk.Cache;
+using Renveto.IMUILib.position;
+using Renveto.ZPVIP.Utils;
+using WChatCPPWarpLib.Bean;
 using Renveto.Tests.IMUILib;
 using Unity;
 using WChatCPPWarpLib.PBBean;
@@ -34,12 +38,12 @@ namespace Renveto.Tests.IMUILibUI
             _ = started.Value;
         }
 
-        private static ImTalk Talk(string id, ulong updateTime, long unread = 0, string remark = "")
+        private static ImTalk Talk(string id, ulong updateTime, long unread = 0, string remark = "", int deleted = 0)
         {
             return new ImTalk(new Talk
             {
                 OtherId = ByteString.CopyFromUtf8(id), OtherSource = 2, TalkType = 2, TalkLocalId = -1,
-                TalkUpdateTime = updateTime, UnreadMsgCount = unread, ContactInfoReady = 1,
+                TalkUpdateTime = updateTime, UnreadMsgCount = unread, ContactInfoReady = 1, IsDeleted = deleted,
                 Contact = new Contact { UserId = ByteString.CopyFromUtf8(id), UserSource = 2, UserName = ByteString.CopyFromUtf8("u" + id), RemarkInfo = ByteString.CopyFromUtf8(remark) }
             });
         }
@@ -53,6 +57,12 @@ namespace Renveto.Tests.IMUILibUI
             public void SelectTalk(ImTalk talk, string username, string header) => Calls.Add("talk " + talk.OtherUser.Id + " " + username + " " + header);
             public void SendTextMessage(string msg) { }
             public void UpdateUserRemarkInfo(ImRemark remark, UpdateDataRemarkFinish finishDelegate) { }
+        }
+
+        private class PageManager : IIMPageManager
+        {
+            public readonly List<string> Selected = new List<string>();
+            public void SelectCurrentTalk(ChatUserInfo userInfo) => Selected.Add(userInfo.id);
         }
 
         private class Registry : IContainerRegistry
@@ -93,6 +103,41 @@ namespace Renveto.Tests.IMUILibUI
             Assert.Same(page, container.Resolve<IIMPageManager>());
             var list = container.Resolve<IIMListManager>();
             Assert.Same(list, container.Resolve<IMListViewModel>());
+        }
+    
+        [Fact]
+        public void ListViewModel_NewestFirst_FiltersAndOpenChat()
+        {
+            StartSdk();
+            var ids = new[] { "51000000000001", "51000000000002", "51000000000003" };
+            ImSdkMgr.ReferMgr.UpdateRefer(new ImUser(ids[2], 2), "{\"invitation\":{\"source\":2,\"id\":\"7101\"}}", DateUtil.CurrentTimeMillis(), 1);
+            var page = new PageManager();
+            var ea = new EventAggregator();
+            var list = new IMListViewModel(page, ea);
+            string[] Mine() => list.ChatList.Select(c => c.id).Where(ids.Contains).ToArray();
+
+            ImChatDataSource.Instance.OnTalkListChanged(0, new List<ImTalk> { Talk(ids[0], 100), Talk(ids[1], 300, 2, "{\"zpQyImTag\":\"1\"}"), Talk(ids[2], 200) });
+            Assert.Equal(new[] { ids[1], ids[2], ids[0] }, Mine());
+            list.OnlyUnread = true;
+            Assert.Equal(new[] { ids[1] }, Mine());
+            list.OnlyUnread = false;
+            list.TagIndex = 1;
+            Assert.Equal(new[] { ids[1] }, Mine());
+            list.TagIndex = 0;
+            list.Position = new Positionlist { infoId = 7101 };
+            Assert.Equal(new[] { ids[2] }, Mine());
+            list.Position = null;
+
+            ea.GetEvent<NotificationOpenChatEvent>().Publish(ids[0]);
+            Assert.Equal(new[] { ids[0] }, page.Selected);
+            // A change of the list keeps the selected chat without opening it again.
+            ImChatDataSource.Instance.OnTalkListChanged(0, new List<ImTalk> { Talk(ids[0], 400) });
+            Assert.Equal(ids[0], list.SelectedChat.id);
+            Assert.Equal(ids[0], Mine()[0]);
+            Assert.Single(page.Selected);
+
+            ImChatDataSource.Instance.OnTalkListChanged(0, ids.Select(id => Talk(id, 0, deleted: 1)).ToList());
+            Assert.Empty(Mine());
         }
     }
 }
