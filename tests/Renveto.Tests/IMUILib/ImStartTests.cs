@@ -38,7 +38,7 @@ namespace Renveto.Tests.IMUILib
     {
         internal static readonly ImUser Me = new ImUser("10000000000001", 2);
 
-        private static readonly Lazy<bool> Started = new Lazy<bool>(() =>
+        internal static readonly Lazy<bool> Started = new Lazy<bool>(() =>
         {
             Storage.Init();
             ImSdkMgr.Get().Init(new ImAppConfig(Directory.CreateTempSubdirectory().FullName, "pcexe_cat", "1.5.3", "YOUR_IM_APP_KEY", false),
@@ -48,14 +48,14 @@ namespace Renveto.Tests.IMUILib
             return true;
         });
 
-        private static void Await(Action<Action> start)
+        internal static void Await(Action<Action> start)
         {
             var tcs = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             start(() => tcs.TrySetResult(true));
             Assert.True(tcs.Task.Wait(TimeSpan.FromSeconds(10)), "no callback");
         }
 
-        private static void LoggedIn(Action body)
+        internal static void LoggedIn(Action body)
         {
             _ = Started.Value;
             var account = ImSdkMgr.Get().Account;
@@ -75,7 +75,7 @@ namespace Renveto.Tests.IMUILib
             }
         }
 
-        private static void Send(ImUser from, string type, JObject content)
+        internal static void Send(ImUser from, string type, JObject content)
         {
             var msg = new ImOrgMessage { Sender = from, To = Me, Text = "" }.Build();
             msg.ContentType = ByteString.CopyFromUtf8(type);

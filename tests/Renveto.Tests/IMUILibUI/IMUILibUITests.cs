@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Google.Protobuf;
 using Prism.Events;
 using Prism.Ioc;
 using Renveto.IMUILib;
+using Newtonsoft.Json.Linq;
+using Renveto.IMUILib.Chat.Helpers;
 using Renveto.IMUILib.Chat.Interfaces;
+using Renveto.IMUILib.Chat.Messages;
+using Renveto.IMUILib.Chat.Models;
+using Renveto.IMUILib.ImSdk.Msgs;
 using Renveto.IMUILib.Events;
 using Renveto.IMUILib.Interfaces;
 using Renveto.IMUILib.List.Interfaces;
@@ -20,6 +24,8 @@ using Renveto.Tests.IMUILib;
 using Unity;
 using WChatCPPWarpLib.PBBean;
 using WChatSDKLib.IM;
+using WChatSDKLib.IM.Interface;
+using WChatSDKLib.IM.Msg;
 using Xunit;
 
 namespace Renveto.Tests.IMUILibUI
@@ -32,11 +38,7 @@ namespace Renveto.Tests.IMUILibUI
     [Collection("WChatCPPLib")]
     public class IMUILibUITests
     {
-        private static void StartSdk()
-        {
-            var started = (Lazy<bool>)typeof(ImStartTests).GetField("Started", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            _ = started.Value;
-        }
+        private static void StartSdk() => _ = ImStartTests.Started.Value;
 
         private static ImTalk Talk(string id, ulong updateTime, long unread = 0, string remark = "", int deleted = 0)
         {
@@ -63,6 +65,21 @@ namespace Renveto.Tests.IMUILibUI
         {
             public readonly List<string> Selected = new List<string>();
             public void SelectCurrentTalk(ChatUserInfo userInfo) => Selected.Add(userInfo.id);
+        }
+
+        private class TipRecorder : IReceiveInterviewTip
+        {
+            public readonly List<string> Tips = new List<string>();
+            public void OnInsertInterviewTipCallBack(string userId, CustomRichTextModel richModel) => Tips.Add(userId + " " + richModel.TipType);
+        }
+
+        private class Listener : ISendMsgListener, IFetchHistoryMsgListener
+        {
+            public Action Done;
+            public List<ImMessage> History;
+            public void OnAfterSaveMsg(ImMessage msg, int errCode) { }
+            public void OnSendMsgResult(ImMessage msg, int errCode) => Done();
+            public void OnFetchHistoryMsg(List<ImMessage> messages, int retCode) { History = messages; Done(); }
         }
 
         private class Registry : IContainerRegistry
@@ -139,5 +156,35 @@ namespace Renveto.Tests.IMUILibUI
             ImChatDataSource.Instance.OnTalkListChanged(0, ids.Select(id => Talk(id, 0, deleted: 1)).ToList());
             Assert.Empty(Mine());
         }
+    
+        // IMChatViewModel holds Visibility fields, so it cannot be loaded here: its history and send paths are
+        // followed through the SDK on the native stand-in and the chat's own message conversion and interview tip.
+        [Fact]
+        public void ChatHistory_BecomesChatMessages_InterviewTipOnceBothSidesWrote() => ImStartTests.LoggedIn(() =>
+        {
+            var peer = new ImUser("52000000000001", 2);
+            ImStartTests.Send(peer, "text", new JObject { { "type", "text" }, { "msg", "您好" } });
+            ImStartTests.Send(peer, "tip", new JObject { { "type", "tip" }, { "text", "提示" },
+                { "extra", "{\"richtext_format\":{\"richtext\":\"对方查看了简历\",\"format\":[{\"linktext\":\"查看\",\"url\":\"https://x.example/a\"}]}}" } });
+            var listener = new Listener();
+            ImStartTests.Await(done => { listener.Done = done; ImSdkMgr.Get().Messenger.SendMsg(new ImTextMsg("好的"), peer, listener); });
+            ImStartTests.Await(done => { listener.Done = done; ImSdkMgr.Get().Messenger.FetchHistoryMessages(peer, -1, 20, listener); });
+
+            var messages = IMMessageConverter.Converter(new IMChatUser { User = peer }, listener.History);
+            Assert.Equal(new[] { "好的", "您好" }, messages.Where(m => !(m is IMTipMessage)).Select(m => m.Text).OrderBy(t => t));
+            var tip = Assert.IsType<IMTipMessage>(messages.Single(m => m is IMTipMessage));
+            Assert.Equal("对方查看了简历", tip.TipText);
+            Assert.Equal("查看", tip.clickFormat.linktext);
+            var mine = IMMessageConverter.FindUIMessage(messages, messages.Single(m => m.Text == "好的").Message);
+            Assert.True(mine.SendSuccess);
+
+            var recorder = new TipRecorder();
+            var helper = new IMVideoInterviewTipHelper(peer.Id, recorder);
+            helper.ViewTipPageShow(messages.Where(m => m != mine).ToList());
+            Assert.Empty(recorder.Tips);
+            helper.JudgeNewMsg(mine, messages);
+            helper.JudgeNewMsg(mine, messages);
+            Assert.Equal(new[] { peer.Id + " CustomTipType_Video" }, recorder.Tips);
+        });
     }
 }
