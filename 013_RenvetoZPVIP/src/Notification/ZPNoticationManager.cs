@@ -18,6 +18,11 @@ namespace Renveto.ZPVIP.Notification
     public static class ZPNoticationManager
     {
         /// <summary>
+        /// 最近提醒过的未读消息，聊天列表每次变化都会再通知一次同一条
+        /// </summary>
+        private static long _lastUnReadMsgId;
+
+        /// <summary>
         /// 启动时（beforeLogin）只创建托盘；登录后开启弹框并监听未读聊天和系统消息
         /// </summary>
         public static void Initialized(bool beforeLogin)
@@ -40,13 +45,15 @@ namespace Renveto.ZPVIP.Notification
         /// <summary>
         /// 未读聊天：null 表示全部已读
         /// </summary>
-        internal static void OnUnReadMessage(ImMessage msg)
+        private static void OnUnReadMessage(ImMessage msg)
         {
             if (msg == null)
             {
                 NotifyChanged(null, null);
                 return;
             }
+            if (msg.MsgId == _lastUnReadMsgId) return;
+            _lastUnReadMsgId = msg.MsgId;
 
             ImSdkMgr.UserDataMgr.FetchUserInfo(msg.OtherUser, info =>
             {
