@@ -20,7 +20,8 @@ namespace Renveto.IMUILib.Resume
         public IMResumeView(IEventAggregator ea)
         {
             InitializeComponent();
-            ea.GetEvent<RefreshResumeEvent>().Subscribe(RefreshResume);
+            // 头部的简历信息可能在后台线程回来
+            ea.GetEvent<RefreshResumeEvent>().Subscribe(args => ZPVIP.Utils.Utils.InvokeOnUIThread(() => RefreshResume(args)));
         }
 
         private void RefreshResume(RefreshResumeArgs args)

@@ -85,8 +85,8 @@ namespace Renveto.IMUILib.Chat.Views
             {
                 _manager.HideReceiveMessageTip();
             }
-            // 用户滚动到顶部时加载更早的消息
-            if (e.VerticalChange < 0 && MessageScroll.VerticalOffset == 0)
+            // 用户滚动到顶部时加载更早的消息(内容变化引起的滚动不算)
+            if (e.VerticalChange < 0 && e.ExtentHeightChange == 0 && MessageScroll.VerticalOffset == 0)
             {
                 _manager.HideUnReadMessageTip();
                 ((System.Windows.Input.ICommand)(Tag as ViewModels.IMChatViewModel)?.LoadMoreDataCommand)?.Execute(null);

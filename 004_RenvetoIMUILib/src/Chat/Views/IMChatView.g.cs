@@ -6,8 +6,9 @@ namespace Renveto.IMUILib.Chat.Views {
     /// </summary>
     public partial class IMChatView : System.Windows.Controls.UserControl {
         
-        public IMChatView() {
+        public IMChatView(Renveto.IMUILib.Chat.Interfaces.IChatManager chatManager) {
             InitializeComponent();
+            this.DataContext = chatManager;
         }
     }
 }
