@@ -76,7 +76,9 @@ namespace Renveto.Tests.Utils
             var oneShot = new DelayTimeWorker(() => Interlocked.Increment(ref once), 1);
             using (var looping = new DelayTimeWorker(() => Interlocked.Increment(ref loop), 1, true))
             {
-                Thread.Sleep(3600);
+                // The loop restarts its wait after each call, so with one-second ticks it fires about every two seconds.
+                SpinWait.SpinUntil(() => Volatile.Read(ref loop) >= 2, 10000);
+                Thread.Sleep(1500);
                 GC.KeepAlive(oneShot);
                 Assert.Equal(1, once);
                 Assert.True(loop >= 2, "loop fired " + loop);

@@ -13,7 +13,7 @@ namespace Renveto.Tests.WChatCPPWarpLib
     /// lives for the whole run. The harness logs in once as its own user; the clients stay static because the
     /// native side keeps their callbacks.
     /// </summary>
-    [Collection("WChatCPPLib")]
+    [Collection("WChatCPPLib.Harness")]
     public class WChatCppTests
     {
         private static readonly ImUser Me = new ImUser("10000000000001", 2);
