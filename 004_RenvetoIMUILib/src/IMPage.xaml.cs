@@ -20,6 +20,8 @@ namespace Renveto.IMUILib
         private bool _inExpand = false;
         private Window window;
 
+        private CaptchaSendMsgListener captchaListener;
+
         private double windowMinWidth = 0;
 
         private double defaultMinWidth = 0;
@@ -90,7 +92,12 @@ namespace Renveto.IMUILib
             this.windowMinWidth = this.defaultMinWidth;
             // Every message sent anywhere now goes through the captcha listener bound to this
             // window.
-            ImSdkMgr.Get().Messenger.RegGlobalSendMsgListener(new CaptchaSendMsgListener(window));
+            // Registered once, so that later loads do not stack listeners (one captcha dialog per error).
+            if (captchaListener == null)
+            {
+                captchaListener = new CaptchaSendMsgListener(window);
+                ImSdkMgr.Get().Messenger.RegGlobalSendMsgListener(captchaListener);
+            }
         }
 
         /// <summary>
