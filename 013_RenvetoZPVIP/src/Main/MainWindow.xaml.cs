@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using CommonServiceLocator;
+using Prism.Events;
 using Renveto.IMUILib;
+using Renveto.IMUILib.Events;
 using Renveto.ZPVIP.Commons.Passport;
 using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Main.Pages;
@@ -86,6 +89,16 @@ namespace Renveto.ZPVIP.Main
             }
             MainFrame.Content = page;
             page.OnAddToFrame();
+            if (page is IMPage)
+            {
+                ServiceLocator.Current.GetInstance<IEventAggregator>().GetEvent<ChatTabActivateEvent>().Publish();
+            }
+        }
+
+        protected override void OnActivated(EventArgs e)
+        {
+            base.OnActivated(e);
+            ServiceLocator.Current.GetInstance<IEventAggregator>().GetEvent<ChatActivatedEvent>().Publish();
         }
 
         private void Tab_Click(object sender, RoutedEventArgs e)
