@@ -33,10 +33,15 @@ namespace Renveto.ZPVIP.Main
         }
 
         /// <summary>
-        /// 显示主界面并切到 tab；None 保持当前标签（首次为聊天）。data 交给页面，如聊天页打开的会话
+        /// 显示主界面并切到 tab；None 保持当前标签（首次为聊天）。data 交给页面，如聊天页打开的会话；未登录时显示登录窗口
         /// </summary>
         public static void ShowWindow(EnumMainWindowTab tab, string data)
         {
+            if (!UserManager.IsLogin())
+            {
+                LoginWindow.ShowWindow();
+                return;
+            }
             if (instance == null)
             {
                 instance = new MainWindow();
