@@ -7,7 +7,9 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
+using CefSharp;
 using Newtonsoft.Json.Linq;
+using Renveto.ZPVIP.Commons.Hybrid;
 using Renveto.ZPVIP.Commons.Passport;
 using Renveto.ZPVIP.Commons.Passport.Handler;
 using Renveto.ZPVIP.Commons.ServerApi;
@@ -15,6 +17,7 @@ using Renveto.ZPVIP.Commons.TCLog;
 using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Protocol.Router;
 using Renveto.ZPVIP.Protocol.ZLog;
+using Renveto.ZPVIP.Router;
 using Renveto.ZPVIP.ServerApi;
 using Renveto.ZPVIP.Store;
 using Renveto.ZPVIP.Utils;
@@ -63,12 +66,16 @@ namespace Renveto.Tests.Commons
         // follows goes to desk.example, which tests do not call.
         private static void LoginSuccess(JObject args)
         {
+            StopBeforeProfile(() => NewHandler().OnInvoke(null, "user/passport/login_success", args, null));
+        }
+
+        private static void StopBeforeProfile(Action login)
+        {
             Action stop = () => throw new StopBeforeProfileRequest();
             UserManager.PassportLoginSuccess += stop;
             try
             {
-                Assert.Throws<StopBeforeProfileRequest>(() =>
-                    NewHandler().OnInvoke(null, "user/passport/login_success", args, null));
+                Assert.Throws<StopBeforeProfileRequest>(login);
             }
             finally
             {
@@ -95,6 +102,37 @@ namespace Renveto.Tests.Commons
             Assert.Equal("wx", ZPCache.Value("loginType"));
             Assert.Equal("False", ZPCache.Value("dologout"));
             Assert.Equal("ws", ZPCache.Value("webStore"));
+        }
+
+        [Fact]
+        public void AutoLogin_PassportFromThePPUCookieOfTheSiteDomain()
+        {
+            var cookies = Cef.GetGlobalCookieManager();
+            cookies.SetCookie(UserManager.URL_PASSPORT, new CefSharp.Cookie { Name = "PPU", Value = "UID=9&T=2", Domain = ".jobs.example", Expires = DateTime.Now.AddDays(7) }, null);
+            try
+            {
+                StopBeforeProfile(UserManager.LoadPassportInfoFromCookie);
+            }
+            finally
+            {
+                cookies.DeleteCookies(UserManager.URL_PASSPORT, null, null);
+            }
+
+            Assert.Equal("9", UserManager.Passport.UID);
+            Assert.Equal("UID=9&T=2", UserManager.Passport.PPU);
+        }
+
+        [Fact]
+        public void CommandWithoutLink_RoutedAsZpvipLinkWithItsData()
+        {
+            var router = new RecordingRouter();
+            ServiceProvider.AddService(typeof(IRouterManager), router);
+
+            Assert.True(new ExtendCmdInvokeHandler().OnInvoke(null, "user/logout", JObject.Parse("{\"a\":\"x y\"}"), null));
+
+            RouterSchemeVO vo = RouterSchemeHelper.Convert(new Uri(router.Uri.Task.Result));
+            Assert.Equal(RouterMap.USER_LOGOUT, vo.FullPath);
+            Assert.Equal("x y", (string)JObject.Parse(vo.Data)["a"]);
         }
 
         [Fact]
