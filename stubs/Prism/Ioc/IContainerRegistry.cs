@@ -12,8 +12,6 @@ namespace Prism.Ioc
 
     public interface IContainerProvider
     {
-        object Resolve(Type type);
-
         T Resolve<T>();
     }
 }

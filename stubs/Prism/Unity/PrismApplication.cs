@@ -65,8 +65,6 @@ namespace Prism.Unity
 
         public void RegisterSingleton(Type from, Type to) => _container.RegisterSingleton(from, to);
 
-        public object Resolve(Type type) => _container.Resolve(type);
-
         public T Resolve<T>() => _container.Resolve<T>();
     }
 
