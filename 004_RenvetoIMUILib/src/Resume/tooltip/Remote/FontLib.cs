@@ -152,7 +152,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         {
             lock (syncLocker)
             {
-                Renveto.ZPVIP.Protocol.ZLog.Log.Debug(TAG, "GetData");
+                Renveto.ZPVIP.Protocol.ZLog.Log.Debug("GetData", TAG);
                 FileStream fileStream = null;
                 FontBean fontBean = null;
                 String rootPath = null;

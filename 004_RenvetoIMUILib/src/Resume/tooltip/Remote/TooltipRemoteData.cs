@@ -44,8 +44,8 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         {
             try
             {
-                Renveto.ZPVIP.Protocol.ZLog.Log.Debug(TAG, "cuid：" + cuserId);
-                Renveto.ZPVIP.Protocol.ZLog.Log.Debug(TAG, "fontKey：" + fontKey);
+                Renveto.ZPVIP.Protocol.ZLog.Log.Debug("cuid：" + cuserId, TAG);
+                Renveto.ZPVIP.Protocol.ZLog.Log.Debug("fontKey：" + fontKey, TAG);
                 new TooltipTask(cuserId, fontKey).OnSuccess(
                    content =>
                    {
