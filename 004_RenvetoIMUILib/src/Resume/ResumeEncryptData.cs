@@ -68,7 +68,7 @@ class MyLoadNumberDataCallback : ILoadNumberDataCallback
 
         public void OnDataNotAvailable(int status, String errorMessage)
         {
-            mResumeContractView.OnResumeError(status, errorMessage);
+            mResumeContractView.OnNumberError(status, errorMessage);
         }
     }
 
