@@ -31,9 +31,19 @@ namespace Renveto.ZPVIP.Utils
             }
         }
 
+        /// <summary>
+        /// null where the text is not a JSON object.
+        /// </summary>
         public static JObject ToJsonObject(this string json)
         {
-            return JObject.Parse(json);
+            try
+            {
+                return JObject.Parse(json);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         public static string OptString(this JObject obj, string key, string defValue = "")

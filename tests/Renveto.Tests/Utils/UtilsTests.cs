@@ -8,8 +8,10 @@ using System.Text;
 using System.Threading;
 using ICSharpCode.SharpZipLib.Zip;
 using Renveto.DataServices.Core.Utils;
+using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Router;
 using Renveto.ZPVIP.Utils;
+using WChatSDKLib.IM.IMRefer;
 using Xunit;
 
 namespace Renveto.Tests.Utils
@@ -120,6 +122,21 @@ namespace Renveto.Tests.Utils
             {
                 server.Stop();
             }
+        }
+
+        [Fact]
+        public void ReferManager_UnparsableReferIsDiscarded()
+        {
+            if (DBUtils.DBPath == null)
+            {
+                if (DBUtils.DBPubPath == null)
+                {
+                    Environment.SetEnvironmentVariable("LOCALAPPDATA", Directory.CreateTempSubdirectory().FullName);
+                }
+                DBUtils.InitPrivateDB("10087", "zenlelia_private_db");
+            }
+
+            Assert.Null(Record.Exception(() => IMReferManager.CreateInstance().updateIMReferData(DateTime.Now, "not json", "2", "1")));
         }
 
         [Fact]
