@@ -210,11 +210,8 @@ namespace SqlSugar
 
     public class SimpleClient<T> where T : class, new()
     {
-        public SqlSugarClient Context { get; set; }
-
         public SimpleClient(SqlSugarClient context)
         {
-            Context = context;
         }
     }
 }
