@@ -36,16 +36,6 @@ namespace Renveto.Tests.Commons
             public bool RouterHandler(string uri, object context) { Uri.TrySetResult(uri); return true; }
         }
 
-        private class NullLogger : ILogger
-        {
-            public void Trace(string key, string ex1 = null, string ex2 = null, string ex3 = null, string ex4 = null, string ex5 = null, string content = null) { }
-            public void TraceImmediately(string key, string ex1 = null, string ex2 = null, string ex3 = null, string ex4 = null, string ex5 = null, string content = null) { }
-            public void Debug(string msg, string tag = null) { }
-            public void DebugN(string msg, string tag = null) { }
-            public void Error(string msg, string tag = null) { }
-            public void ErrorN(string msg, string tag = null) { }
-            public void uploadLogFile(bool isUploadAll) { }
-        }
 
         private class StopBeforeProfileRequest : Exception { }
 

@@ -180,22 +180,12 @@ namespace Renveto.Tests.IMUILib
             DBUtils.InitPrivateDB(ImStartTests.Me.Id, "zenlelia_private_db");
             if (ServiceProvider.GetService<ILogger>() == null)
             {
-                ServiceProvider.AddService(typeof(ILogger), new NoLogger());
+                ServiceProvider.AddService(typeof(ILogger), new NullLogger());
             }
             return true;
         });
 
         public static void Init() { _ = Done.Value; }
 
-        private class NoLogger : ILogger
-        {
-            public void Trace(string key, string ex1 = null, string ex2 = null, string ex3 = null, string ex4 = null, string ex5 = null, string content = null) { }
-            public void TraceImmediately(string key, string ex1 = null, string ex2 = null, string ex3 = null, string ex4 = null, string ex5 = null, string content = null) { }
-            public void Debug(string msg, string tag = null) { }
-            public void DebugN(string msg, string tag = null) { }
-            public void Error(string msg, string tag = null) { }
-            public void ErrorN(string msg, string tag = null) { }
-            public void uploadLogFile(bool isUploadAll) { }
-        }
     }
 }

@@ -27,16 +27,6 @@ namespace Renveto.Tests.ServerApi
             public override void OnLoginFailure() { }
         }
 
-        private class TestLogger : ILogger
-        {
-            public void Trace(string key, string ex1 = null, string ex2 = null, string ex3 = null, string ex4 = null, string ex5 = null, string content = null) { }
-            public void TraceImmediately(string key, string ex1 = null, string ex2 = null, string ex3 = null, string ex4 = null, string ex5 = null, string content = null) { }
-            public void Debug(string msg, string tag = null) { }
-            public void DebugN(string msg, string tag = null) { }
-            public void Error(string msg, string tag = null) { }
-            public void ErrorN(string msg, string tag = null) { }
-            public void uploadLogFile(bool isUploadAll) { }
-        }
 
         // HttpListener on 127.0.0.1 answering each request with reply(path, body); it keeps what it received.
         private sealed class TestServer : IDisposable
@@ -75,7 +65,7 @@ namespace Renveto.Tests.ServerApi
             }
             if (ServiceProvider.GetService<ILogger>() == null)
             {
-                ServiceProvider.AddService(typeof(ILogger), new TestLogger());
+                ServiceProvider.AddService(typeof(ILogger), new NullLogger());
             }
         }
 
