@@ -260,7 +260,7 @@ namespace Renveto.Tests.IMSdk
             Assert.Equal(new[] { "fresh", "stale", "stale" }, calls);
         }
 
-        private class HostContext : IImAppContext
+        internal class HostContext : IImAppContext
         {
             public void FetchImToken(ImAppContextHelper.ImAuthCb cb) => cb(new ImAuthInfo(Me, "dev", "token"));
             public bool IsNetAvailable() => true;

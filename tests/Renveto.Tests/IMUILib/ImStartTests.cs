@@ -42,7 +42,7 @@ namespace Renveto.Tests.IMUILib
         {
             Storage.Init();
             ImSdkMgr.Get().Init(new ImAppConfig(Directory.CreateTempSubdirectory().FullName, "pcexe_cat", "1.5.3", "YOUR_IM_APP_KEY", false),
-                new HostContext());
+                new IMSdk.ImSdkTests.HostContext());
             ImInitializer.Init();
             SystemMessageManager.GetInstance().Init();
             return true;
@@ -153,15 +153,6 @@ namespace Renveto.Tests.IMUILib
 
             Assert.Equal("司机", await chat.FetchJobName());
             Assert.Equal(2, PositionDataSource.dictionary.Count);
-        }
-
-        private class HostContext : IImAppContext
-        {
-            public void FetchImToken(ImAppContextHelper.ImAuthCb cb) => cb(new ImAuthInfo(Me, "dev", "token"));
-            public bool IsNetAvailable() => true;
-            public Define.ServerType GetServerType() => Define.ServerType.TEST;
-            public void SetNetAvailableListener(INetAvailableListener listener) { }
-            public FlowSource getDefaultFlowSource() => new FlowSource { channel_id = "c1" };
         }
     }
 
