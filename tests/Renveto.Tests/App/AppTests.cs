@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using Renveto.ZPVIP;
 using Renveto.ZPVIP.AutoUpdate;
@@ -66,10 +65,7 @@ namespace Renveto.Tests.App
         [Fact]
         public void CheckAutoUpdate_AutomaticUpdateStartsTheDownloadAndStaysUsable()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = TestPorts.Free();
             UpdateConfig.UpdateDownFile = null;
 
             var status = Decide(new UpdateModel { needupdate = true, updateversion = "9.0.0.3", updateurl = "http://127.0.0.1:" + port + "/zenlelia_9.0.0.3.zip" }, "auto");

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
@@ -138,19 +137,10 @@ namespace Renveto.Tests.Commons
             Assert.Equal("{\"autologin\":true,\"logout\":true,\"webStore\":\"\"}", jsAction.Return.ToString(Newtonsoft.Json.Formatting.None));
         }
 
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         // One request to a listener on 127.0.0.1 answered with reply; returns it and the task's outcome.
         private static async Task<(HttpListenerRequest Request, string Body, Exception Fail)> Send(string reply)
         {
-            string url = "http://127.0.0.1:" + FreePort() + "/";
+            string url = "http://127.0.0.1:" + TestPorts.Free() + "/";
             using (var listener = new HttpListener())
             {
                 listener.Prefixes.Add(url);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Renveto.IMUILib.Chat.Data;
@@ -62,10 +61,7 @@ namespace Renveto.Tests.IMUILib
         [Fact]
         public void FontLib_DownloadsProtocolRelativeUrl_AndCopiesToTipFolder()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = TestPorts.Free();
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
@@ -32,7 +31,7 @@ namespace Renveto.Tests.ServerApi
         private sealed class TestServer : IDisposable
         {
             private readonly HttpListener listener = new HttpListener();
-            public readonly string Url = "http://127.0.0.1:" + FreePort() + "/";
+            public readonly string Url = "http://127.0.0.1:" + TestPorts.Free() + "/";
             public readonly List<(string Path, string Body, NameValueCollection Headers)> Requests = new List<(string, string, NameValueCollection)>();
 
             public TestServer(Func<string, string, string> reply)
@@ -67,15 +66,6 @@ namespace Renveto.Tests.ServerApi
             {
                 ServiceProvider.AddService(typeof(ILogger), new NullLogger());
             }
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         private static async Task<(Response<T> Ok, Exception Fail)> Run<T>(RestTask<T> task)
@@ -133,7 +123,7 @@ namespace Renveto.Tests.ServerApi
         [Fact]
         public async Task ZenleliaRestTask_TransportFailure_Fails()
         {
-            var r = await Run(new ZenleliaRestTask("http://127.0.0.1:" + FreePort() + "/", "pc.test"));
+            var r = await Run(new ZenleliaRestTask("http://127.0.0.1:" + TestPorts.Free() + "/", "pc.test"));
 
             Assert.NotNull(r.Fail);
             Assert.IsNotType<ServerApiException>(r.Fail);

@@ -90,10 +90,7 @@ namespace Renveto.Tests.Utils
         [Fact]
         public void SimpleLogServer_NewClientReceivesTheLastLines()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = TestPorts.Free();
             var server = SimpleLogServer.Get();
             server.Start(new IPEndPoint(IPAddress.Loopback, port));
             try
