@@ -12,6 +12,7 @@ namespace Renveto.ZPVIP.DB
     public class DBUtils
     {
         private static string dbFolder = null;
+        private static readonly object initLock = new object();
 
         public static Semaphore SemaphoreInstance = null;
 
@@ -20,13 +21,16 @@ namespace Renveto.ZPVIP.DB
 
         public static void InitSemaphore()
         {
-            // The null check has no lock, so racing first calls could make two semaphores.
-            if (SemaphoreInstance == null)
+            // The null check is made under a lock, so racing first calls make one semaphore.
+            lock (initLock)
             {
-                // Starts with no free slots and one maximum; the Release below makes the single
-                // slot free, so the semaphore works as a mutex.
-                SemaphoreInstance = new Semaphore(0, 1);
-                SemaphoreInstance.Release();
+                if (SemaphoreInstance == null)
+                {
+                    // Starts with no free slots and one maximum; the Release below makes the single
+                    // slot free, so the semaphore works as a mutex.
+                    SemaphoreInstance = new Semaphore(0, 1);
+                    SemaphoreInstance.Release();
+                }
             }
         }
 
@@ -61,17 +65,21 @@ namespace Renveto.ZPVIP.DB
                 Directory.CreateDirectory(strPublicDBFolder);
             }
             string strPublicDBPath = Path.Combine(strPublicDBFolder, dbName + ".db");
-            // An existing file is kept as is, so stored data survives restarts.
-            if(!File.Exists(strPublicDBPath))
+            // An existing file is kept as is, so stored data survives restarts. The check and the
+            // creation are made under a lock, so a racing caller finds the file the first one made.
+            lock (initLock)
             {
-                try
+                if(!File.Exists(strPublicDBPath))
                 {
-                    SQLiteConnection.CreateFile(strPublicDBPath);
+                    try
+                    {
+                        SQLiteConnection.CreateFile(strPublicDBPath);
 
-                }catch(Exception exep)
-                {
-                    Console.WriteLine(exep.Message);
-                    return false;
+                    }catch(Exception exep)
+                    {
+                        Console.WriteLine(exep.Message);
+                        return false;
+                    }
                 }
             }
             DBPubPath = strPublicDBPath;
@@ -91,17 +99,20 @@ namespace Renveto.ZPVIP.DB
                 Directory.CreateDirectory(strPublicDBFolder);
             }
             string strPublicDBPath = Path.Combine(strPublicDBFolder, dbName + ".db");
-            if (!File.Exists(strPublicDBPath))
+            lock (initLock)
             {
-                try
+                if (!File.Exists(strPublicDBPath))
                 {
-                    SQLiteConnection.CreateFile(strPublicDBPath);
+                    try
+                    {
+                        SQLiteConnection.CreateFile(strPublicDBPath);
 
-                }
-                catch (Exception exep)
-                {
-                    Console.WriteLine(exep.Message);
-                    return false;
+                    }
+                    catch (Exception exep)
+                    {
+                        Console.WriteLine(exep.Message);
+                        return false;
+                    }
                 }
             }
             DBPath = strPublicDBPath;

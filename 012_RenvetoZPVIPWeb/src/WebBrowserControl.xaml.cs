@@ -28,6 +28,9 @@ namespace Renveto.ZPVIP.Web
             Browser.MenuHandler = new WebMenuHandler(Browser);
             Browser.DownloadHandler = new FileDownloadHandler();
             Browser.LoadHandler = new WebAddressLoadHandler();
+            var performance = new WebPerformance();
+            Browser.FrameLoadStart += (s, e) => performance.OnFrameLoadStart(Browser, e);
+            Browser.FrameLoadEnd += (s, e) => performance.OnFrameLoadEnd(Browser, e);
             Loaded += (s, e) => UpdateCmdHandlers();
             UpdateCmdHandlers();
         }

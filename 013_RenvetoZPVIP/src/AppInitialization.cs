@@ -11,6 +11,7 @@ using Renveto.ZPVIP.Commons.Passport;
 using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Notification;
 using Renveto.ZPVIP.Picture.ZPImage.Utils;
+using Renveto.ZPVIP.Protocol;
 using Renveto.ZPVIP.Protocol.ZLog;
 using Renveto.ZPVIP.Router;
 using Renveto.ZPVIP.Store;
@@ -63,6 +64,7 @@ namespace Renveto.ZPVIP
             UserManager.LoginResult += OnLoginResult;
             ZPStore.ApplicationName = Assembly.GetEntryAssembly()?.GetName().Name;
             ZPStore.EnsureInitialized();
+            InitDefaultSetData();
             RouterManager.init();
             CefHelper.init(_app);
             ZPLog.D("app start");
@@ -79,6 +81,27 @@ namespace Renveto.ZPVIP
             Log.Trace("common_app_alive", "0", UserManager.Passport.UID);
             Timer.Start();
             TraceAppAlive();
+        }
+
+        /// <summary>
+        /// Writes the default settings on the first start only; the flag keeps them from being
+        /// applied again over the user's choices. is_auto_run is left to SettingsManager.
+        /// </summary>
+        private static void InitDefaultSetData()
+        {
+            var store = DBPublicModelManager.GetInstance();
+            if (store.BoolValueForKey(AppConstantKeys.Setting.IsInitDefaultSetData))
+            {
+                return;
+            }
+            foreach (var key in new[] { AppConstantKeys.Setting.IsChatTip, AppConstantKeys.Setting.IsPushTip, AppConstantKeys.Setting.IsResumeTip,
+                AppConstantKeys.Setting.IsVisitorTip, AppConstantKeys.Setting.IsSoundTip, AppConstantKeys.Setting.IsSoundVisitor })
+            {
+                store.SetBoolValueForKey(true, key);
+            }
+            store.SetStringValueForKey("auto", AppConstantKeys.Setting.VersionUpdateType);
+            store.SetStringValueForKey("closed", AppConstantKeys.Setting.MainPanelControl);
+            store.SetBoolValueForKey(true, AppConstantKeys.Setting.IsInitDefaultSetData);
         }
 
         private void TraceAppAlive()

@@ -13,7 +13,8 @@ namespace ToastNotifications
     public class Notifier : IDisposable
     {
         private readonly NotifierConfiguration _configuration = new NotifierConfiguration();
-        private readonly Dispatcher _dispatcher = Dispatcher.CurrentDispatcher;
+        // The application's dispatcher, as the library takes it: the notifier may be made on a thread that runs none.
+        private readonly Dispatcher _dispatcher = Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
         private Window _window;
         private StackPanel _panel;
 

@@ -1,6 +1,6 @@
 // Stand-in for the native IM engine WChatCPPLib.dll and its server, which 001's WChatCppInner imports: the same
 // exports and calling conventions, the protobuf messages of 001_WChatCPPWarpLib/proto (inputs length-delimited, as
-// PBObjTools.GetBuf writes them), and an in-memory store in place of the engine's database and server.
+// PBObjTools.GetBuf writes them), and an in-memory store per account in place of the engine's database and server.
 // Callbacks are answered on the caller's thread, outside the store's lock.
 #include <algorithm>
 #include <chrono>
@@ -44,6 +44,7 @@ static const char *kCaptchaPng =
 struct StoredMsg { Msg msg; bool incoming; };
 struct TalkRec { Talk talk; std::vector<StoredMsg> msgs; };
 struct ContactRec { Contact contact; int black = 0, star = 0, attention = 0, silence = 0, notify = 0; };
+struct Store { std::map<std::string, TalkRec> talks; std::map<std::string, ContactRec> contacts; };
 
 static std::mutex mu;
 static InitInfo initInfo;
@@ -51,8 +52,7 @@ static bool hasNet = true, loggedIn = false;
 static int serverLevel = 0, meSource = 0;
 static i64 httpFlag = 0, lastLocalId = 0, lastMsgId = 0, lastTalkLocalId = 0, lastCaptchaId = 0, lastCmdId = 0;
 static std::string meId, meDevice, meToken, activeTalk;
-static std::map<std::string, TalkRec> talks;
-static std::map<std::string, ContactRec> contacts;
+static std::map<std::string, Store> stores;  // each account's talks and contacts, by Key of the account
 static std::map<std::string, int> captchas, calls;
 static StringBufCb loggerCb, recvCmdCb;
 static IntEnumRetCb connCb;
@@ -66,6 +66,8 @@ static i64 Now() {
 static std::string Str(const char *s) { return s ? s : ""; }
 static std::string Key(const std::string &id, int source) { return std::to_string(source) + "_" + id; }
 static bool IsMe(const std::string &id, int source) { return loggedIn && id == meId && source == meSource; }
+// The logged-in account's store.
+static Store &Mine() { return stores[Key(meId, meSource)]; }
 
 // Reads a varint size, then that many bytes of message.
 template <class T> static bool ParseBuf(const unsigned char *buf, T &out) {
@@ -106,19 +108,19 @@ static std::string Json(const std::string &key, const std::string &value) {
 }
 
 static ContactRec &ContactOf(const std::string &id, int source) {
-    ContactRec &c = contacts[Key(id, source)];
+    ContactRec &c = Mine().contacts[Key(id, source)];
     c.contact.set_user_id(id);
     c.contact.set_user_source(source);
     return c;
 }
 
 static TalkRec *FindTalk(const char *id, int source) {
-    auto it = talks.find(Key(Str(id), source));
-    return it == talks.end() ? nullptr : &it->second;
+    auto it = Mine().talks.find(Key(Str(id), source));
+    return it == Mine().talks.end() ? nullptr : &it->second;
 }
 
-static TalkRec &TalkOf(const std::string &id, int source, int talkType) {
-    TalkRec &t = talks[Key(id, source)];
+static TalkRec &TalkOf(Store &s, const std::string &id, int source, int talkType) {
+    TalkRec &t = s.talks[Key(id, source)];
     if (t.talk.talk_local_id() == 0) {
         t.talk.set_talk_local_id(++lastTalkLocalId);
         t.talk.set_talk_id(Key(id, source));
@@ -156,11 +158,12 @@ static void Touch(TalkRec &t, i64 time) {
     t.talk.set_talk_sort_time(time);
 }
 
-// Stores the message in the talk with its other side: replaces the one with the same local id, or appends it
-// under a new local id.
-static TalkRec &StoreMsg(Msg &m, bool incoming) {
-    bool toMe = IsMe(m.to_id(), m.to_source());
-    TalkRec &t = TalkOf(toMe ? m.sender_id() : m.to_id(), toMe ? m.sender_source() : m.to_source(), m.msg_type());
+// Stores the message in the owner's talk with its other side: replaces the one with the same local id, or appends
+// it under a new local id.
+static TalkRec &StoreMsg(const std::string &owner, Msg &m, bool incoming) {
+    bool toOwner = Key(m.to_id(), m.to_source()) == owner;
+    TalkRec &t = TalkOf(stores[owner], toOwner ? m.sender_id() : m.to_id(), toOwner ? m.sender_source() : m.to_source(),
+                        m.msg_type());
     if (m.update_time() == 0) m.set_update_time(Now());
     auto it = std::find_if(t.msgs.begin(), t.msgs.end(),
                            [&](const StoredMsg &s) { return m.local_id() > 0 && s.msg.local_id() == m.local_id(); });
@@ -273,9 +276,11 @@ API void GetFirstUnreadPageAsync(const char *toId, int toSource, int count, Data
         std::lock_guard<std::mutex> lock(mu);
         MsgList l;
         if (TalkRec *t = FindTalk(toId, toSource)) {
-            size_t unread = TalkView(*t).unread_msg_count();
-            size_t n = std::min(t->msgs.size(), std::max((size_t)std::max(count, 0), unread));
-            for (size_t i = t->msgs.size() - n; i < t->msgs.size(); i++) *l.add_msgs() = t->msgs[i].msg;
+            size_t unread = std::find_if(t->msgs.begin(), t->msgs.end(), [](const StoredMsg &s) {
+                                return s.incoming && s.msg.read_status() == Msg::UNREAD;
+                            }) - t->msgs.begin();
+            size_t i = std::min(unread, t->msgs.size() - std::min(t->msgs.size(), (size_t)std::max(count, 0)));
+            for (; i < t->msgs.size(); i++) *l.add_msgs() = t->msgs[i].msg;
         }
         out = l.SerializeAsString();
     }
@@ -299,7 +304,15 @@ API void SendAsync(const unsigned char *msgPbData, DataBufRetCb cb) {
             m.set_send_status(Msg::SENT);
             m.set_update_time(Now());
             if (toMe) m.set_read_status(Msg::UNREAD);
-            talk = TalkListOf({&StoreMsg(m, toMe)});
+            talk = TalkListOf({&StoreMsg(Key(meId, meSource), m, toMe)});
+            if (!toMe) {
+                // The server keeps it for its receiver: unread in the receiver's talk with the sender, under the
+                // receiver's own local id.
+                Msg in = m;
+                in.set_local_id(0);
+                in.set_read_status(Msg::UNREAD);
+                StoreMsg(Key(m.to_id(), m.to_source()), in, true);
+            }
         } else {
             m.set_send_status(Msg::SEND_FAILED);
         }
@@ -323,7 +336,7 @@ static void Save(const unsigned char *msgPbData, DataBufRetCb cb, bool fake) {
             code = INVALID_ARGUMENT;
         } else {
             if (fake) m.set_send_status(Msg::FAKE_MSG);
-            talk = TalkListOf({&StoreMsg(m, false)});
+            talk = TalkListOf({&StoreMsg(Key(meId, meSource), m, false)});
             out = m.SerializeAsString();
         }
         change = talkChangeCb;
@@ -393,7 +406,7 @@ API void GetTalksAsync(const int *msgTypes, unsigned int msgTypesLen, i64 maxCou
     {
         std::lock_guard<std::mutex> lock(mu);
         std::vector<Talk> list;
-        for (auto &kv : talks) {
+        for (auto &kv : Mine().talks) {
             int type = kv.second.talk.talk_type();
             if (msgTypesLen == 0 || std::find(msgTypes, msgTypes + msgTypesLen, type) != msgTypes + msgTypesLen)
                 list.push_back(TalkView(kv.second));
@@ -415,7 +428,7 @@ API void GetTalksAsync(const int *msgTypes, unsigned int msgTypesLen, i64 maxCou
 API void DeleteTalksAsync(const char **ids, const int *sources, int userCount, ResultCb cb) {
     {
         std::lock_guard<std::mutex> lock(mu);
-        for (int i = 0; i < userCount; i++) talks.erase(Key(Str(ids[i]), sources[i]));
+        for (int i = 0; i < userCount; i++) Mine().talks.erase(Key(Str(ids[i]), sources[i]));
     }
     if (cb) cb(OK, "");
 }
@@ -479,11 +492,12 @@ API void UnregistUserRefreshNotification(const char *id, int source) {
     ContactOf(Str(id), source).notify = 0;
 }
 
-// A changed remark reaches the user-info callback when that user's refresh notification is registered.
+// A changed remark reaches the user-info callback when that user's refresh notification is registered, and the
+// talk with that user, which carries the contact, through the talk-change callback.
 API void RemarkAsync(const char *id, int source, const char *guestName, const char *remarkInfo, ResultCb cb) {
-    std::string changed;
+    std::string changed, talk;
     bool notify;
-    DataBufCb userCb;
+    DataBufCb userCb, change;
     VoidCb contactsChanged;
     {
         std::lock_guard<std::mutex> lock(mu);
@@ -494,11 +508,13 @@ API void RemarkAsync(const char *id, int source, const char *guestName, const ch
         *l.add_contacts() = c.contact;
         changed = l.SerializeAsString();
         notify = c.notify;
-        userCb = userInfoCb, contactsChanged = contactsCb;
+        if (TalkRec *t = FindTalk(id, source)) talk = TalkListOf({t});
+        userCb = userInfoCb, contactsChanged = contactsCb, change = talkChangeCb;
     }
     if (cb) cb(OK, "");
     if (notify) Push(userCb, changed);
     if (contactsChanged) contactsChanged();
+    if (!talk.empty()) Push(change, talk);
 }
 
 API void setTopAsync(const char *id, int source, int top, ResultCb cb) {
@@ -647,7 +663,7 @@ API void SetDraftAsync(const unsigned char *draftInfoBuf, ResultCb cb) {
     {
         std::lock_guard<std::mutex> lock(mu);
         if (ParseBuf(draftInfoBuf, d) && !d.to_id().empty()) {
-            TalkRec &t = TalkOf(d.to_id(), d.to_source(), d.talk_type());
+            TalkRec &t = TalkOf(Mine(), d.to_id(), d.to_source(), d.talk_type());
             t.talk.set_draft(d.draft());
             t.talk.set_talk_update_time(Now());
             talk = TalkListOf({&t});

@@ -1,5 +1,5 @@
 // Stands in for CefSharp.Wpf.ChromiumWebBrowser: a WPF control that renders nothing; setting Address
-// asks the request handler, keeps the history and raises the load handler's events.
+// asks the request handler, keeps the history and raises the load handler's events and the frame-load events.
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
@@ -19,6 +19,9 @@ namespace CefSharp.Wpf
             ForwardCommand = new Command(() => Go(current + 1), () => current < history.Count - 1);
             ReloadCommand = new Command(Reload, () => current >= 0);
         }
+
+        public event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
+        public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
 
         public ILoadHandler LoadHandler { get; set; }
         public IRequestHandler RequestHandler { get; set; }
@@ -66,7 +69,9 @@ namespace CefSharp.Wpf
             var url = history[index];
             LoadHandler?.OnLoadingStateChange(this, new LoadingStateChangedEventArgs(true));
             LoadHandler?.OnFrameLoadStart(this, new FrameLoadStartEventArgs(url));
+            FrameLoadStart?.Invoke(this, new FrameLoadStartEventArgs(url));
             LoadHandler?.OnFrameLoadEnd(this, new FrameLoadEndEventArgs(url));
+            FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(url));
             LoadHandler?.OnLoadingStateChange(this, new LoadingStateChangedEventArgs(false));
         }
 

@@ -2,6 +2,7 @@
 // if its options say so) or when more than the maximum count are shown (the oldest goes first).
 using System;
 using System.Linq;
+using System.Windows;
 using System.Windows.Threading;
 using ToastNotifications.Core;
 using ToastNotifications.Lifetime.Clear;
@@ -13,7 +14,8 @@ namespace ToastNotifications.Lifetime
         private readonly TimeSpan _notificationLifetime;
         private readonly int _maximumNotificationCount;
         private readonly NotificationsList _notifications = new NotificationsList();
-        private readonly DispatcherTimer _timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+        private readonly DispatcherTimer _timer =
+            new DispatcherTimer(DispatcherPriority.Background, Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher) { Interval = TimeSpan.FromSeconds(1) };
 
         public event EventHandler<CloseNotificationEventArgs> CloseNotificationRequested;
 

@@ -105,6 +105,24 @@ namespace Renveto.Tests.App
         }
 
         [Fact]
+        public void DefaultSettings_WrittenOnceThenTheUsersChoiceKept()
+        {
+            var init = typeof(AppInitialization).GetMethod("InitDefaultSetData", BindingFlags.NonPublic | BindingFlags.Static);
+            var store = DBPublicModelManager.GetInstance();
+            store.SetBoolValueForKey(false, "is_init_default_set_data");
+            store.SetBoolValueForKey(false, "is_push_tip");
+
+            init.Invoke(null, null);
+            Assert.True(store.BoolValueForKey("is_push_tip"));
+            Assert.True(store.BoolValueForKey("is_sound_visitor"));
+            Assert.Equal("auto", store.StringValuelForKey("version_update_type"));
+            Assert.Equal("closed", store.StringValuelForKey("main_panel_control"));
+            store.SetBoolValueForKey(false, "is_push_tip");
+            init.Invoke(null, null);
+            Assert.False(store.BoolValueForKey("is_push_tip"));
+        }
+
+        [Fact]
         public void RouterConfig_MainWindowRoutesReachTheirHandlersAndJobNotifyStayUnhandled()
         {
             var table = RouterConfig.GetSimpleHandlers();

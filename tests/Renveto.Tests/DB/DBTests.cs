@@ -1,7 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Store;
+using Renveto.ZPVIP.ZLogDataServices.ConsoleLog;
+using Renveto.ZPVIP.ZLogDataServices.Trace;
 using Xunit;
 
 namespace Renveto.Tests.DB
@@ -72,6 +78,33 @@ namespace Renveto.Tests.DB
 
             proxy.DeleteableItem(row);
             Assert.Null(proxy.QueryableItem(probe));
+        }
+
+        // At start the log and trace workers and the main thread open the public database together.
+        [Fact]
+        public void PublicDB_OpenedByThreadsAtOnceOnEmptyFolder_EveryTableUsable()
+        {
+            var folder = typeof(DBUtils).GetField("dbFolder", BindingFlags.NonPublic | BindingFlags.Static);
+            var (oldFolder, oldPath) = (folder.GetValue(null), DBUtils.DBPubPath);
+            folder.SetValue(null, Directory.CreateTempSubdirectory().FullName);
+            try
+            {
+                var start = new Barrier(3);
+                string key = NewKey();
+                Task.WaitAll(
+                    Task.Run(() => { start.SignalAndWait(); var p = new LogDBProxy<LogDBModel>(); p.CreateTable(typeof(LogDBModel)); p.InsertItem(new LogDBModel { fileName = key }); }),
+                    Task.Run(() => { start.SignalAndWait(); var p = new DBTraceProxy<ZPTraceDBModel>(); p.CreateTable(typeof(ZPTraceDBModel)); p.InsertItem(new ZPTraceDBModel { JsonString = key, state = 5 }); }),
+                    Task.Run(() => { start.SignalAndWait(); var p = new DBPublicBaseProxy<DBPublicBaseTypeModel>(); p.CreateTable(typeof(DBPublicBaseTypeModel)); p.InsertItem(new DBPublicBaseTypeModel { Key = key }); }));
+
+                Assert.Single(new LogDBProxy<LogDBModel>().GetDateFiles(key));
+                Assert.Equal(key, new DBTraceProxy<ZPTraceDBModel>().GetTraceDBModels(5).Single().JsonString);
+                Assert.NotNull(new DBPublicBaseProxy<DBPublicBaseTypeModel>().QueryableItem(new DBPublicBaseTypeModel { Key = key }));
+            }
+            finally
+            {
+                folder.SetValue(null, oldFolder);
+                DBUtils.DBPubPath = oldPath;
+            }
         }
 
         [Fact]

@@ -19,9 +19,10 @@ using Xunit;
 namespace Renveto.Tests.IMSdk
 {
     /// <summary>
-    /// ImSdkMgr driven as 004's ImInitializer drives it, on the native stand-in. The stand-in keeps one store, one
+    /// ImSdkMgr driven as 004's ImInitializer drives it, on the native stand-in. The stand-in keeps its stores, one
     /// login and one slot per callback for the whole run, so these tests share the collection of the 001 tests,
-    /// log in as the same user and stay in one class (the SDK registers its callbacks once, at Init).
+    /// log in as the same user (a switch ends back on it) and stay in one class (the SDK registers its callbacks
+    /// once, at Init).
     /// </summary>
     [Collection("WChatCPPLib")]
     public class ImSdkTests
@@ -50,6 +51,17 @@ namespace Renveto.Tests.IMSdk
             return tcs.Task.Result;
         }
 
+        private static ImLogoutCode Logout(ImSdkMgr sdk)
+        {
+            return Await<ImLogoutCode>(done =>
+            {
+                AccountHelper.OnLogout onLogout = null;
+                onLogout = c => { sdk.Account.LogoutEvents -= onLogout; done(c); };
+                sdk.Account.LogoutEvents += onLogout;
+                sdk.Account.Logout();
+            });
+        }
+
         private static void Login(ImSdkMgr sdk)
         {
             Await<bool>(done =>
@@ -70,14 +82,7 @@ namespace Renveto.Tests.IMSdk
             LinkApiHelper.OnConnectStatusChanged onStatus = s => { lock (statuses) statuses.Add(s); };
             sdk.LinkMgr.ConnectStatusListeners += onStatus;
 
-            var code = Await<ImLogoutCode>(done =>
-            {
-                AccountHelper.OnLogout onLogout = null;
-                onLogout = c => { sdk.Account.LogoutEvents -= onLogout; done(c); };
-                sdk.Account.LogoutEvents += onLogout;
-                sdk.Account.Logout();
-            });
-            Assert.Equal(ImLogoutCode.ERR_CODE_USER_LOGOUT, code);
+            Assert.Equal(ImLogoutCode.ERR_CODE_USER_LOGOUT, Logout(sdk));
             Assert.False(sdk.IsLoginSucceed);
 
             Login(sdk);
@@ -151,6 +156,38 @@ namespace Renveto.Tests.IMSdk
             });
             sdk.Chat.UnRegTalkListChangedListener(changed);
             Assert.Equal(0, acked.UnreadMsgCount);
+        }
+
+        [Fact]
+        public void AccountSwitch_MessageEachWayWaitsUnreadForItsReceiver()
+        {
+            var sdk = Sdk.Value;
+            var other = new ImUser("30000000000007", 2);
+            int Send(string text, ImUser to) =>
+                Await<int>(done => sdk.Messenger.SendMsg(new ImTextMsg(text), to, new Listener { Sent = (m, c) => done(c) }));
+            List<ImMessage> Page(ImUser with, Action<ImUser, IFetchHistoryMsgListener> fetch) =>
+                Await<List<ImMessage>>(done => fetch(with, new Listener { History = (l, c) => done(l) }));
+            void SwitchTo(ImUser user) { Logout(sdk); HostContext.User = user; Login(sdk); }
+
+            Assert.Equal(0, Send("hello", other));
+            SwitchTo(other);
+            try
+            {
+                var talk = Await<ImTalk>(done => sdk.Chat.FetchTalk(Me, (t, c) => done(t)));
+                Assert.Equal(1, talk.UnreadMsgCount);
+                Assert.Equal(0, Send("hi", Me));
+                // The first unread page keeps the unread message that the own reply follows.
+                var page = Page(Me, (u, l) => sdk.Messenger.FetchFirstPageHistoryMessages(u, 1, l));
+                Assert.Equal(new[] { "hello", "hi" }, page.Select(m => Assert.IsType<ImTextMsg>(m).Msg));
+                Assert.False(page[0].IsSendBySelf);
+            }
+            finally
+            {
+                SwitchTo(Me);
+            }
+            var back = Assert.IsType<ImTextMsg>(Page(other, (u, l) => sdk.Messenger.FetchHistoryMessages(u, 0, 10, l)).Last());
+            Assert.Equal("hi", back.Msg);
+            Assert.False(back.IsSendBySelf);
         }
 
         [Fact]
@@ -262,7 +299,8 @@ namespace Renveto.Tests.IMSdk
 
         internal class HostContext : IImAppContext
         {
-            public void FetchImToken(ImAppContextHelper.ImAuthCb cb) => cb(new ImAuthInfo(Me, "dev", "token"));
+            internal static ImUser User = Me;
+            public void FetchImToken(ImAppContextHelper.ImAuthCb cb) => cb(new ImAuthInfo(User, "dev", "token"));
             public bool IsNetAvailable() => true;
             public Define.ServerType GetServerType() => Define.ServerType.TEST;
             public void SetNetAvailableListener(INetAvailableListener listener) { }

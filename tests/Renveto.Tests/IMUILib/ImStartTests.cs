@@ -84,7 +84,7 @@ namespace Renveto.Tests.IMUILib
         }
 
         // Runs act, then waits until the chat list has changed so that check holds.
-        private static void ChatsChangeUntil(Func<bool> check, Action act)
+        internal static void ChatsChangeUntil(Func<bool> check, Action act)
         {
             Action onChange = null;
             Await(done => { ImChatDataSource.Instance.DataChangeCbs += onChange = () => { if (check()) done(); }; act(); });

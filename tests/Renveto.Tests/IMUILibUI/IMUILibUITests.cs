@@ -5,6 +5,7 @@ using Google.Protobuf;
 using Prism.Events;
 using Prism.Ioc;
 using Renveto.IMUILib;
+using Renveto.IMUILib.Chat.Data.Tag;
 using Newtonsoft.Json.Linq;
 using Renveto.IMUILib.Chat.Helpers;
 using Renveto.IMUILib.Chat.Interfaces;
@@ -157,6 +158,19 @@ namespace Renveto.Tests.IMUILibUI
             Assert.Empty(Mine());
         }
     
+        [Fact]
+        public void ListViewModel_TagFilter_ShowsChatOnceTheTagIsChosen() => ImStartTests.LoggedIn(() =>
+        {
+            var peer = new ImUser("51000000000004", 2);
+            var list = new IMListViewModel(new PageManager(), new EventAggregator()) { TagIndex = 1 };
+            bool Shown() => list.ChatList.Any(c => c.id == peer.Id);
+            ImStartTests.ChatsChangeUntil(() => peer.Equals(ImChatDataSource.Instance.LastUnReadChat?.OtherUser),
+                () => ImStartTests.Send(peer, "text", new JObject { { "type", "text" }, { "msg", "你好" } }));
+            Assert.False(Shown());
+            // As the chat input's tag list sets it: a remark carrying the tag, with no message after it.
+            ImStartTests.ChatsChangeUntil(Shown, () => ImSdkMgr.Get().Contact.UpdateRemarkInfo(peer, TagBean.Create("1").BuildRemark(), (c, m) => { }));
+        });
+
         // IMChatViewModel holds Visibility fields, so it cannot be loaded here: its history and send paths are
         // followed through the SDK on the native stand-in and the chat's own message conversion and interview tip.
         [Fact]
