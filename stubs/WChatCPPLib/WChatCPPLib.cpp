@@ -115,8 +115,9 @@ static ContactRec &ContactOf(const std::string &id, int source) {
 }
 
 static TalkRec *FindTalk(const char *id, int source) {
-    auto it = Mine().talks.find(Key(Str(id), source));
-    return it == Mine().talks.end() ? nullptr : &it->second;
+    auto &talks = Mine().talks;
+    auto it = talks.find(Key(Str(id), source));
+    return it == talks.end() ? nullptr : &it->second;
 }
 
 static TalkRec &TalkOf(Store &s, const std::string &id, int source, int talkType) {
@@ -276,10 +277,10 @@ API void GetFirstUnreadPageAsync(const char *toId, int toSource, int count, Data
         std::lock_guard<std::mutex> lock(mu);
         MsgList l;
         if (TalkRec *t = FindTalk(toId, toSource)) {
-            size_t unread = std::find_if(t->msgs.begin(), t->msgs.end(), [](const StoredMsg &s) {
+            size_t firstUnread = std::find_if(t->msgs.begin(), t->msgs.end(), [](const StoredMsg &s) {
                                 return s.incoming && s.msg.read_status() == Msg::UNREAD;
                             }) - t->msgs.begin();
-            size_t i = std::min(unread, t->msgs.size() - std::min(t->msgs.size(), (size_t)std::max(count, 0)));
+            size_t i = std::min(firstUnread, t->msgs.size() - std::min(t->msgs.size(), (size_t)std::max(count, 0)));
             for (; i < t->msgs.size(); i++) *l.add_msgs() = t->msgs[i].msg;
         }
         out = l.SerializeAsString();

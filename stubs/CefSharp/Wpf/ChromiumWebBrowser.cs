@@ -68,10 +68,12 @@ namespace CefSharp.Wpf
             current = index;
             var url = history[index];
             LoadHandler?.OnLoadingStateChange(this, new LoadingStateChangedEventArgs(true));
-            LoadHandler?.OnFrameLoadStart(this, new FrameLoadStartEventArgs(url));
-            FrameLoadStart?.Invoke(this, new FrameLoadStartEventArgs(url));
-            LoadHandler?.OnFrameLoadEnd(this, new FrameLoadEndEventArgs(url));
-            FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(url));
+            var start = new FrameLoadStartEventArgs(url);
+            LoadHandler?.OnFrameLoadStart(this, start);
+            FrameLoadStart?.Invoke(this, start);
+            var end = new FrameLoadEndEventArgs(url);
+            LoadHandler?.OnFrameLoadEnd(this, end);
+            FrameLoadEnd?.Invoke(this, end);
             LoadHandler?.OnLoadingStateChange(this, new LoadingStateChangedEventArgs(false));
         }
 
