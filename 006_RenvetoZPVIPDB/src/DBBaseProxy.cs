@@ -49,8 +49,14 @@ namespace Renveto.ZPVIP.DB
         public void CreateTable(Type entityType)
         {
             SemaphoreWaitOne();
-            db.CodeFirst.InitTables(entityType);
-            SemphoreRelease();
+            try
+            {
+                db.CodeFirst.InitTables(entityType);
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
         /// <summary>
@@ -60,25 +66,43 @@ namespace Renveto.ZPVIP.DB
         public int InsertItem(T item)
         {
             SemaphoreWaitOne();
-            int rows = db.Saveable<T>(item).ExecuteCommand();
-            SemphoreRelease();
-            return rows;
+            try
+            {
+                int rows = db.Saveable<T>(item).ExecuteCommand();
+                return rows;
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
         public int InsertItems(List<T> items)
         {
             SemaphoreWaitOne();
-            int rows = db.Saveable<T>(items).ExecuteCommand();
-            SemphoreRelease();
-            return rows;
+            try
+            {
+                int rows = db.Saveable<T>(items).ExecuteCommand();
+                return rows;
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
         public int UpdateItem(T item)
         {
             SemaphoreWaitOne();
-            int rows = db.Saveable<T>(item).ExecuteCommand();
-            SemphoreRelease();
-            return rows;
+            try
+            {
+                int rows = db.Saveable<T>(item).ExecuteCommand();
+                return rows;
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
         /// <summary>
@@ -97,9 +121,15 @@ namespace Renveto.ZPVIP.DB
                     // Throws if the attribute names a property the type lacks.
                     var prim = item.GetType().GetProperty(key).GetValue(item, null);
                     SemaphoreWaitOne();
-                    var singleItem = db.Queryable<T>().InSingle(prim);
-                    SemphoreRelease();
-                    return singleItem;
+                    try
+                    {
+                        var singleItem = db.Queryable<T>().InSingle(prim);
+                        return singleItem;
+                    }
+                    finally
+                    {
+                        SemphoreRelease();
+                    }
                 }
             }
             return null;
@@ -108,16 +138,28 @@ namespace Renveto.ZPVIP.DB
         public List<T> Queryable()
         {
             SemaphoreWaitOne();
-            var items = db.Queryable<T>().ToList();
-            SemphoreRelease();
-            return items;
+            try
+            {
+                var items = db.Queryable<T>().ToList();
+                return items;
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
         public void DeleteableItem(T item)
         {
             SemaphoreWaitOne();
-            db.Deleteable<T>(item).ExecuteCommand();
-            SemphoreRelease();
+            try
+            {
+                db.Deleteable<T>(item).ExecuteCommand();
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
         /// <summary>
@@ -126,8 +168,14 @@ namespace Renveto.ZPVIP.DB
         public void Deleteable()
         {
             SemaphoreWaitOne();
-            db.Deleteable<T>().ExecuteCommand();
-            SemphoreRelease();
+            try
+            {
+                db.Deleteable<T>().ExecuteCommand();
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
     }

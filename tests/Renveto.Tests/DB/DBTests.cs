@@ -80,6 +80,22 @@ namespace Renveto.Tests.DB
             Assert.Null(proxy.QueryableItem(probe));
         }
 
+        [SqlSugar.SugarTable("never_created")]
+        public class NoTableModel : DBBaseTypeModel
+        {
+            [SqlSugar.SugarColumn(IsPrimaryKey = true)]
+            public string Key { get; set; }
+        }
+
+        [Fact]
+        public void PrivateDB_FailedQuery_ReleasesTheSharedLock()
+        {
+            Assert.True(DBUtils.InitPrivateDB("10086", "zenlelia_private_db"));
+            Assert.ThrowsAny<Exception>(() => new DBBaseProxy<NoTableModel>().Queryable());
+
+            Assert.True(Task.Run(() => new DBBaseProxy<DBPublicBaseTypeModel>().Queryable()).Wait(5000));
+        }
+
         // At start the log and trace workers and the main thread open the public database together.
         [Fact]
         public void PublicDB_OpenedByThreadsAtOnceOnEmptyFolder_EveryTableUsable()
