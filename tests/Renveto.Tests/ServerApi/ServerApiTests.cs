@@ -130,6 +130,21 @@ namespace Renveto.Tests.ServerApi
         }
 
         [Fact]
+        public async Task RestTask_JsonBodySentAsIs_CancelReachesFail()
+        {
+            using (var server = new TestServer((p, b) => { if (p == "/slow") System.Threading.Thread.Sleep(1000); return b; }))
+            {
+                var r = await Run(new RestTask(server.Url).BodyJSON("{\"a\":1}"));
+                var cancel = new System.Threading.CancellationTokenSource(200);
+                var c = await Run(new RestTask(server.Url + "slow").CancelSource(cancel));
+
+                Assert.Equal("{\"a\":1}", r.Ok.Data);
+                Assert.Equal("application/json", server.Requests[0].Headers["Content-Type"]);
+                Assert.IsAssignableFrom<OperationCanceledException>(c.Fail);
+            }
+        }
+
+        [Fact]
         public async Task QyImRestTask_UrlPlusPath_Envelope()
         {
             using (var server = new TestServer((p, b) => "{\"code\":200,\"message\":\"ok\",\"data\":{\"name\":\"a\"}}"))
@@ -193,7 +208,17 @@ namespace Renveto.Tests.ServerApi
                 Assert.DoesNotContain("0123", server.Requests[1].Body);
                 Assert.Equal("s1", Form(server.Requests[2].Body)["session"]);
                 Assert.Equal("http://a/big.zip", finish.Ok.Data.access_url);
+
+                using (var stream = File.OpenWrite(file))
+                {
+                    stream.SetLength(int.MaxValue + 5L);
+                    stream.Seek(int.MaxValue + 1L, SeekOrigin.Begin);
+                    stream.Write(Encoding.ASCII.GetBytes("tail"));
+                }
+                await Run(new WosLargeFileUploadTask(server.Url, host, "auth", file, "big.zip", "s1", int.MaxValue + 1L));
+                Assert.Contains("tail", server.Requests[3].Body);
             }
+            File.Delete(file);
         }
     }
 }

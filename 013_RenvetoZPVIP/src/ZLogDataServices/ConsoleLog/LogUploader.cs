@@ -138,7 +138,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
         /// it calls finish. Each slice request runs only after the previous one succeeds, so the
         /// slices go out in order.
         /// </summary>
-        private void LargeFileUpload(string session, string sliceSize, int offset, LogFileDesc desc, string authorization, LargeUploadSuccess success, LargeUploadFailed failed)
+        private void LargeFileUpload(string session, string sliceSize, long offset, LogFileDesc desc, string authorization, LargeUploadSuccess success, LargeUploadFailed failed)
         {
             RestTask<WosLargeUploadData> uploadTask = new WosLargeFileUploadTask("https://"+ this.host + "/YOUR_APP_ID/zlogzpvip/" + desc.FileName, host, authorization, desc.FilePath, desc.FileName, session, offset);
             uploadTask.OnSuccess(uploadResultContent =>

@@ -16,10 +16,10 @@ namespace Renveto.ZPVIP.ServerApi
         private readonly string filePath;
         private readonly string fileName;
         private readonly string session;
-        private readonly int offset;
+        private readonly long offset;
         private readonly string host;
 
-        public WosLargeFileUploadTask(string url, string host, string authorization, string filePath, string fileName, string session, int offset) : base(url)
+        public WosLargeFileUploadTask(string url, string host, string authorization, string filePath, string fileName, string session, long offset) : base(url)
         {
             this.authorization = authorization;
             this.filePath = filePath;
@@ -37,8 +37,12 @@ namespace Renveto.ZPVIP.ServerApi
             request.AddParameter("session", session);
             request.AddParameter("offset", offset);
 
-            var bytes = System.IO.File.ReadAllBytes(filePath);
-            byte[] array = bytes.Skip(offset).Take(2 * 1024 * 1024).ToArray();
+            byte[] array = new byte[2 * 1024 * 1024];
+            using (var stream = System.IO.File.OpenRead(filePath))
+            {
+                stream.Seek(offset, System.IO.SeekOrigin.Begin);
+                Array.Resize(ref array, stream.ReadAtLeast(array, array.Length, false));
+            }
             request.AddFileBytes("filecontent", array, fileName, "binary");
 
             return request;

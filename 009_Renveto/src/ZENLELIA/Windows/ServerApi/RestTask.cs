@@ -70,13 +70,25 @@ namespace ZENLELIA.Windows.ServerApi
             // 获取RestClient API对象
             var client = GetClient();
             IRestResponse restResponse;
-            if (cancelSource == null)
+            try
             {
-                restResponse = await client.ExecutePostAsync(request, new CancellationToken()).ConfigureAwait(true);
+                if (cancelSource == null)
+                {
+                    restResponse = await client.ExecutePostAsync(request, new CancellationToken()).ConfigureAwait(true);
+                }
+                else
+                {
+                    restResponse = await client.ExecutePostAsync(request, cancelSource.Token).ConfigureAwait(true);
+                }
             }
-            else
+            catch (OperationCanceledException e)
             {
-                restResponse = await client.ExecutePostAsync(request, cancelSource.Token).ConfigureAwait(true);
+                // 取消的请求交给失败回调
+                if (onFailAction != null)
+                {
+                    onFailAction(e);
+                }
+                return;
             }
             // 打印请求日志
             Print(client, request, restResponse);
@@ -94,13 +106,25 @@ namespace ZENLELIA.Windows.ServerApi
             // 获取请求
             var request = GetRequest();
             IRestResponse restResponse;
-            if (cancelSource == null)
+            try
             {
-                restResponse = await client.ExecuteGetAsync(request, new CancellationToken()).ConfigureAwait(true);
+                if (cancelSource == null)
+                {
+                    restResponse = await client.ExecuteGetAsync(request, new CancellationToken()).ConfigureAwait(true);
+                }
+                else
+                {
+                    restResponse = await client.ExecuteGetAsync(request, cancelSource.Token).ConfigureAwait(true);
+                }
             }
-            else
+            catch (OperationCanceledException e)
             {
-                restResponse = await client.ExecuteGetAsync(request, cancelSource.Token).ConfigureAwait(true);
+                // 取消的请求交给失败回调
+                if (onFailAction != null)
+                {
+                    onFailAction(e);
+                }
+                return;
             }
             // 打印请求日志
             Print(client, request, restResponse);
@@ -175,7 +199,7 @@ namespace ZENLELIA.Windows.ServerApi
             }
             if (requestBodyJSON != null)
             {
-                request.AddBody(requestBodyJSON);
+                request.AddParameter("application/json", requestBodyJSON, ParameterType.RequestBody);
             }
             return request;
         }
