@@ -48,8 +48,9 @@ namespace Renveto.IMUILib.Captcha
             // 清空验证码图片
             if (captcha == null || string.IsNullOrEmpty(captcha.PicBase64Data))
             {
-                // This branch touches the control without switching to the UI thread.
-                this.CaptchaImage.Source = null;
+                Renveto.ZPVIP.Utils.Utils.InvokeOnUIThread(() => {
+                    this.CaptchaImage.Source = null;
+                });
                 return;
             }
 
