@@ -50,8 +50,9 @@ namespace Renveto.IMUILib.Chat.Data.FastReply
                     Trace.WriteLine(TAG + "添加快捷回复成功");
                     success(content.Data);
                     // A duplicate id that is already cached is ignored rather than overwritten.
-                    // The caller is notified before the cache is updated.
-                    if (!replyList.ContainsKey(content.Data.MessageId)) {
+                    // The caller is notified before the cache is updated. An empty cache holds no
+                    // fetched list, so the reply is left for the next fetch to bring in.
+                    if (replyList.Count > 0 && !replyList.ContainsKey(content.Data.MessageId)) {
                         replyList.Add(content.Data.MessageId, content.Data.Content);
                     }
                 })
