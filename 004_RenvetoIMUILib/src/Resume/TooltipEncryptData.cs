@@ -15,7 +15,7 @@ namespace Renveto.IMUILib.Resume
         private  const String TAG = "TooltipEncryptData";
 
         private TooltipDataRepository tooltipDataRepository;
-        private ITooltipContractView mTooltipContractView;
+        internal ITooltipContractView mTooltipContractView;
         /**
          * 构造
          */
@@ -33,7 +33,7 @@ namespace Renveto.IMUILib.Resume
 
         public void LoadTooltipData(String cuserId, String fontKey)
         {
-            ILoadTooltipDataCallback myLoadTooltipData = new MyLoadTooltipDataCallback(mTooltipContractView);
+            ILoadTooltipDataCallback myLoadTooltipData = new MyLoadTooltipDataCallback(this);
 
             ZLog.Log.Debug("请求参数fontkey：" + fontKey + ":用户ID:" +
                    cuserId, TAG);
@@ -61,11 +61,19 @@ namespace Renveto.IMUILib.Resume
                         else
                         {
                             ZLog.Log.Debug("首次获得字体库失败", TAG);
-                            mTooltipContractView.OnTooltipError(101, "首次获得字体库失败");
+                            mTooltipContractView?.OnTooltipError(101, "首次获得字体库失败");
                         }
                     });
             }
 
+        }
+
+        /// <summary>
+        /// The view has moved on to another user: answers still on their way are dropped.
+        /// </summary>
+        public void Detach()
+        {
+            mTooltipContractView = null;
         }
 
         private delegate FontBean GetFontLibDelegate();
@@ -73,21 +81,21 @@ namespace Renveto.IMUILib.Resume
 
     internal class MyLoadTooltipDataCallback : ILoadTooltipDataCallback
     {
-        private ITooltipContractView mTooltipContractView;
+        private TooltipEncryptData mTooltipEncryptData;
 
-        public MyLoadTooltipDataCallback(ITooltipContractView tooltipContractView)
+        public MyLoadTooltipDataCallback(TooltipEncryptData tooltipEncryptData)
         {
-            this.mTooltipContractView = tooltipContractView;
+            this.mTooltipEncryptData = tooltipEncryptData;
         }
 
         public void OnDataNotAvailable(int status, String errorMessage)
         {
-            mTooltipContractView.OnTooltipError(status, errorMessage);
+            mTooltipEncryptData.mTooltipContractView?.OnTooltipError(status, errorMessage);
         }
 
         public void OnTooltipBeanLoaded(TooltipBean tooltipBean)
         {
-            mTooltipContractView.OnTooltipCompleted(tooltipBean);
+            mTooltipEncryptData.mTooltipContractView?.OnTooltipCompleted(tooltipBean);
         }
     }
 }

@@ -81,6 +81,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
             Trace.WriteLine(TAG + "用户ID" + _user.Id);
             //清空状态
             isLoadTip = false;
+            tooltipEncryptData?.Detach();
             tooltipEncryptData = new TooltipEncryptData(this);
             if (_user.Id != null)
             {
@@ -234,6 +235,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
 
         public void ClearHeadData()
         {
+            tooltipEncryptData?.Detach();
             _isExpand = false;
             UserName = null;
             UserSexImage = null;
