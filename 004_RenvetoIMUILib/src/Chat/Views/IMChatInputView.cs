@@ -173,11 +173,11 @@ namespace Renveto.IMUILib.Chat.Views
                 IMChatMsgVewModel.instance().List = list;
                 MsgPopUp.IsOpen = true;
 
-                // With no replies, the prompt panel is shown and MsgListBox keeps its earlier
-                // ItemsSource.
+                // With no replies, the prompt panel is shown and MsgListBox is emptied.
                 if (datas.Count == 0)
                 {
                     WpReplyPrompt.Visibility = Visibility.Visible;
+                    MsgListBox.ItemsSource = datas;
                 }
                 else
                 {
@@ -264,11 +264,11 @@ namespace Renveto.IMUILib.Chat.Views
         }
 
         /// <summary>
-        /// This handles the Paste command's CanExecute. When the clipboard holds text alongside an
+        /// This handles the Paste command. When the clipboard holds text alongside an
         /// image, or text alone, the clipboard is replaced by that text and pasted, so images are
-        /// never pasted into the box. Setting Handled stops the default paste check.
+        /// never pasted into the box. Setting Handled stops the default paste.
         /// </summary>
-        private void CommandBinding_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        private void CommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             try
             {
