@@ -238,10 +238,12 @@ namespace Renveto.IMUILib.Chat.ViewModels
         #region 获取历史消息
         /// <summary>
         /// Handles both the first page of a talk and the "load more" pages. _isLoadingHistory is
-        /// released on every path, so LoadMoreMessage accepts the next request.
+        /// released on every path but a top-up fetch, whose own reply releases it, so
+        /// LoadMoreMessage accepts the next request once no fetch is in flight.
         /// </summary>
         public void OnFetchHistoryMsg(List<ImMessage> messages, int retCode)
         {
+            bool toppingUp = false;
             // An empty reply after the first page means no older history remains, so the load-more
             // indicator is hidden.
             if ((messages == null || messages.Count == 0) && !firstHistory)
@@ -254,7 +256,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
             {
                 // A null or empty first reply still triggers a top-up fetch. The next reply is then treated
                 // as a later page, because firstHistory becomes false.
-                p_ReloadFirstNextHistry();
+                toppingUp = p_ReloadFirstNextHistry();
                 firstHistory = false;
             }
             else
@@ -268,7 +270,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
                     // The first page may hold fewer than maxCount items, for example after
                     // filtering by conversation. p_ReloadFirstNextHistry fetches the shortfall,
                     // e.g. 12 shown gives a request for 8 more.
-                    p_ReloadFirstNextHistry();
+                    toppingUp = p_ReloadFirstNextHistry();
 
                     //处理消息提醒
                     var msgs = IMMessageConverter.Converter(ChatUser, messages);
@@ -282,7 +284,10 @@ namespace Renveto.IMUILib.Chat.ViewModels
             }
 
             ScrollLoadMoreEnd();
-            _isLoadingHistory = false;
+            if (!toppingUp)
+            {
+                _isLoadingHistory = false;
+            }
         }
         #endregion
 
@@ -309,7 +314,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
         {
             // The callback may arrive for a talk that is no longer open, so it is ignored unless
             // the user id still matches.
-            if (userId == ChatUser.User.Id && richModel != null)
+            if (ChatUser.User != null && userId == ChatUser.User.Id && richModel != null)
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
