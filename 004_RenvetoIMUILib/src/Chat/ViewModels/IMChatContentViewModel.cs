@@ -221,7 +221,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
             bizjsonInfo.Add("appealerid", UserManager.Passport.UID);
             bizjsonInfo.Add("appealobjid", UserManager.Passport.UID);
             bizjsonInfo.Add("userid", UserManager.Passport.UID);
-            url = url + "?bizjson=" + bizjsonInfo;
+            url = url + (url.Contains("?") ? "&" : "?") + "bizjson=" + Uri.EscapeDataString(bizjsonInfo.ToString(Newtonsoft.Json.Formatting.None));
             return url;
         }
         private static string TAG = "IMChatContentViewModel";
