@@ -264,7 +264,7 @@ namespace Renveto.IMUILib.Chat.Views
         }
 
         /// <summary>
-        /// This handles the Paste command. When the clipboard holds text alongside an
+        /// This handles the Paste command before the box does. When the clipboard holds text alongside an
         /// image, or text alone, the clipboard is replaced by that text and pasted, so images are
         /// never pasted into the box. Setting Handled stops the default paste.
         /// </summary>
