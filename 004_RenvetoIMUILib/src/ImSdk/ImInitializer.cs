@@ -76,6 +76,7 @@ namespace Renveto.IMUILib.ImSdk
                         {
                             ZLog.Log.Debug(ex.Message);
                         }
+                        callBack(false, null);
                     }
                 }).OnFail(exception => { callBack(false, null); }).ExecPost();
             });

@@ -60,6 +60,11 @@ namespace Renveto.IMUILib.position
 
         private static long presentTime = 0;
 
+        /// <summary>
+        /// Set while a multi-page fetch runs, so that a second call does not restart it midway.
+        /// </summary>
+        private static bool loading = false;
+
         private PositionDataSource(PositionLocalData positionLocalData, PositonRemoteData positonRemoteData)
         {
             mPositionLocalData = positionLocalData;
@@ -91,11 +96,13 @@ namespace Renveto.IMUILib.position
             // Stamping the time on failure as well as on success means a failing server is retried
             // at most once per interval.
             long counttime = DateUtil.GetTimeStamp() - presentTime;
-            if (counttime > TIME_INTERVAL)
+            if (counttime > TIME_INTERVAL && !loading)
             {
                 ZLog.Log.Debug("获取网络职位数据", TAG);
+                loading = true;
                 mPositonRemoteData.GetPositionRemoteData((positionlists) =>
                 {
+                    loading = false;
                     dictionary.Clear();
                     foreach (var item in positionlists)
                     {
@@ -110,6 +117,7 @@ namespace Renveto.IMUILib.position
 
                 }, (exception) =>
                 {
+                    loading = false;
                     presentTime = DateUtil.GetTimeStamp();
                     ZLog.Log.Debug("获取职位数据失败" + exception.Message, TAG);
                 });

@@ -68,9 +68,10 @@ namespace Renveto.IMUILib.position
                             success(positionlists);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
                         ZLog.Log.Debug("请求职位数据成功后，解析数据失败", TAG);
+                        failed(e);
                     }
                     
                 }).

@@ -11,6 +11,7 @@ using Renveto.IMUILib.Resume.Resume;
 using Renveto.IMUILib.Resume.Resume.Remote;
 using Renveto.IMUILib.Resume.tooltip.Remote;
 using Renveto.IMUILib.Resume.Utils;
+using Renveto.IMUILib.Resume.Views;
 using Renveto.ZPVIP.Utils;
 using WChatSDKLib.IM;
 using Xunit;
@@ -121,6 +122,36 @@ namespace Renveto.Tests.IMUILib
             Assert.Equal(90, emoji.Count);
             Assert.Equal("001[微笑]", emoji["[微笑]"]);
             Assert.Equal("090[不]", emoji["[不]"]);
+        }
+
+        [Fact]
+        public void FontLib_DownloadCutOff_NothingCopiedToTipFolder()
+        {
+            int port = TestPorts.Free();
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            Task.Run(() =>
+            {
+                var ctx = listener.GetContext();
+                ctx.Response.ContentLength64 = 100000;
+                ctx.Response.OutputStream.Write(new byte[4096], 0, 4096);
+                ctx.Response.OutputStream.Flush();
+                ctx.Response.Abort();
+            });
+            string name = Guid.NewGuid().ToString("N") + ".ttf";
+
+            bool ok = FontLib.DownloadFontLibFile("//127.0.0.1:" + port + "/font/" + name, ZPEncryptConfig.RESUME_FONT_PATH + name, ZPEncryptConfig.TIP_FONT_PATH + name);
+            listener.Close();
+
+            Assert.False(ok);
+            Assert.False(File.Exists(ZPEncryptConfig.TIP_FONT_PATH + name));
+        }
+
+        [Fact]
+        public void ResumeText_UnknownEscape_KeptAsWritten()
+        {
+            Assert.Equal(@"D:\q", CustomLayout.StrEscape(@"D:\q"));
         }
     }
 }

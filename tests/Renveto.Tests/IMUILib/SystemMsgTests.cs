@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Renveto.IMUILib.SystemMsg.DB;
 using Renveto.IMUILib.SystemMsg.Events;
 using Renveto.IMUILib.SystemMsg.Models;
 using Renveto.IMUILib.SystemMsgr;
+using Renveto.ZPVIP.DB;
+using SqlSugar;
 using Xunit;
 
 namespace Renveto.Tests.IMUILib
@@ -43,6 +46,40 @@ namespace Renveto.Tests.IMUILib
             SystemMessageDB.UpdateItem(read);
             Assert.Equal(unread + 2, SystemMessageDB.UnreadMessageCount());
             Assert.Equal(Id(2), SystemMessageDB.QueryablePage(1, 1, true).Single().Id);
+        }
+
+        // A database without the SystemMessage table, so that every query of the proxy throws.
+        private class NoTableProxy : SystemMessageDBProxy<SystemMessage>
+        {
+            public NoTableProxy()
+            {
+                db = new SqlSugarClient(new ConnectionConfig
+                {
+                    ConnectionString = "Data Source = " + Path.Combine(Directory.CreateTempSubdirectory().FullName, "empty.db"),
+                    DbType = DbType.Sqlite, IsAutoCloseConnection = true, InitKeyType = InitKeyType.Attribute
+                });
+            }
+        }
+
+        private static bool DbFree()
+        {
+            bool free = DBUtils.SemaphoreInstance.WaitOne(TimeSpan.FromSeconds(5));
+            if (free) DBUtils.SemaphoreInstance.Release();
+            return free;
+        }
+
+        [Fact]
+        public void Proxy_QueryThrows_DatabaseStaysUsable()
+        {
+            Storage.Init();
+            var proxy = new NoTableProxy();
+
+            Assert.Null(proxy.QueryablePage(1, 10, false));
+            Assert.True(DbFree());
+            Assert.Equal(0, proxy.UnreadMessageCount());
+            Assert.True(DbFree());
+            Assert.Null(proxy.GetLastUnReadMessage());
+            Assert.True(DbFree());
         }
     }
 }

@@ -30,6 +30,7 @@ namespace Renveto.IMUILib.ImSdk.Helpers
         {
             ImSdkMgr.Get().Messenger.UnRegReceiveMsgCallback(this);
             ImSdkMgr.Get().Messenger.RegReceiveMsgCallback(this);
+            ImChatDataSource.Instance.DataChangeCbs -= OnChatListChanged;
             ImChatDataSource.Instance.DataChangeCbs += OnChatListChanged;
         }
 

@@ -37,7 +37,7 @@ namespace Renveto.IMUILib.Resume.Utils
             if (index == 0 && rid != null)
             {
                 Log.Trace("resume_keepon_confirm", NativeBuried, null, null, null, null, null);
-                WebWindow.Show("http://resume.recruit.example/resumedetail/singles/" + rid);
+                WebWindow.Show("https://resume.recruit.example/resumedetail/singles/" + rid);
             }
             if (index == 1) Log.Trace("resume_keepon_cancel", NativeBuried, null, null, null, null, null);
         }
@@ -63,7 +63,7 @@ namespace Renveto.IMUILib.Resume.Utils
             if (index == 0 && h5Rid != null)
             {
                 Log.Trace("resume_keepon_confirm", H5Buried, null, null, null, null, null);
-                WebWindow.Show("http://resume.recruit.example/resumedetail/singles/" + h5Rid);
+                WebWindow.Show("https://resume.recruit.example/resumedetail/singles/" + h5Rid);
             }
             if (index == 1) Log.Trace("resume_keepon_cancel", H5Buried, null, null, null, null, null);
         }

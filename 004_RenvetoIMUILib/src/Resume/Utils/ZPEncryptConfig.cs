@@ -54,7 +54,7 @@ namespace Renveto.IMUILib.Resume.Utils
         /// <summary> 
         /// 简历详情联系方式列表url，请求时需在其后加上rid 
         /// </summary>
-        public const string RESUME_CONTACT_WAY = "http://resume.recruit.example/resumedetail/singles/";
+        public const string RESUME_CONTACT_WAY = "https://resume.recruit.example/resumedetail/singles/";
         /// <summary>
         /// 简历内容缓存数量
         /// </summary>

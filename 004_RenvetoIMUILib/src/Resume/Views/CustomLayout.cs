@@ -564,7 +564,16 @@ namespace Renveto.IMUILib.Resume.Views
         public static string StrEscape(string text)
         {
             if (text != null)
-                return Regex.Unescape(Regex.Escape(text).Replace("\\\\", "\\"));
+            {
+                try
+                {
+                    return Regex.Unescape(Regex.Escape(text).Replace("\\\\", "\\"));
+                }
+                catch (System.ArgumentException)
+                {
+                    return text;
+                }
+            }
             return "";
         }
 

@@ -39,9 +39,15 @@ namespace Renveto.IMUILib.SystemMsg.DB
             try
             {
                 SemaphoreWaitOne();
-                var result = db.Ado.SqlQuery<SystemMessage>(totalSql);
-                SemphoreRelease();
-                return result;
+                try
+                {
+                    var result = db.Ado.SqlQuery<SystemMessage>(totalSql);
+                    return result;
+                }
+                finally
+                {
+                    SemphoreRelease();
+                }
             }
             catch (Exception e)
             {
@@ -61,8 +67,14 @@ namespace Renveto.IMUILib.SystemMsg.DB
             {
 
                 SemaphoreWaitOne();
-                result =  db.Ado.GetInt(totalSql);
-                SemphoreRelease();
+                try
+                {
+                    result =  db.Ado.GetInt(totalSql);
+                }
+                finally
+                {
+                    SemphoreRelease();
+                }
             }
             catch (Exception e)
             {
@@ -79,11 +91,17 @@ namespace Renveto.IMUILib.SystemMsg.DB
             try
             {
                 SemaphoreWaitOne();
-                var  result = db.Ado.SqlQuery<SystemMessage>(totalSql);
-                SemphoreRelease();
-                if (result != null && result.Count > 0)
+                try
                 {
-                    return result[0];
+                    var  result = db.Ado.SqlQuery<SystemMessage>(totalSql);
+                    if (result != null && result.Count > 0)
+                    {
+                        return result[0];
+                    }
+                }
+                finally
+                {
+                    SemphoreRelease();
                 }
 
             }

@@ -81,9 +81,10 @@ namespace Renveto.IMUILib.Resume.Resume.Remote
                         callback.OnDataNotAvailable(netBean.code, netBean.message);
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
                     ZLog.Log.Debug("请求简历数据操作失败", TAG);
+                    callback.OnDataNotAvailable(101, e.Message);
                 }
             }).OnFail((exception) =>
             {

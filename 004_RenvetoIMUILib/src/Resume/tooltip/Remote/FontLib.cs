@@ -82,6 +82,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                 }
                 Stream outStream = null;
                 Stream inStream = null;
+                bool done = false;
                 try
                 {
                     WebRequest wReq = WebRequest.Create(baseUrl);
@@ -111,6 +112,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                         }
 
                     } while (l > 0);
+                    done = true;
                     return true;
                 }
 
@@ -132,8 +134,8 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                         inStream.Close();
                     }
 
-                    // 如果临时文件存在则重命名文件
-                    if (File.Exists(savePath))
+                    // 如果下载完成且临时文件存在则重命名文件
+                    if (done && File.Exists(savePath))
                     {
                         ZPEncryptUtil.CopyFontLib(savePath, cypePath);
                     }
@@ -160,8 +162,12 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                 {
                     WebRequest myRequest = WebRequest.Create(url);
                     myRequest.Credentials = CredentialCache.DefaultCredentials;
-                    var response = myRequest.GetResponse();
-                    var result = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    string result;
+                    using (var response = myRequest.GetResponse())
+                    using (var reader = new StreamReader(response.GetResponseStream()))
+                    {
+                        result = reader.ReadToEnd();
+                    }
                     fontBean = JsonConvert.DeserializeObject<FontBean>(result);
                     if (!IsPlainFileName(fontBean.FontKey))
                     {
