@@ -290,13 +290,15 @@ namespace Renveto.DataServices.Core
                 ConsolePrinter.OnPrint(logMessage);
             }
 
+            // XLOG_AND_CONSOLE messages sent to another worker are also copied to the default
+            // worker; a fresh copy is needed because each worker recycles its own message, and it
+            // is taken before the original is queued, since that worker may recycle it at once.
+            var defMessage = msg.LogOutType() == OutType.XLOG_AND_CONSOLE && !string.Equals(workerToken, thisInstance.DefLogWorkerToken)
+                ? ZLogMessage.CopyFrom(logMessage) : null;
             thisInstance.Log(logMessage);
 
-            // XLOG_AND_CONSOLE messages sent to another worker are also copied to the default
-            // worker; a fresh copy is needed because each worker recycles its own message.
-            if (msg.LogOutType() == OutType.XLOG_AND_CONSOLE && !string.Equals(workerToken, thisInstance.DefLogWorkerToken))
+            if (defMessage != null)
             {
-                var defMessage = ZLogMessage.CopyFrom(logMessage);
                 defMessage.WorkerToken = thisInstance.DefLogWorkerToken;
                 thisInstance.Log(defMessage);
             }

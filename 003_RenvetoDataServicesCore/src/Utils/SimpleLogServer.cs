@@ -153,15 +153,23 @@ namespace Renveto.DataServices.Core.Utils
 
         private void OnNewConnecting(Socket client)
         {
-            var ipEndPoint = client.RemoteEndPoint as IPEndPoint;
-            var ipAddress = ipEndPoint?.Address;
-            var port = ipEndPoint?.Port ?? 0;
-            client.Send(Encoding.UTF8.GetBytes(
-                $"Hello {ipAddress}:{port}. You have successfully connected to the Log Server..." + "\n"));
-            // Replays cached lines so a new client sees recent output.
-            foreach (var s in _cache)
+            // A client that drops during the greeting or replay costs only itself, not the accept loop.
+            try
             {
-                client.Send(Encoding.UTF8.GetBytes(s));
+                var ipEndPoint = client.RemoteEndPoint as IPEndPoint;
+                var ipAddress = ipEndPoint?.Address;
+                var port = ipEndPoint?.Port ?? 0;
+                client.Send(Encoding.UTF8.GetBytes(
+                    $"Hello {ipAddress}:{port}. You have successfully connected to the Log Server..." + "\n"));
+                // Replays cached lines so a new client sees recent output.
+                foreach (var s in _cache)
+                {
+                    client.Send(Encoding.UTF8.GetBytes(s));
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e);
             }
         }
 
@@ -206,6 +214,10 @@ namespace Renveto.DataServices.Core.Utils
         {
             lock (_lock)
             {
+                foreach (var client in this)
+                {
+                    client?.Close();
+                }
                 Clear();
             }
         }
@@ -221,7 +233,15 @@ namespace Renveto.DataServices.Core.Utils
                     var next = node.Next;
                     if (node.Value?.Connected ?? false)
                     {
-                        node.Value?.Send(bufMsg);
+                        // Connected stays true until a send fails, so a dropped client throws here.
+                        try
+                        {
+                            node.Value?.Send(bufMsg);
+                        }
+                        catch (Exception e)
+                        {
+                            Console.WriteLine(e);
+                        }
                     }
                     else
                     {

@@ -62,8 +62,8 @@ namespace Renveto.DataServices.Core.Workers
                     if (!isRunner)
                     {
                         isRunner = true;
-                        // Foreground thread that loops forever, so it keeps the process alive.
-                        var thread = new Thread(RealRun);
+                        // Background thread: it loops forever, so it must not keep the process alive.
+                        var thread = new Thread(RealRun) {IsBackground = true};
                         thread.Name = TAG;
                         thread.Start();
                     }
@@ -123,8 +123,6 @@ namespace Renveto.DataServices.Core.Workers
                         Debuger.OnError(TAG, e.ToString());
                     }
 
-                    // The counter is raised when a message is added even if TryAdd then fails, so
-                    // it can stay above zero and idle may not be signalled.
                     if (MsgCounterDecAndGet() <= 0)
                     {
                         OnStatusIdel();
@@ -154,7 +152,15 @@ namespace Renveto.DataServices.Core.Workers
                 OnStatusBusy();
             }
 
-            return MsgQueue.TryAdd(message);
+            if (MsgQueue.TryAdd(message))
+            {
+                return true;
+            }
+
+            // Dropped: undo the count and recycle it, as the writer would have.
+            MsgCounterDecAndGet();
+            message.Recycle();
+            return false;
         }
 
         public abstract void Check();

@@ -121,6 +121,89 @@ namespace Renveto.Tests.Utils
             }
         }
 
+        private static string ReadUntil(TcpClient client, string text)
+        {
+            client.ReceiveTimeout = 3000;
+            var received = new StringBuilder();
+            var buf = new byte[4096];
+            while (!received.ToString().Contains(text))
+            {
+                int n = client.GetStream().Read(buf, 0, buf.Length);
+                Assert.True(n > 0);
+                received.Append(Encoding.UTF8.GetString(buf, 0, n));
+            }
+            return received.ToString();
+        }
+
+        [Fact]
+        public void SimpleLogServer_ClientResetDuringReplay_NextClientStillGreeted()
+        {
+            int port = TestPorts.Free();
+            var server = SimpleLogServer.Get();
+            server.Start(new IPEndPoint(IPAddress.Loopback, port));
+            try
+            {
+                // More than the socket buffers hold, so the replay to a client that reads nothing blocks.
+                for (int i = 0; i < 10; i++)
+                {
+                    server.OnMsg(new string('x', 1 << 21) + "\n");
+                }
+                var first = new TcpClient();
+                first.Connect(IPAddress.Loopback, port);
+                Thread.Sleep(500);
+                first.LingerState = new LingerOption(true, 0);
+                first.Close();
+                Thread.Sleep(500);
+                for (int i = 0; i < 10; i++)
+                {
+                    server.OnMsg("small\n");
+                }
+                using (var second = new TcpClient())
+                {
+                    second.Connect(IPAddress.Loopback, port);
+                    ReadUntil(second, "Hello");
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void SimpleLogServer_ClientReset_OtherClientsStillGetTheLine()
+        {
+            int port = TestPorts.Free();
+            var server = SimpleLogServer.Get();
+            server.Start(new IPEndPoint(IPAddress.Loopback, port));
+            try
+            {
+                for (int i = 0; i < 10; i++)
+                {
+                    server.OnMsg("small\n");
+                }
+                using (var first = new TcpClient())
+                using (var second = new TcpClient())
+                {
+                    first.Connect(IPAddress.Loopback, port);
+                    ReadUntil(first, "Hello");
+                    second.Connect(IPAddress.Loopback, port);
+                    ReadUntil(second, "Hello");
+                    first.LingerState = new LingerOption(true, 0);
+                    first.Close();
+                    Thread.Sleep(200);
+
+                    server.OnMsg("after\n");
+
+                    ReadUntil(second, "after\n");
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
         [Fact]
         public void ReferManager_UnparsableReferIsDiscarded()
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Renveto.DataServices.Core.Entity;
 using Renveto.DataServices.Core.Interfaces;
+using Renveto.DataServices.Core.Workers;
 using Renveto.ZPVIP;
 using Renveto.ZPVIP.Commons.ZLog;
 using Renveto.ZPVIP.DB;
@@ -170,6 +171,96 @@ namespace Renveto.Tests.ZLog
 
             public void OnSucceed(LogFileDesc desc)
             {
+            }
+        }
+
+        [Fact]
+        public void Worker_RunsOnBackgroundThread()
+        {
+            var worker = new GateWorker();
+
+            worker.Start();
+
+            Assert.True(worker.Started.Wait(TimeSpan.FromSeconds(10)));
+            Assert.True(worker.Background);
+        }
+
+        [Fact]
+        public void Worker_QueueFull_IdleSignalledOnceDrained()
+        {
+            var worker = new GateWorker();
+            worker.Start();
+            int dropped = 0;
+            for (int i = 0; i < 150; i++)
+            {
+                dropped += worker.AddMessage(ZLogMessage.Obtain()) ? 0 : 1;
+            }
+
+            worker.Gate.Set();
+
+            Assert.True(dropped > 0);
+            Assert.True(worker.Idle.Wait(TimeSpan.FromSeconds(10)));
+        }
+
+        private class GateWorker : ZLogBaseWorker
+        {
+            public readonly ManualResetEventSlim Gate = new ManualResetEventSlim();
+            public readonly ManualResetEventSlim Started = new ManualResetEventSlim();
+            public readonly ManualResetEventSlim Idle = new ManualResetEventSlim();
+            public bool Background;
+
+            public GateWorker() : base(new GateContext())
+            {
+                ((GateWriter)Context.Writer).Gate = Gate;
+            }
+
+            public override void Check()
+            {
+            }
+
+            protected override void DoUpload(bool isUploadAll)
+            {
+            }
+
+            protected override void Init()
+            {
+                Background = Thread.CurrentThread.IsBackground;
+                Started.Set();
+            }
+
+            protected override void OnStatusIdel()
+            {
+                Idle.Set();
+            }
+        }
+
+        private class GateContext : ZLogBaseWorkerContext
+        {
+            public GateContext() : base(null, new GateWriter(), new GateConfig())
+            {
+            }
+        }
+
+        private class GateConfig : ZLogBaseWorkerConfig
+        {
+            public override string GetWorkerName()
+            {
+                return "gate";
+            }
+        }
+
+        private class GateWriter : ZLogBaseWriter
+        {
+            public ManualResetEventSlim Gate;
+
+            protected override string FormatMsg(ZLogMessage message)
+            {
+                return "";
+            }
+
+            protected override void WriteLogStr(string log)
+            {
+                Gate.Wait();
             }
         }
     }
