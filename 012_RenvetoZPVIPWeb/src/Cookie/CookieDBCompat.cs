@@ -36,7 +36,8 @@ namespace Renveto.ZPVIP.Web.Cookie
                 var coo = kvp.Value;
                 foreach (var c in coo)
                 {
-                    string domain = "https://www" + c.Domain;
+                    // A host-only cookie's domain is the host itself, with no leading dot.
+                    string domain = c.Domain.StartsWith(".") ? "https://www" + c.Domain : "https://" + c.Domain;
                     iCookieManager.SetCookie(domain, c, null);
                 }
             }

@@ -40,7 +40,7 @@ namespace Renveto.ZPVIP.Web.Handler
             if (browserRef.TryGetTarget(out ChromiumWebBrowser browser))
             {
                 var data = result == null ? "" : Convert.UrlEncode(JsonConvert.SerializeObject(result));
-                var code = "(window.onAppCallback(\"" + callbackId + "\",\"" + data + "\"))();";
+                var code = "(window.onAppCallback(" + JsonConvert.SerializeObject(callbackId) + ",\"" + data + "\"))();";
 
                 Console.WriteLine("JavaScriptAction.OnCallback code = " + code);
 

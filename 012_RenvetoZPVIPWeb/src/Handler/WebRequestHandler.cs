@@ -80,7 +80,16 @@ namespace Renveto.ZPVIP.Web.Handler
         /// <returns></returns>
         private bool InvokeCmd(Uri uri, string cmd, string args)
         {
-            var argsData = String.IsNullOrEmpty(args) ? null : JObject.Parse(args);
+            JObject argsData;
+            try
+            {
+                argsData = String.IsNullOrEmpty(args) ? null : JObject.Parse(args);
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                // data 不是 JSON 对象时不执行命令
+                return false;
+            }
 
             var action = new JavaScriptAction(browser);
             foreach (var handler in CmdHandlers)
