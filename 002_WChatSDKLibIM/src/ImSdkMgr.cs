@@ -102,9 +102,6 @@ namespace WChatSDKLib.IM
                 // are captured.
                 _wChat.SetLogger(OnCppLoggerPrint);
                 _wChat.Init(config.AppDataDir, config.AppName, config.AppVersion, config.AppId, config.IsCloseLog);
-                // The flag is set before the logic objects exist, so a concurrent reader can pass
-                // CheckInit and still get a null service for a brief moment.
-                _isInit.Set(true);
                 _loginLogic = new ImLoginLogic();
                 _linkLogic = new ImLinkLogic();
                 _chatLogic = new ImChatLogic();
@@ -112,6 +109,9 @@ namespace WChatSDKLib.IM
                 _commandLogic = new ImCommandLogic();
                 _contactLogic = new ImContactLogic();
                 _request = new ImCommRequestLogic();
+                // The flag is set once the logic objects exist, so a reader that passes CheckInit
+                // gets a service.
+                _isInit.Set(true);
             }
             else
             {

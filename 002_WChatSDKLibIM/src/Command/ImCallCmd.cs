@@ -54,7 +54,8 @@ namespace WChatSDKLib.IM.Command {
         protected override void Pack(JObject contentJson) {
             // JObject.Add throws on a key that is already present, so packing into the same object
             // twice fails. PrePack catches and logs that error.
-            var json = JsonHelper.OptJObject(contentJson, "data");
+            var json = new JObject();
+            contentJson.Add("data", json);
             json.Add("sender_id", SenderId);
             json.Add("sender_source", SenderSource);
             json.Add("sender_name", SenderName);

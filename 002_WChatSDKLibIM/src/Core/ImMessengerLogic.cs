@@ -203,9 +203,9 @@ namespace WChatSDKLib.IM.Core
             {
                     // 更新Refer
                     ImLog.DN("Receive Refer:[" + msg.OtherUser?.ToStringSimple()+ "]>>"+msg.Refer, TAG);
-                    // Source data is keyed by Sender here, while history uses OtherUser; a null
-                    // msg throws inside this try and is logged.
-                    ImSdkMgr.ReferMgr.UpdateRefer(msg.Sender, msg.Refer, msg.UpdateTime, msg.IsSendBySelf ? 0 : 1);
+                    // Source data is keyed by OtherUser, as in history; a null msg throws inside
+                    // this try and is logged.
+                    ImSdkMgr.ReferMgr.UpdateRefer(msg.OtherUser, msg.Refer, msg.UpdateTime, msg.IsSendBySelf ? 0 : 1);
             }
             catch (Exception e)
             {

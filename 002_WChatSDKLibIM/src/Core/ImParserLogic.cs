@@ -59,7 +59,7 @@ namespace WChatSDKLib.IM.Core
 
             if (!msgClassType.IsSubclassOf(typeof(Msg.ImMessage)))
             {
-                throw new ArgumentException(nameof(msgClassType), REG_PARSER_ERR_MSG);
+                throw new ArgumentException(REG_PARSER_ERR_MSG, nameof(msgClassType));
             }
 
             if (msgClassType.GetConstructor(Type.EmptyTypes) == null)
@@ -84,7 +84,7 @@ namespace WChatSDKLib.IM.Core
 
             if (!cmdClassType.IsSubclassOf(typeof(Command.ImCommand)))
             {
-                throw new ArgumentException(nameof(Command.ImCommand), REG_PARSER_ERR_CMD);
+                throw new ArgumentException(REG_PARSER_ERR_CMD, nameof(cmdClassType));
             }
 
             if (cmdClassType.GetConstructor(Type.EmptyTypes) == null)

@@ -93,6 +93,7 @@ namespace WChatSDKLib.IM.Core
             catch (Exception e)
             {
                 LogE("FetchHistoryMsgTask", e);
+                _cb.OnFetchHistoryMsg(null, ErrCodeHelper.Code(ErrCode.ERR_DLL));
             }
         }
 

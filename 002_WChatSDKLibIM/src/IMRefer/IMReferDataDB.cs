@@ -15,15 +15,20 @@ namespace WChatSDKLib.IM.IMRefer
         }
 
         /// <summary>
-        /// Every query holds the base-class semaphore; an exception before the release leaves it
-        /// taken.
+        /// Every query holds the base-class semaphore and releases it even when the query throws.
         /// </summary>
         public Array QueryDataWithIDAndSource(string id, string source)
         {
             SemaphoreWaitOne();
-            IMReferManagerData[] mArray = db.Queryable<IMReferManagerData>().Where(it => it.id == id && it.source == source).ToArray();
-            SemphoreRelease();
-            return mArray;
+            try
+            {
+                IMReferManagerData[] mArray = db.Queryable<IMReferManagerData>().Where(it => it.id == id && it.source == source).ToArray();
+                return mArray;
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
     }
 }

@@ -119,22 +119,24 @@ namespace WChatSDKLib.IM.Utils
         }
 
         /// <summary>
-        /// Starts a dispatcher thread only when the flag says none is running. The flag is set
-        /// inside the new thread, so two quick calls can each start one.
+        /// Starts a background dispatcher thread only when the flag says none is running. The flag
+        /// is set here, so two quick calls start one.
         /// </summary>
         private void Check()
         {
             try
             {
-                if (_isRunner.Get())
+                if (_isRunner.Set(true))
                     return;
 
                 var thread = new Thread(DealMsg);
                 thread.Name = TAG;
+                thread.IsBackground = true;
                 thread.Start();
             }
             catch (Exception e)
             {
+                _isRunner.Set(false);
                 Console.WriteLine(e);
             }
         }
@@ -258,6 +260,13 @@ namespace WChatSDKLib.IM.Utils
         /// Set once at construction and never read by the code shown.
         /// </summary>
         private long CreateTime { get; }
+
+        private static long _seq;
+
+        /// <summary>
+        /// Creation order, so that the queue keeps two messages with the same When and What apart.
+        /// </summary>
+        internal long Seq { get; } = Interlocked.Increment(ref _seq);
 
         public Message()
         {

@@ -13,10 +13,6 @@ namespace WChatSDKLib.IM.Utils
         /// The lock is static, so every queue instance shares it.
         /// </summary>
         private static readonly object SLock = new object();
-        /// <summary>
-        /// Because SortedSet drops entries the comparer sees as equal, two messages with the same
-        /// When and What are stored once.
-        /// </summary>
         private readonly SortedSet<Message> _list = new SortedSet<Message>(new MessageComparer());
 
         public void Add(Message message)
@@ -96,7 +92,7 @@ namespace WChatSDKLib.IM.Utils
         private class MessageComparer : IComparer<Message>
         {
             /// <summary>
-            /// Orders by When and then by What; null sorts first.
+            /// Orders by When, then by What, then by creation order; null sorts first.
             /// </summary>
             public int Compare(Message x, Message y)
             {
@@ -115,7 +111,8 @@ namespace WChatSDKLib.IM.Utils
                 if (x.When < y.When)
                     return -1;
 
-                return x.What.CompareTo(y.What);
+                var what = x.What.CompareTo(y.What);
+                return what != 0 ? what : x.Seq.CompareTo(y.Seq);
             }
         }
     }

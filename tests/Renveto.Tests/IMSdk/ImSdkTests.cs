@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.Data.Sqlite;
 using Newtonsoft.Json.Linq;
 using Renveto.ZPVIP.DB;
 using WChatCPPWarpLib;
@@ -223,7 +224,7 @@ namespace Renveto.Tests.IMSdk
         }
 
         [Fact]
-        public void VideoCallToSelf_ArrivesAsImCallCmd()
+        public void VideoCallToSelf_ArrivesAsImCallCmdThatPacksBack()
         {
             var sdk = Sdk.Value;
             var listener = new Listener();
@@ -240,6 +241,22 @@ namespace Renveto.Tests.IMSdk
             Assert.Equal("room1", call.RoomId);
             Assert.Equal("video", call.CallType);
             Assert.Equal(Me.Id, call.SenderId);
+
+            var packed = new JObject();
+            call.PrePack(packed);
+            var back = new ImCallCmd();
+            back.PreUnPack(packed);
+            Assert.Equal("room1", back.RoomId);
+            Assert.Equal(Me.Id, back.SenderId);
+        }
+
+        [Fact]
+        public void PriorityQueue_KeepsTasksWithSameTimeAndCode()
+        {
+            var queue = new PriorityMessageQueue();
+            queue.Add(new Message { What = 1 });
+            queue.Add(new Message { What = 1 });
+            Assert.Equal(2, queue.Count);
         }
 
         [Fact]
@@ -275,6 +292,34 @@ namespace Renveto.Tests.IMSdk
             Assert.Equal("c1", (string)refer["flow_source"]["channel_id"]);
             Assert.Equal("", (string)none["id"]);
             Assert.Equal("789", (string)sent["id"]);
+        }
+
+        [Fact]
+        public void ReferQuery_FailureLeavesLaterQueriesWorking()
+        {
+            _ = Sdk.Value;
+            var refers = new IMReferDataDB<IMReferManagerData>();
+            refers.CreateTable(typeof(IMReferManagerData));
+            void Exec(string sql)
+            {
+                using var conn = new SqliteConnection("Data Source = " + DBUtils.DBPath);
+                conn.Open();
+                using var cmd = conn.CreateCommand();
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
+            }
+
+            Exec("ALTER TABLE ReferData RENAME TO ReferData_away");
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => refers.QueryDataWithIDAndSource("1", "2"));
+            }
+            finally
+            {
+                Exec("ALTER TABLE ReferData_away RENAME TO ReferData");
+            }
+            var later = Task.Run(() => refers.QueryDataWithIDAndSource("1", "2"));
+            Assert.True(later.Wait(TimeSpan.FromSeconds(10)), "refer query blocked");
         }
 
         [Fact]
