@@ -52,6 +52,9 @@ namespace Renveto.ZPVIP.Utils
             }
         }
 
+        // 回调是否正在执行
+        private int _calling;
+
         // 是否循环
         private bool IsLoop
         {
@@ -62,6 +65,13 @@ namespace Renveto.ZPVIP.Utils
         // 定时器事件监听
         private void OnTimerCall()
         {
+            // A tick that comes while an earlier tick still runs the callback is skipped, so the
+            // callback never runs twice at once.
+            if (Interlocked.Exchange(ref _calling, 1) != 0)
+            {
+                return;
+            }
+
             // 检查是否达到设定时间
             if (DateUtil.CurrentTimeMillis() - BeginTime >= DelayTimeSec * DEF_INTERVAL_MS)
             {
@@ -70,6 +80,8 @@ namespace Renveto.ZPVIP.Utils
                 // not counted toward the next period.
                 BeginTime = DateUtil.CurrentTimeMillis();
             }
+
+            Interlocked.Exchange(ref _calling, 0);
         }
 
         private void CallEvents()

@@ -84,8 +84,9 @@ namespace Renveto.ZPVIP.Utils
         {
             try
             {
-                var oldValue = Get();
-                var value = SetAndGet(newValue);
+                // One atomic swap, so of two overlapping ticks only one sees the change.
+                var oldValue = Interlocked.Exchange(ref _netStatusCode, newValue);
+                var value = newValue;
                 if (oldValue == value)
                 {
                     return;

@@ -74,15 +74,19 @@ namespace Renveto.Tests.Utils
         [Fact]
         public void DelayTimeWorker_OneShotFiresOnceAndLoopKeepsFiring()
         {
-            int once = 0, loop = 0;
+            int once = 0, loop = 0, slow = 0;
             var oneShot = new DelayTimeWorker(() => Interlocked.Increment(ref once), 1);
+            // A one-shot whose callback outlasts several ticks still runs once.
+            var slowShot = new DelayTimeWorker(() => { Interlocked.Increment(ref slow); Thread.Sleep(2500); }, 1);
             using (var looping = new DelayTimeWorker(() => Interlocked.Increment(ref loop), 1, true))
             {
                 // The loop restarts its wait after each call, so with one-second ticks it fires about every two seconds.
                 SpinWait.SpinUntil(() => Volatile.Read(ref loop) >= 2, 10000);
                 Thread.Sleep(1500);
                 GC.KeepAlive(oneShot);
+                GC.KeepAlive(slowShot);
                 Assert.Equal(1, once);
+                Assert.Equal(1, Volatile.Read(ref slow));
                 Assert.True(loop >= 2, "loop fired " + loop);
             }
         }
