@@ -428,10 +428,12 @@ namespace WChatCPPWarpLib
         {
             try
             {
-                // Casting an int to an enum never throws in C#, so this catch is not reached
-                // through the cast. An out-of-range code such as 7 comes back as an undefined
-                // TalkType value, not NORMAL.
-                return (Define.TalkType)code;
+                // Casting an int to an enum never throws in C#, so a code that names no member,
+                // such as 7, is checked here and falls back to NORMAL below.
+                if (System.Enum.IsDefined(typeof(Define.TalkType), code))
+                {
+                    return (Define.TalkType)code;
+                }
             }
             catch (System.Exception e)
             {

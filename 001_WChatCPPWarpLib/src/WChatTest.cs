@@ -133,6 +133,7 @@ public class WChatTest
         _wChatClient.RegContactsChangeCb(contactsChangeCb);
         _wChatClient.RegRecvMsgCb(msgCb);
         _wChatClient.RegRecvCmdCb(commStrCb);
+        _wChatClient.RegTalkChangeCb(talkChangeCb);
         _wChatClient.RegUserInfoChangedCb(fetchContactsCb);
     }
 
@@ -227,6 +228,10 @@ public class WChatTest
     public void CleanUp()
     {
         _wChatClient.Cleanup();
+        if (loginStatus == LoginStatus.LoginSucceed)
+        {
+            loginStatus = LoginStatus.InitComplete;
+        }
     }
 
     public void ReLogin()
