@@ -73,13 +73,13 @@ namespace Renveto.ZPVIP.AutoUpdate
         //下载完成
         private static void OnDownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
-            if (e.Error is WebException)
+            if (e.Error is WebException && !NetworkUtils.IsConnected())
             {
                 Console.WriteLine("网络异常，等待重连");
             }
-            if (e.Error == null)
+            else if (!e.Cancelled)
             {
-                DownloadFileBlock(true);
+                DownloadFileBlock(e.Error == null);
             }
         }
         //通知下载完成

@@ -208,11 +208,12 @@ namespace Renveto.ZPVIP.Notification
             bool visiorSound = DBPublicModelManager.GetInstance().BoolValueForKey("is_sound_visitor");
 
             //访客数
-            if (info?.Type == NotifyType.VISITORS && info is NotifyVisitorsModel model && visiorSound)
+            if (info?.Type == NotifyType.VISITORS && info is NotifyVisitorsModel model)
             {
                 // Visitor sound uses its own switch and picks the multi-visitor clip when
                 // NotifyNum is above 1, e.g. 3 visitors gives the multi clip.
-                new SoundPlayer { Stream = model.NotifyNum > 1 ? globle.Resources.NotifyMuitNewVisior : globle.Resources.NotifyNewVisior }.Play();
+                if (visiorSound)
+                    new SoundPlayer { Stream = model.NotifyNum > 1 ? globle.Resources.NotifyMuitNewVisior : globle.Resources.NotifyNewVisior }.Play();
             }
             else
             {

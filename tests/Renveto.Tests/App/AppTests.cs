@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using Renveto.ZPVIP;
 using Renveto.ZPVIP.AutoUpdate;
@@ -65,7 +66,10 @@ namespace Renveto.Tests.App
         [Fact]
         public void CheckAutoUpdate_AutomaticUpdateStartsTheDownloadAndStaysUsable()
         {
-            int port = TestPorts.Free();
+            // a server that takes the connection and never answers, so the download is still running at the end
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            int port = ((IPEndPoint)server.LocalEndpoint).Port;
             UpdateConfig.UpdateDownFile = null;
 
             var status = Decide(new UpdateModel { needupdate = true, updateversion = "9.0.0.3", updateurl = "http://127.0.0.1:" + port + "/zenlelia_9.0.0.3.zip" }, "auto");
@@ -74,6 +78,7 @@ namespace Renveto.Tests.App
             Assert.NotNull(UpdateConfig.UpdateDownFile);
             Assert.Equal("zenlelia_9.0.0.3.zip", UpdateManager.Config.FileName);
             Downloader.CancelUpdate();
+            server.Stop();
         }
 
         [Fact]

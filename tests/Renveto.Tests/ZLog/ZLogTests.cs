@@ -263,5 +263,34 @@ namespace Renveto.Tests.ZLog
                 Gate.Wait();
             }
         }
+
+        [Fact]
+        public void LogAndTraceDB_QueryOnCorruptFileThrows_SemaphoreFreed()
+        {
+            string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "corrupt.db");
+            File.WriteAllText(file, "this is not a database, just some text that fills the header page");
+
+            Assert.ThrowsAny<Exception>(() => new CorruptLogDB(file).GetDateFiles(0));
+            Assert.True(DBUtils.SemaphoreInstance.WaitOne(TimeSpan.FromSeconds(10)));
+            DBUtils.SemaphoreInstance.Release();
+            Assert.ThrowsAny<Exception>(() => new CorruptTraceDB(file).ResetAllTraceDBModels());
+            Assert.True(DBUtils.SemaphoreInstance.WaitOne(TimeSpan.FromSeconds(10)));
+            DBUtils.SemaphoreInstance.Release();
+        }
+
+        private static SqlSugar.SqlSugarClient ClientOn(string file)
+        {
+            return new SqlSugar.SqlSugarClient(new SqlSugar.ConnectionConfig { ConnectionString = "Data Source = " + file, DbType = SqlSugar.DbType.Sqlite, IsAutoCloseConnection = true, InitKeyType = SqlSugar.InitKeyType.Attribute });
+        }
+
+        private class CorruptLogDB : LogDBProxy<LogDBModel>
+        {
+            public CorruptLogDB(string file) { db = ClientOn(file); }
+        }
+
+        private class CorruptTraceDB : DBTraceProxy<ZPTraceDBModel>
+        {
+            public CorruptTraceDB(string file) { db = ClientOn(file); }
+        }
     }
 }

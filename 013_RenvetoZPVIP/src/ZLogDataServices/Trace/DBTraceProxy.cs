@@ -13,11 +13,17 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
         public List<ZPTraceDBModel> GetTraceDBModels(int state)
         {
             SemaphoreWaitOne();
-            // State 0 marks rows waiting for upload. ResetAllTraceDBModels moves rows in state 1
-            // back to 0.
-            var ret = db.Queryable<ZPTraceDBModel>().Where(it => it.state == state).ToList();
-            SemphoreRelease();
-            return ret;
+            try
+            {
+                // State 0 marks rows waiting for upload. ResetAllTraceDBModels moves rows in state 1
+                // back to 0.
+                var ret = db.Queryable<ZPTraceDBModel>().Where(it => it.state == state).ToList();
+                return ret;
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
         /// <summary>
@@ -26,21 +32,33 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
         public void ResetAllTraceDBModels()
         {
             SemaphoreWaitOne();
-            db.Updateable<ZPTraceDBModel>()
-                .UpdateColumns((it) => new ZPTraceDBModel()
-                {
-                    state = 0
-                })
-                .Where((it) => it.state == 1)
-                .ExecuteCommand();
-            SemphoreRelease();
+            try
+            {
+                db.Updateable<ZPTraceDBModel>()
+                    .UpdateColumns((it) => new ZPTraceDBModel()
+                    {
+                        state = 0
+                    })
+                    .Where((it) => it.state == 1)
+                    .ExecuteCommand();
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
         public void DeleteTraceDBModels(List<ZPTraceDBModel> list)
         {
             SemaphoreWaitOne();
-            db.Deleteable(list).ExecuteCommand();
-            SemphoreRelease();
+            try
+            {
+                db.Deleteable(list).ExecuteCommand();
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
     }

@@ -52,6 +52,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
 
         static Timer ImmediateUploadTimer;
         static ArrayList ImmediateUploadList;
+        static readonly object ImmediateUploadLock = new object();
         /// <summary>
         /// Queues the event in memory; a 5-second timer sends it without going through the
         /// database.
@@ -59,17 +60,20 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
         public static void TraceImmediately(string key, string ex1 = null, string ex2 = null, string ex3 = null, string ex4 = null, string ex5 = null, string content = null)
         {
             TraceMsg msg = new TraceMsg.Builder(key).SetEx1(ex1).SetEx2(ex2).SetEx3(ex3).SetEx4(ex4).SetEx5(ex5).SetC(content).Build();
-            if (ImmediateUploadList == null)
+            lock (ImmediateUploadLock)
             {
-                ImmediateUploadList = new ArrayList();
-            }
-            ImmediateUploadList.Add(msg);
-            if (ImmediateUploadTimer == null)
-            {
-                ImmediateUploadTimer = new Timer(5000);
-                ImmediateUploadTimer.AutoReset = true;
-                ImmediateUploadTimer.Elapsed += new ElapsedEventHandler(ImmediateUploadTimer_Elapsed);
-                ImmediateUploadTimer.Start();
+                if (ImmediateUploadList == null)
+                {
+                    ImmediateUploadList = new ArrayList();
+                }
+                ImmediateUploadList.Add(msg);
+                if (ImmediateUploadTimer == null)
+                {
+                    ImmediateUploadTimer = new Timer(5000);
+                    ImmediateUploadTimer.AutoReset = true;
+                    ImmediateUploadTimer.Elapsed += new ElapsedEventHandler(ImmediateUploadTimer_Elapsed);
+                    ImmediateUploadTimer.Start();
+                }
             }
 
         }
@@ -81,22 +85,25 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
         static void ImmediateUploadTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             ArrayList tempList = new ArrayList();
-            if (ImmediateUploadList.Count > 10)
+            lock (ImmediateUploadLock)
             {
-                tempList.AddRange(ImmediateUploadList.GetRange(0, 10));
-            }
-            else
-            {
-                // An empty queue stops and discards the timer, and the next queued event creates a
-                // new one.
-                if (ImmediateUploadList.Count < 1)
+                if (ImmediateUploadList.Count > 10)
                 {
-                    ImmediateUploadTimer.Stop();
-                    ImmediateUploadTimer.Elapsed -= new ElapsedEventHandler(ImmediateUploadTimer_Elapsed);
-                    ImmediateUploadTimer = null;
-                    return;
+                    tempList.AddRange(ImmediateUploadList.GetRange(0, 10));
                 }
-                tempList.AddRange(ImmediateUploadList.GetRange(0, ImmediateUploadList.Count));
+                else
+                {
+                    // An empty queue stops and discards the timer, and the next queued event creates a
+                    // new one.
+                    if (ImmediateUploadList.Count < 1)
+                    {
+                        ImmediateUploadTimer.Stop();
+                        ImmediateUploadTimer.Elapsed -= new ElapsedEventHandler(ImmediateUploadTimer_Elapsed);
+                        ImmediateUploadTimer = null;
+                        return;
+                    }
+                    tempList.AddRange(ImmediateUploadList.GetRange(0, ImmediateUploadList.Count));
+                }
             }
             string logStr = "";
             foreach (TraceMsg item in tempList)
@@ -110,7 +117,10 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             logStr = "[" + logStr + "]";
             // Sent items are removed before the request completes; on failure they are written to
             // the database queue instead of being queued again.
-            ImmediateUploadList.RemoveRange(0, tempList.Count);
+            lock (ImmediateUploadLock)
+            {
+                ImmediateUploadList.RemoveRange(0, tempList.Count);
+            }
             logStr = Renveto.ZPVIP.Utils.Encryption.AesEncrypt(logStr, ZLogGlobal.TraceAesKey);
             string debugDomain = Commons.ZLog.ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
             string targetUID = Commons.Passport.UserManager.Passport.UID;
