@@ -11,9 +11,15 @@ namespace WChatSDKLib.IM.UserInfoData
 			{
 				SemaphoreWaitOne();
 				// Saveable inserts new keys and updates existing ones. The semaphore serializes
-				// writes, but it is not released if the save throws.
-				db.Saveable<UserData>(userDatas).ExecuteCommand();
-				SemphoreRelease();
+				// writes, and is released even if the save throws.
+				try
+				{
+					db.Saveable<UserData>(userDatas).ExecuteCommand();
+				}
+				finally
+				{
+					SemphoreRelease();
+				}
 			}
 		}
 	}

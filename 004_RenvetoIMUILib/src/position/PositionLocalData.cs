@@ -60,19 +60,31 @@ namespace Renveto.IMUILib.position
         public void InsertPositionDatas(List<T> positionlists)
         {
             SemaphoreWaitOne();
-            //先清除PositionLocalData表
-            db.Deleteable<T>().ExecuteCommand();
-            db.Saveable<T>(positionlists).ExecuteCommand();
-            SemphoreRelease();
+            try
+            {
+                //先清除PositionLocalData表
+                db.Deleteable<T>().ExecuteCommand();
+                db.Saveable<T>(positionlists).ExecuteCommand();
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
 
         }
 
         public List<T> GetPositionlists()
         {
             SemaphoreWaitOne();
-            List<T> positionlists = db.Queryable<T>().ToList();
-            SemphoreRelease();
-            return positionlists;
+            try
+            {
+                List<T> positionlists = db.Queryable<T>().ToList();
+                return positionlists;
+            }
+            finally
+            {
+                SemphoreRelease();
+            }
         }
 
 
