@@ -103,13 +103,13 @@ namespace Renveto.ZPVIP.UserControls.Alert
         private void _leftButton_Click(object sender, RoutedEventArgs e)
         {
             btnClick?.Invoke(sender, 0);
-            Hide();
+            Close();
         }
 
         private void _rightButton_Click(object sender, RoutedEventArgs e)
         {
             btnClick?.Invoke(sender, 1);
-            Hide();
+            Close();
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Renveto.ZPVIP.UserControls.Alert
         /// </summary>
         private void close_Click(object sender, RoutedEventArgs e)
         {
-            Hide();
+            Close();
         }
     }
 }

@@ -99,13 +99,14 @@ namespace Renveto.ZPVIP.UserControls.Alert
 		void timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
 		{
 			// Elapsed fires on a pool thread and repeats by default, so stopping first makes the
-			// toast hide only once.
+			// toast close only once.
 			timer.Stop();
+			timer.Dispose();
 			//回到 UI 线程去执行操作
 			//直接赋值不能直接在其他线程使用这个UI元素
 			this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
 			{
-				this.Hide();
+				this.Close();
 			});
 		}
 	}

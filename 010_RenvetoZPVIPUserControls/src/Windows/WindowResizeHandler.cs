@@ -219,7 +219,7 @@ namespace Renveto.ZPVIP.UserControls.Windows
             {
                 // 0x112 is WM_SYSCOMMAND and 61440 is 0xF000 (SC_SIZE). The ResizeDirection value
                 // is added to it, so its numbers must match the edge codes Windows expects.
-                // Nothing happens when the window is maximized or NoResize.
+                // Nothing happens when the window is maximized, NoResize or CanMinimize.
                 SendMessage(_hwndSource.Handle, 0x112, (IntPtr)(61440 + (int)direction), IntPtr.Zero);
             }
 
@@ -227,8 +227,8 @@ namespace Renveto.ZPVIP.UserControls.Windows
 
         public bool IsResizeEnable()
         {
-            // A null window counts as not resizable.
-            return _window == null ? false : _window.ResizeMode != ResizeMode.NoResize;
+            // A null window counts as not resizable; CanMinimize, like NoResize, allows no resize.
+            return _window == null ? false : _window.ResizeMode != ResizeMode.NoResize && _window.ResizeMode != ResizeMode.CanMinimize;
         }
     }
 }
