@@ -59,16 +59,22 @@ namespace Renveto.Tests.IMUILib
             return Renveto.IMUILib.Resume.Resume.Local.ResumeLocalData.Instance().DeleteSingleFontData(key);
         }
 
-        [Fact]
-        public void FontLib_DownloadsProtocolRelativeUrl_AndCopiesToTipFolder()
+        // A listener on 127.0.0.1 that answers one request with answer.
+        private static HttpListener Serve(out int port, Action<HttpListenerContext> answer)
         {
-            int port = TestPorts.Free();
+            port = TestPorts.Free();
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
-            Task.Run(() =>
+            Task.Run(() => answer(listener.GetContext()));
+            return listener;
+        }
+
+        [Fact]
+        public void FontLib_DownloadsProtocolRelativeUrl_AndCopiesToTipFolder()
+        {
+            var listener = Serve(out int port, ctx =>
             {
-                var ctx = listener.GetContext();
                 ctx.Response.OutputStream.Write(new byte[] { 0, 1, 0, 0 }, 0, 4);
                 ctx.Response.Close();
             });
@@ -127,13 +133,8 @@ namespace Renveto.Tests.IMUILib
         [Fact]
         public void FontLib_DownloadCutOff_NothingCopiedToTipFolder()
         {
-            int port = TestPorts.Free();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            Task.Run(() =>
+            var listener = Serve(out int port, ctx =>
             {
-                var ctx = listener.GetContext();
                 ctx.Response.ContentLength64 = 100000;
                 ctx.Response.OutputStream.Write(new byte[4096], 0, 4096);
                 ctx.Response.OutputStream.Flush();

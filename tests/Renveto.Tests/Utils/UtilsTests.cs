@@ -106,17 +106,9 @@ namespace Renveto.Tests.Utils
                 using (var client = new TcpClient())
                 {
                     client.Connect(IPAddress.Loopback, port);
-                    client.ReceiveTimeout = 3000;
-                    var text = new StringBuilder();
-                    var buf = new byte[4096];
-                    while (!text.ToString().Contains("line11\n"))
-                    {
-                        int n = client.GetStream().Read(buf, 0, buf.Length);
-                        Assert.True(n > 0);
-                        text.Append(Encoding.UTF8.GetString(buf, 0, n));
-                    }
-                    Assert.DoesNotContain("line1\n", text.ToString());
-                    Assert.Contains("line2\n", text.ToString());
+                    string text = ReadUntil(client, "line11\n");
+                    Assert.DoesNotContain("line1\n", text);
+                    Assert.Contains("line2\n", text);
                 }
             }
             finally
