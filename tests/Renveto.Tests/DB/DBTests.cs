@@ -93,7 +93,7 @@ namespace Renveto.Tests.DB
             Assert.True(DBUtils.InitPrivateDB("10086", "zenlelia_private_db"));
             Assert.ThrowsAny<Exception>(() => new DBBaseProxy<NoTableModel>().Queryable());
 
-            Assert.True(Task.Run(() => new DBBaseProxy<DBPublicBaseTypeModel>().Queryable()).Wait(5000));
+            Assert.True(TestDb.LockFree());
         }
 
         // At start the log and trace workers and the main thread open the public database together.

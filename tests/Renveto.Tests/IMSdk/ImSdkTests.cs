@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Data.Sqlite;
 using Newtonsoft.Json.Linq;
+using Renveto.Tests.DB;
 using Renveto.ZPVIP.DB;
 using WChatCPPWarpLib;
 using WChatCPPWarpLib.Bean;
@@ -294,32 +294,19 @@ namespace Renveto.Tests.IMSdk
             Assert.Equal("789", (string)sent["id"]);
         }
 
+        // A database without the ReferData table, so that the refer query throws.
+        private class NoTableRefers : IMReferDataDB<IMReferManagerData>
+        {
+            public NoTableRefers() { db = TestDb.ClientOn(Path.Combine(Directory.CreateTempSubdirectory().FullName, "empty.db")); }
+        }
+
         [Fact]
         public void ReferQuery_FailureLeavesLaterQueriesWorking()
         {
             _ = Sdk.Value;
-            var refers = new IMReferDataDB<IMReferManagerData>();
-            refers.CreateTable(typeof(IMReferManagerData));
-            void Exec(string sql)
-            {
-                using var conn = new SqliteConnection("Data Source = " + DBUtils.DBPath);
-                conn.Open();
-                using var cmd = conn.CreateCommand();
-                cmd.CommandText = sql;
-                cmd.ExecuteNonQuery();
-            }
 
-            Exec("ALTER TABLE ReferData RENAME TO ReferData_away");
-            try
-            {
-                Assert.ThrowsAny<Exception>(() => refers.QueryDataWithIDAndSource("1", "2"));
-            }
-            finally
-            {
-                Exec("ALTER TABLE ReferData_away RENAME TO ReferData");
-            }
-            var later = Task.Run(() => refers.QueryDataWithIDAndSource("1", "2"));
-            Assert.True(later.Wait(TimeSpan.FromSeconds(10)), "refer query blocked");
+            Assert.ThrowsAny<Exception>(() => new NoTableRefers().QueryDataWithIDAndSource("1", "2"));
+            Assert.True(TestDb.LockFree(), "refer query kept the lock");
         }
 
         [Fact]

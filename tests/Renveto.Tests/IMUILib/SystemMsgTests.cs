@@ -6,8 +6,7 @@ using Renveto.IMUILib.SystemMsg.DB;
 using Renveto.IMUILib.SystemMsg.Events;
 using Renveto.IMUILib.SystemMsg.Models;
 using Renveto.IMUILib.SystemMsgr;
-using Renveto.ZPVIP.DB;
-using SqlSugar;
+using Renveto.Tests.DB;
 using Xunit;
 
 namespace Renveto.Tests.IMUILib
@@ -53,19 +52,8 @@ namespace Renveto.Tests.IMUILib
         {
             public NoTableProxy()
             {
-                db = new SqlSugarClient(new ConnectionConfig
-                {
-                    ConnectionString = "Data Source = " + Path.Combine(Directory.CreateTempSubdirectory().FullName, "empty.db"),
-                    DbType = DbType.Sqlite, IsAutoCloseConnection = true, InitKeyType = InitKeyType.Attribute
-                });
+                db = TestDb.ClientOn(Path.Combine(Directory.CreateTempSubdirectory().FullName, "empty.db"));
             }
-        }
-
-        private static bool DbFree()
-        {
-            bool free = DBUtils.SemaphoreInstance.WaitOne(TimeSpan.FromSeconds(5));
-            if (free) DBUtils.SemaphoreInstance.Release();
-            return free;
         }
 
         [Fact]
@@ -75,11 +63,11 @@ namespace Renveto.Tests.IMUILib
             var proxy = new NoTableProxy();
 
             Assert.Null(proxy.QueryablePage(1, 10, false));
-            Assert.True(DbFree());
+            Assert.True(TestDb.LockFree());
             Assert.Equal(0, proxy.UnreadMessageCount());
-            Assert.True(DbFree());
+            Assert.True(TestDb.LockFree());
             Assert.Null(proxy.GetLastUnReadMessage());
-            Assert.True(DbFree());
+            Assert.True(TestDb.LockFree());
         }
     }
 }

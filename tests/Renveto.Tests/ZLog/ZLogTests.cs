@@ -7,6 +7,7 @@ using Renveto.DataServices.Core.Interfaces;
 using Renveto.DataServices.Core.Workers;
 using Renveto.ZPVIP;
 using Renveto.ZPVIP.Commons.ZLog;
+using Renveto.Tests.DB;
 using Renveto.ZPVIP.DB;
 using Renveto.ZPVIP.Protocol.Router;
 using Renveto.ZPVIP.Protocol.ZLog;
@@ -271,26 +272,19 @@ namespace Renveto.Tests.ZLog
             File.WriteAllText(file, "this is not a database, just some text that fills the header page");
 
             Assert.ThrowsAny<Exception>(() => new CorruptLogDB(file).GetDateFiles(0));
-            Assert.True(DBUtils.SemaphoreInstance.WaitOne(TimeSpan.FromSeconds(10)));
-            DBUtils.SemaphoreInstance.Release();
+            Assert.True(TestDb.LockFree());
             Assert.ThrowsAny<Exception>(() => new CorruptTraceDB(file).ResetAllTraceDBModels());
-            Assert.True(DBUtils.SemaphoreInstance.WaitOne(TimeSpan.FromSeconds(10)));
-            DBUtils.SemaphoreInstance.Release();
-        }
-
-        private static SqlSugar.SqlSugarClient ClientOn(string file)
-        {
-            return new SqlSugar.SqlSugarClient(new SqlSugar.ConnectionConfig { ConnectionString = "Data Source = " + file, DbType = SqlSugar.DbType.Sqlite, IsAutoCloseConnection = true, InitKeyType = SqlSugar.InitKeyType.Attribute });
+            Assert.True(TestDb.LockFree());
         }
 
         private class CorruptLogDB : LogDBProxy<LogDBModel>
         {
-            public CorruptLogDB(string file) { db = ClientOn(file); }
+            public CorruptLogDB(string file) { db = TestDb.ClientOn(file); }
         }
 
         private class CorruptTraceDB : DBTraceProxy<ZPTraceDBModel>
         {
-            public CorruptTraceDB(string file) { db = ClientOn(file); }
+            public CorruptTraceDB(string file) { db = TestDb.ClientOn(file); }
         }
     }
 }
