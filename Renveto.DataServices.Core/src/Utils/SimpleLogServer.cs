@@ -62,7 +62,7 @@ namespace Renveto.DataServices.Core.Utils
         private readonly ConcurrentQueue<string> _cache = new ConcurrentQueue<string>();
         private Socket _server;
         private IPEndPoint _curIpPoint;
-        private int _numberPtr;
+        private int _runningFlag;
 
         /// <summary>
         /// The loop runs at most once: messages are ignored while stopped.
@@ -175,13 +175,13 @@ namespace Renveto.DataServices.Core.Utils
 
         private void SetRunnerFlag(bool run)
         {
-            Interlocked.Exchange(ref _numberPtr, run ? 1 : 0);
+            Interlocked.Exchange(ref _runningFlag, run ? 1 : 0);
         }
 
         private bool IsRunning()
         {
             // CompareExchange with equal values reads the flag atomically.
-            return Interlocked.CompareExchange(ref _numberPtr, 0, 0) == 1;
+            return Interlocked.CompareExchange(ref _runningFlag, 0, 0) == 1;
         }
     }
 
@@ -254,7 +254,7 @@ namespace Renveto.DataServices.Core.Utils
             }
         }
 
-        public void Offer(Socket t)
+        public void Offer(Socket client)
         {
             lock (_lock)
             {
@@ -264,7 +264,7 @@ namespace Renveto.DataServices.Core.Utils
                     _removeCallback(First.Value);
                     RemoveFirst();
                 }
-                AddLast(t);
+                AddLast(client);
             }
         }
 
@@ -272,15 +272,15 @@ namespace Renveto.DataServices.Core.Utils
         {
             lock (_lock)
             {
-                Socket t = null;
+                Socket client = null;
                 if (Count > 0)
                 {
-                    t = First.Value;
+                    client = First.Value;
                     _removeCallback(First.Value);
                     RemoveFirst();
                 }
 
-                return t;
+                return client;
             }
         }
 
