@@ -98,8 +98,7 @@ namespace Renveto.DataServices.Core.Utils
             }
 
             Stop();
-            const ProtocolType tcp = ProtocolType.Tcp;
-            _server = new Socket(AddressFamily.InterNetwork, SocketType.Stream, tcp);
+            _server = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             _curIpPoint = ipPoint;
             _server.Bind(ipPoint);
             // CacheSize also serves as the listen backlog.

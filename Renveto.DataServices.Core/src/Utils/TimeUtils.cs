@@ -18,8 +18,7 @@ namespace Renveto.DataServices.Core.Utils
 
 		public static DateTime From(long curMillis)
 		{
-			var time = Jan1st1970;
-			time = time.Add(new TimeSpan(curMillis * TimeSpan.TicksPerMillisecond));
+			var time = Jan1st1970.Add(new TimeSpan(curMillis * TimeSpan.TicksPerMillisecond));
 			// Returns local time, so From(CurrentTimeMillis()) gives local time, not UTC.
 			return time.ToLocalTime();
 		}
