@@ -68,8 +68,7 @@ namespace Renveto.ZPVIP.DB
             SemaphoreWaitOne();
             try
             {
-                int rows = db.Saveable<T>(item).ExecuteCommand();
-                return rows;
+                return db.Saveable<T>(item).ExecuteCommand();
             }
             finally
             {
@@ -82,8 +81,7 @@ namespace Renveto.ZPVIP.DB
             SemaphoreWaitOne();
             try
             {
-                int rows = db.Saveable<T>(items).ExecuteCommand();
-                return rows;
+                return db.Saveable<T>(items).ExecuteCommand();
             }
             finally
             {
@@ -96,8 +94,7 @@ namespace Renveto.ZPVIP.DB
             SemaphoreWaitOne();
             try
             {
-                int rows = db.Saveable<T>(item).ExecuteCommand();
-                return rows;
+                return db.Saveable<T>(item).ExecuteCommand();
             }
             finally
             {
@@ -123,8 +120,7 @@ namespace Renveto.ZPVIP.DB
                     SemaphoreWaitOne();
                     try
                     {
-                        var singleItem = db.Queryable<T>().InSingle(prim);
-                        return singleItem;
+                        return db.Queryable<T>().InSingle(prim);
                     }
                     finally
                     {
@@ -140,8 +136,7 @@ namespace Renveto.ZPVIP.DB
             SemaphoreWaitOne();
             try
             {
-                var items = db.Queryable<T>().ToList();
-                return items;
+                return db.Queryable<T>().ToList();
             }
             finally
             {
