@@ -93,19 +93,19 @@ namespace Renveto.ZPVIP.DB
         public static bool InitPrivateDB(string uid,string dbName)
         {
             InitSemaphore();
-            string strPublicDBFolder = Path.Combine(DBFolder, uid);
-            if (!Directory.Exists(strPublicDBFolder))
+            string strPrivateDBFolder = Path.Combine(DBFolder, uid);
+            if (!Directory.Exists(strPrivateDBFolder))
             {
-                Directory.CreateDirectory(strPublicDBFolder);
+                Directory.CreateDirectory(strPrivateDBFolder);
             }
-            string strPublicDBPath = Path.Combine(strPublicDBFolder, dbName + ".db");
+            string strPrivateDBPath = Path.Combine(strPrivateDBFolder, dbName + ".db");
             lock (initLock)
             {
-                if (!File.Exists(strPublicDBPath))
+                if (!File.Exists(strPrivateDBPath))
                 {
                     try
                     {
-                        SQLiteConnection.CreateFile(strPublicDBPath);
+                        SQLiteConnection.CreateFile(strPrivateDBPath);
 
                     }
                     catch (Exception exep)
@@ -115,7 +115,7 @@ namespace Renveto.ZPVIP.DB
                     }
                 }
             }
-            DBPath = strPublicDBPath;
+            DBPath = strPrivateDBPath;
             return true;
         }
     }
