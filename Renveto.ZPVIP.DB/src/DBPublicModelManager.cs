@@ -57,11 +57,11 @@ namespace Renveto.ZPVIP.DB
         /// </summary>
         public void SetStringValueForKey(String value, String key)
         {
-            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
-            obj.Key = key;
-            obj.Value = value;
-            obj.Type = (int)TYPE.STRING;
-            PublicBaseProxy.InsertItem(obj);
+            DBPublicBaseTypeModel model = new DBPublicBaseTypeModel();
+            model.Key = key;
+            model.Value = value;
+            model.Type = (int)TYPE.STRING;
+            PublicBaseProxy.InsertItem(model);
         }
 
         /// <summary>
@@ -69,37 +69,37 @@ namespace Renveto.ZPVIP.DB
         /// </summary>
         public String StringValuelForKey(String key)
         {
-            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
-            obj.Key = key;
-            obj = PublicBaseProxy.QueryableItem(obj);
-            if (obj != null)
+            DBPublicBaseTypeModel model = new DBPublicBaseTypeModel();
+            model.Key = key;
+            model = PublicBaseProxy.QueryableItem(model);
+            if (model != null)
             {
-                return obj.Value;
+                return model.Value;
             }
             return null;
         }
 
         public void SetIntValueForKey(int value, String key)
         {
-            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
-            obj.Key = key;
-            obj.Value = value.ToString();
+            DBPublicBaseTypeModel model = new DBPublicBaseTypeModel();
+            model.Key = key;
+            model.Value = value.ToString();
             // The stored type tag is STRING here as well; readers ignore it and parse the text.
-            obj.Type = (int)TYPE.STRING;
-            PublicBaseProxy.InsertItem(obj);
+            model.Type = (int)TYPE.STRING;
+            PublicBaseProxy.InsertItem(model);
         }
 
         public int IntValueForKey(String key)
         {
-            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
-            obj.Key = key;
-            obj = PublicBaseProxy.QueryableItem(obj);
+            DBPublicBaseTypeModel model = new DBPublicBaseTypeModel();
+            model.Key = key;
+            model = PublicBaseProxy.QueryableItem(model);
             // A missing key gives -1, but unparsable text gives 0, because TryParse sets result to
             // 0 on failure.
             int result = -1;
-            if (obj != null)
+            if (model != null)
             {
-                Int32.TryParse(obj.Value, out result);
+                Int32.TryParse(model.Value, out result);
                 return result;
             }
             return result;
@@ -107,24 +107,24 @@ namespace Renveto.ZPVIP.DB
 
         public void SetBoolValueForKey(bool value, String key)
         {
-            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
-            obj.Key = key;
+            DBPublicBaseTypeModel model = new DBPublicBaseTypeModel();
+            model.Key = key;
             // bool.ToString gives "True" or "False", which bool.TryParse reads back.
-            obj.Value = value.ToString();
-            obj.Type = (int)TYPE.STRING;
-            PublicBaseProxy.InsertItem(obj);
+            model.Value = value.ToString();
+            model.Type = (int)TYPE.STRING;
+            PublicBaseProxy.InsertItem(model);
         }
 
         public bool BoolValueForKey(String key)
         {
-            DBPublicBaseTypeModel obj = new DBPublicBaseTypeModel();
-            obj.Key = key;
-            obj = PublicBaseProxy.QueryableItem(obj);
+            DBPublicBaseTypeModel model = new DBPublicBaseTypeModel();
+            model.Key = key;
+            model = PublicBaseProxy.QueryableItem(model);
             // A missing key or unparsable text both give false.
             bool result = false;
-            if (obj != null)
+            if (model != null)
             {
-                bool.TryParse(obj.Value, out result);
+                bool.TryParse(model.Value, out result);
                 return result;
             }
             return result;
