@@ -335,7 +335,7 @@ namespace ZENLELIA.Windows.ServerApi
             }
             if (v != null && v.Data is DATA)
             {
-                return new Response<DATA>(v.Code, v.Msg, (DATA)(object)v.Data);
+                return new Response<DATA>(v.Code, v.Msg, (DATA)v.Data);
             }
             else
             {
