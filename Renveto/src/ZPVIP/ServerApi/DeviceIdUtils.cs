@@ -36,15 +36,15 @@ namespace Renveto.ZPVIP.ServerApi
 
                 if (string.IsNullOrEmpty(_deviceId))
                 {
-                    var first = MD5Utils.GetMD5("zpvip").Substring(0, 5);
-                    _deviceId = first + Guid.NewGuid().ToString("N");
+                    var prefix = MD5Utils.GetMD5("zpvip").Substring(0, 5);
+                    _deviceId = prefix + Guid.NewGuid().ToString("N");
                     File.WriteAllText(deviceIdPath, _deviceId);
                 }
                 //兼容旧路径
-                var deviceIdPath2 = FolderHelper.AppDataLocal + "/Renveto/ZENLELIA/device.txt";
-                if(!File.Exists(deviceIdPath2))
+                var oldDeviceIdPath = FolderHelper.AppDataLocal + "/Renveto/ZENLELIA/device.txt";
+                if(!File.Exists(oldDeviceIdPath))
                 {
-                    File.Copy(deviceIdPath, deviceIdPath2, true);
+                    File.Copy(deviceIdPath, oldDeviceIdPath, true);
                 }
                 return _deviceId;
             }

@@ -37,13 +37,13 @@ namespace Renveto.ZPVIP.ServerApi
             request.AddParameter("session", session);
             request.AddParameter("offset", offset);
 
-            byte[] array = new byte[2 * 1024 * 1024];
+            byte[] slice = new byte[2 * 1024 * 1024];
             using (var stream = System.IO.File.OpenRead(filePath))
             {
                 stream.Seek(offset, System.IO.SeekOrigin.Begin);
-                Array.Resize(ref array, stream.ReadAtLeast(array, array.Length, false));
+                Array.Resize(ref slice, stream.ReadAtLeast(slice, slice.Length, false));
             }
-            request.AddFileBytes("filecontent", array, fileName, "binary");
+            request.AddFileBytes("filecontent", slice, fileName, "binary");
 
             return request;
         }

@@ -50,8 +50,8 @@ namespace ZENLELIA.Windows.ServerApi
             var cmdTO = JsonUtils.ToObject<ZenleliaTO>(content);
             if (cmdTO != null)
             {
-                var t = JsonUtils.ToObject<T>(typeof(T), cmdTO.result);
-                return new Response<T>(cmdTO.resultcode, cmdTO.resultmsg, t);
+                var data = JsonUtils.ToObject<T>(typeof(T), cmdTO.result);
+                return new Response<T>(cmdTO.resultcode, cmdTO.resultmsg, data);
             }
             return null;
         }
