@@ -14,11 +14,11 @@ namespace Renveto.ZPVIP.Commons.Passport.Entiry
         {
             // The PPU holds "UID=...&..."; "x&UID=42&y" yields "42". It throws if "UID=" or a
             // following "&" is missing.
-            UID = parseUidAndUName(ppu);
+            UID = parseUid(ppu);
             PPU = ppu;
         }
 
-        private string parseUidAndUName(string ppu)
+        private string parseUid(string ppu)
         {
             // A null or empty PPU gives DEF_UID and no parsing.
             if (string.IsNullOrEmpty(ppu))
