@@ -6,7 +6,6 @@ using Renveto.ZPVIP.Utils;
 using CefSharp.Wpf;
 using Renveto.ZPVIP.Protocol.Router;
 using Renveto.ZPVIP.Protocol.ZLog;
-using Renveto.ZPVIP.Utils;
 using Renveto.ZPVIP.Web;
 using Renveto.ZPVIP.Web.Cookie;
 using System;
