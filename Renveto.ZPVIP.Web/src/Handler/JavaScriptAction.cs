@@ -1,7 +1,7 @@
 using System;
 using CefSharp;
 using CefSharp.Wpf;
-using Convert = Renveto.ZPVIP.Utils.UrlUtils;
+using Renveto.ZPVIP.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -39,7 +39,7 @@ namespace Renveto.ZPVIP.Web.Handler
 
             if (browserRef.TryGetTarget(out ChromiumWebBrowser browser))
             {
-                var data = result == null ? "" : Convert.UrlEncode(JsonConvert.SerializeObject(result));
+                var data = result == null ? "" : UrlUtils.UrlEncode(JsonConvert.SerializeObject(result));
                 var code = "(window.onAppCallback(" + JsonConvert.SerializeObject(callbackId) + ",\"" + data + "\"))();";
 
                 Console.WriteLine("JavaScriptAction.OnCallback code = " + code);

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Input;
 using CefSharp.Wpf;
 using Renveto.ZPVIP.Protocol;
-using Convert = Renveto.ZPVIP.Utils.UrlUtils;
+using Renveto.ZPVIP.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
@@ -42,7 +42,7 @@ namespace Renveto.ZPVIP.Web.Handler
         {
             try
             {
-                args = Convert.UrlDecode(args);
+                args = UrlUtils.UrlDecode(args);
                 return String.IsNullOrEmpty(args) ? null : JObject.Parse(args);
             }
             catch (Exception)

@@ -5,7 +5,6 @@ using CefSharp.Handler;
 using CefSharp.Wpf;
 using Renveto.ZPVIP.Utils;
 using Renveto.ZPVIP.Web.Handler;
-using Convert = Renveto.ZPVIP.Utils.UrlUtils;
 using Utils = Renveto.ZPVIP.Utils.Utils;
 using Newtonsoft.Json.Linq;
 
@@ -65,7 +64,7 @@ namespace Renveto.ZPVIP.Web.Handler
             if (command.StartsWith("/"))
                 command = command.Substring(1);
 
-            var query = Convert.ParseQuery(uri.Query);
+            var query = UrlUtils.ParseQuery(uri.Query);
             var args = query["data"];
 
             InvokeCmd(uri, command, args);
