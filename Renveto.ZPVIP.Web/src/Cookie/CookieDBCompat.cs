@@ -30,21 +30,21 @@ namespace Renveto.ZPVIP.Web.Cookie
             if (dict == null)
                 return;
 
-            ICookieManager iCookieManager = Cef.GetGlobalCookieManager();
+            ICookieManager cookieManager = Cef.GetGlobalCookieManager();
             foreach (var kvp in dict)
             {
-                var coo = kvp.Value;
-                foreach (var c in coo)
+                var cookies = kvp.Value;
+                foreach (var cookie in cookies)
                 {
                     // A host-only cookie's domain is the host itself, with no leading dot.
-                    string domain = c.Domain.StartsWith(".") ? "https://www" + c.Domain : "https://" + c.Domain;
-                    iCookieManager.SetCookie(domain, c, null);
+                    string domain = cookie.Domain.StartsWith(".") ? "https://www" + cookie.Domain : "https://" + cookie.Domain;
+                    cookieManager.SetCookie(domain, cookie, null);
                 }
             }
 
             // Flushes once after all cookies are set, so the restored cookies reach the persistent
             // store.
-            iCookieManager.FlushStore(null);
+            cookieManager.FlushStore(null);
         }
 
 
@@ -76,8 +76,8 @@ namespace Renveto.ZPVIP.Web.Cookie
 
         public static void Delete(string url, string name, Action action)
         {
-            bool b = Cef.GetGlobalCookieManager().DeleteCookies(url, name, new DeleteCookiesCallback(url, action));
-            Console.WriteLine("DeleteCookies: " + b);
+            bool deleted = Cef.GetGlobalCookieManager().DeleteCookies(url, name, new DeleteCookiesCallback(url, action));
+            Console.WriteLine("DeleteCookies: " + deleted);
         }
 
         public static void Visit(string url, Action<Dictionary<string, List<CefSharp.Cookie>>, Dictionary<string, Dictionary<string, CefSharp.Cookie>>> action)
@@ -135,12 +135,12 @@ namespace Renveto.ZPVIP.Web.Cookie
                 var simpleDict = kvp.Value;
                 if (simpleDict.ContainsKey(name))
                 {
-                    var val = simpleDict[name];
-                    val.Value = "";
+                    var cookie = simpleDict[name];
+                    cookie.Value = "";
                     // Clearing Expires makes it a session cookie, which the visitor keeps out of
                     // the saved list.
-                    val.Expires = null;
-                    Cef.GetGlobalCookieManager().SetCookie(url, val, null);
+                    cookie.Expires = null;
+                    Cef.GetGlobalCookieManager().SetCookie(url, cookie, null);
                 }
             }
 
