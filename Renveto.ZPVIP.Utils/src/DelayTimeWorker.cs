@@ -46,9 +46,9 @@ namespace Renveto.ZPVIP.Utils
 
         private static void Timer_Elapsed(object state)
         {
-            if (((WeakReference<DelayTimeWorker>)state).TryGetTarget(out DelayTimeWorker delay))
+            if (((WeakReference<DelayTimeWorker>)state).TryGetTarget(out DelayTimeWorker worker))
             {
-                delay?.OnTimerCall();
+                worker?.OnTimerCall();
             }
         }
 

@@ -86,13 +86,12 @@ namespace Renveto.ZPVIP.Utils
             {
                 // One atomic swap, so of two overlapping ticks only one sees the change.
                 var oldValue = Interlocked.Exchange(ref _netStatusCode, newValue);
-                var value = newValue;
-                if (oldValue == value)
+                if (oldValue == newValue)
                 {
                     return;
                 }
 
-                NetStatusChangedEvents?.Invoke(value);
+                NetStatusChangedEvents?.Invoke(newValue);
                 NetAvailableChangedEvents?.Invoke(IsNetAvailable);
             }
             catch (Exception e)
