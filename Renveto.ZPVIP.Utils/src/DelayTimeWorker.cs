@@ -115,7 +115,7 @@ namespace Renveto.ZPVIP.Utils
         }
 
         // 重置计时开始时间
-        public void RestBegin()
+        public void ResetBegin()
         {
             BeginTime = DateUtil.CurrentTimeMillis();
         }

@@ -13,7 +13,7 @@ namespace Renveto.ZPVIP.Utils
         /// <summary>
         /// A path for name in folder that no file holds yet: "a.txt", then "a(1).txt", ...
         /// </summary>
-        public static string GetFileSavaPath(string folder, string name)
+        public static string GetFileSavePath(string folder, string name)
         {
             Directory.CreateDirectory(folder);
             var path = Path.Combine(folder, name);

@@ -18,7 +18,7 @@ namespace Renveto.ZPVIP.Web.Handler
             {
                 using (callback)
                 {
-                    var saveDownloadPath = FolderHelper.GetFileSavaPath(FolderHelper.Downloads, downloadItem.SuggestedFileName);
+                    var saveDownloadPath = FolderHelper.GetFileSavePath(FolderHelper.Downloads, downloadItem.SuggestedFileName);
                     callback.Continue(saveDownloadPath, true);
                 }
             }
