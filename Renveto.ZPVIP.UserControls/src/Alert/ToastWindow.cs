@@ -16,23 +16,23 @@ namespace Renveto.ZPVIP.UserControls.Alert
 		/// 倒计时关闭
 		/// </summary>
 		/// <param name="msg">提示信息</param>
-		/// <param name="millisseconds">倒计时，单位毫秒</param>
-		public static void Show(String msg, int millisseconds)
+		/// <param name="milliseconds">倒计时，单位毫秒</param>
+		public static void Show(String msg, int milliseconds)
 		{
 			if (String.IsNullOrEmpty(msg))
 			{
 				return;
 			}
 			// Zero or negative durations fall back to the 3000 ms default.
-			if (millisseconds <= 0)
+			if (milliseconds <= 0)
 			{
-				millisseconds = 3000;
+				milliseconds = 3000;
 			}
 			// The window must be built on the UI thread, so this overload is callable from any
 			// thread.
 			Utils.Utils.InvokeOnUIThread(() =>
 			{
-				var window = new ToastWindow(msg, millisseconds);
+				var window = new ToastWindow(msg, milliseconds);
 				window.Show();
 			});
 		}
@@ -77,8 +77,8 @@ namespace Renveto.ZPVIP.UserControls.Alert
 		/// 构造函数
 		/// </summary>
 		/// <param name="msg">提示信息</param>
-		/// <param name="millisseconds">倒计时,毫秒为单位</param>
-		private ToastWindow(String msg, int millisseconds)
+		/// <param name="milliseconds">倒计时,毫秒为单位</param>
+		private ToastWindow(String msg, int milliseconds)
 		{
 			this.InitializeComponent();
 
@@ -90,7 +90,7 @@ namespace Renveto.ZPVIP.UserControls.Alert
 			{
 				txtMessage.Text = msg;
 
-				timer = new System.Timers.Timer(millisseconds);
+				timer = new System.Timers.Timer(milliseconds);
 				timer.Elapsed += timer_Elapsed;
 				timer.Start();
 			}

@@ -12,11 +12,11 @@ namespace Renveto.ZPVIP.UserControls.Windows
     /// <summary>
     /// Gives a borderless window edge resizing and rounded corners. Rectangles in the "ResizeGrid"
     /// template part start a native resize chosen by their Name, and "ContentPresenterGrid" is
-    /// clipped to a rounded rectangle of radius WINDDOW_RADIUS.
+    /// clipped to a rounded rectangle of radius WINDOW_RADIUS.
     /// </summary>
     public class WindowResizeHandler
     {
-        public const int WINDDOW_RADIUS = 6;
+        public const int WINDOW_RADIUS = 6;
         readonly Window _window;
         Grid contentPresenterGrid;
         HwndSource _hwndSource;
@@ -59,13 +59,13 @@ namespace Renveto.ZPVIP.UserControls.Windows
         {
             // FindResource throws when the key is missing. The null check only covers a resource
             // of another type.
-            var tp = _window.FindResource("MetroWindowControlTemplate") as ControlTemplate;
-            if (tp != null)
+            var template = _window.FindResource("MetroWindowControlTemplate") as ControlTemplate;
+            if (template != null)
             {
                 // Template parts are looked up with this window as templated parent, so they are
                 // found only once the template is applied, which is true by Loaded.
-                var grid = tp.FindName("ResizeGrid", _window) as Grid;
-                contentPresenterGrid = tp.FindName("ContentPresenterGrid", _window) as Grid;
+                var grid = template.FindName("ResizeGrid", _window) as Grid;
+                contentPresenterGrid = template.FindName("ContentPresenterGrid", _window) as Grid;
                 if (grid != null)
                 {
                     // Only Rectangle children get handlers. Other elements in the grid never
@@ -83,8 +83,8 @@ namespace Renveto.ZPVIP.UserControls.Windows
 
                 if (contentPresenterGrid != null)
                 {
-                    rectangleGeometry.RadiusX = WINDDOW_RADIUS;
-                    rectangleGeometry.RadiusY = WINDDOW_RADIUS;
+                    rectangleGeometry.RadiusX = WINDOW_RADIUS;
+                    rectangleGeometry.RadiusY = WINDOW_RADIUS;
                     // One geometry instance serves as the clip. Later handlers only replace its
                     // Rect, which reshapes the existing clip without reassigning it.
                     Rect rect = new Rect(0, 0, contentPresenterGrid.ActualWidth, contentPresenterGrid.ActualHeight);
