@@ -89,8 +89,7 @@ namespace Renveto.ZPVIP.Picture.picture
         private void btnSetImageLast_Click(object sender, RoutedEventArgs e)
         {
             // Any step back leaves a picture ahead, so the Next button goes back to full opacity.
-            var imageButtonStyle = (Style)Resources["DefaultImageButtonStyleNext"];
-            btnSetImageNext.Style = imageButtonStyle;
+            btnSetImageNext.Style = (Style)Resources["DefaultImageButtonStyleNext"];
             // Decrement first and undo it below if it runs past the start, so mIndex stays between
             // 0 and the last position.
             mIndex--;
@@ -104,18 +103,16 @@ namespace Renveto.ZPVIP.Picture.picture
                 // Restores the index, so repeated clicks at the first picture only show the notice
                 // again and dim the button.
                 mIndex++;
-                var imageButtonStyle2 = (Style)Resources["ImageButtonStyleLast"];
                 // The dimmed style only lowers opacity, so the button stays clickable.
-                btnSetImageLast.Style = imageButtonStyle2;
+                btnSetImageLast.Style = (Style)Resources["ImageButtonStyleLast"];
             }
         }
 
         private void btnSetImageNext_Click(object sender, RoutedEventArgs e)
         {
-            var imageButtonStyle = (Style)Resources["DefaultImageButtonStyleLast"];
-            btnSetImageLast.Style = imageButtonStyle;
+            btnSetImageLast.Style = (Style)Resources["DefaultImageButtonStyleLast"];
             mIndex++;
-            if (mIndex < mUrls.ToArray().Length)
+            if (mIndex < mUrls.Count)
             {
                 ZpImageLoad.Instance().LoadImageFromSource(mUrls[mIndex],imageViews);
             }
@@ -125,8 +122,7 @@ namespace Renveto.ZPVIP.Picture.picture
                 // With 3 pictures at index 2, the increment gives 3, which fails 3 < 3, so the
                 // index returns to 2.
                 mIndex--;
-                var imageButtonStyle2 = (Style)Resources["ImageButtonStyleNext"];
-                btnSetImageNext.Style = imageButtonStyle2;
+                btnSetImageNext.Style = (Style)Resources["ImageButtonStyleNext"];
             }
         }
 
