@@ -46,9 +46,9 @@ namespace Renveto.ZPVIP.Utils
 
         private static void Timer_Elapsed(object state)
         {
-            if (((WeakReference<DelayTimeWorker>)state).TryGetTarget(out DelayTimeWorker delay))
+            if (((WeakReference<DelayTimeWorker>)state).TryGetTarget(out DelayTimeWorker worker))
             {
-                delay?.OnTimerCall();
+                worker?.OnTimerCall();
             }
         }
 
@@ -115,7 +115,7 @@ namespace Renveto.ZPVIP.Utils
         }
 
         // 重置计时开始时间
-        public void RestBegin()
+        public void ResetBegin()
         {
             BeginTime = DateUtil.CurrentTimeMillis();
         }
