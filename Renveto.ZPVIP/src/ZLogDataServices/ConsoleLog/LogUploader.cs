@@ -30,10 +30,10 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             // carry the same identity as the bundle.
             var uid = ZLogUtils.GetUIDOrLastUID();
             var userId = "1";
-            var bucket = "zlogzpvip";
+            var bucket = ZLogGlobal.WosBucketName;
             var filename = desc.FileName;
             var appId = "YOUR_APP_ID";
-            var expire = 300;
+            var expire = ZLogGlobal.WosTokenExpire;
 
             // The host chosen here is kept in a field and reused by every later slice and finish
             // request.
@@ -225,7 +225,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             var clientDate = DateTime.Now.ToString("yyyyMMdd");
             RestTask<WosFileMsgData> task1 = new WosFileMsgTask("https://" + ZLogGlobal.TraceReleaseUploadHost + "/zenlelia/logger/api/common", "pcclient.generallog", uid, userId);
             task1.Param("uid", uid)
-                .Param("os", "3")
+                .Param("os", ZLogGlobal.WosFileMsgOs)
                 .Param("osv", Utils.Utils.GetOSVersion())
                 .Param("rom", "")
                 .Param("appversion", Utils.Utils.GetAppVersion())

@@ -26,11 +26,11 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             DBTraceProxy<ZPTraceDBModel> dbProxy = new DBTraceProxy<ZPTraceDBModel>();
             var logList = dbProxy.GetTraceDBModels(0);//获取未上传的日志
             string debugDomain = ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
-            if (logList.Count >= 20 || FileUploadCheckTimes >= 20 || desc.IsTraceUploadAll)
+            if (logList.Count >= ZLogGlobal.TraceMinCount || FileUploadCheckTimes >= ZLogGlobal.TraceMaxTimes || desc.IsTraceUploadAll)
             {
                 // At most 50 rows per call; with 120 pending, 50 go now and the other 70 wait for
                 // later calls.
-                int uploadCount = logList.Count > 50 ? 50 : logList.Count;
+                int uploadCount = logList.Count > ZLogGlobal.TraceMaxCount ? ZLogGlobal.TraceMaxCount : logList.Count;
                 if (uploadCount <= 0)
                 {
                     // Resets the counter even when nothing is pending, so the next forced pass
@@ -61,7 +61,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
                     dbProxy.UpdateItem(item);
                 }
                 string targetUid = UserManager.Passport.UID;
-                string index = "1";
+                string index = ZLogGlobal.Index;
                 var task = new TraceRestTask("https://" + debugDomain + "/zenlelia/logger/api/post_log/common", "pc_clientlog.uploadstr", targetUid, index)
                     .Param("index", index)
                     .Param("logStr", logStr)

@@ -34,7 +34,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             if (FileUploadTimer == null)
             {
                 Log.Debug("ZPTrace: FileUploadTimer.Start");
-                FileUploadTimer = new Timer(20000);
+                FileUploadTimer = new Timer(ZLogGlobal.TraceTimerInterval);
                 FileUploadTimer.AutoReset = true;
                 FileUploadTimer.Elapsed += new ElapsedEventHandler(FileUploadTimer_Elapsed);
                 FileUploadTimer.Start();
@@ -69,7 +69,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
                 ImmediateUploadList.Add(msg);
                 if (ImmediateUploadTimer == null)
                 {
-                    ImmediateUploadTimer = new Timer(5000);
+                    ImmediateUploadTimer = new Timer(ZLogGlobal.TraceImmediateTimerInterval);
                     ImmediateUploadTimer.AutoReset = true;
                     ImmediateUploadTimer.Elapsed += new ElapsedEventHandler(ImmediateUploadTimer_Elapsed);
                     ImmediateUploadTimer.Start();
@@ -87,9 +87,9 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             ArrayList tempList = new ArrayList();
             lock (ImmediateUploadLock)
             {
-                if (ImmediateUploadList.Count > 10)
+                if (ImmediateUploadList.Count > ZLogGlobal.TraceImmediateMaxCount)
                 {
-                    tempList.AddRange(ImmediateUploadList.GetRange(0, 10));
+                    tempList.AddRange(ImmediateUploadList.GetRange(0, ZLogGlobal.TraceImmediateMaxCount));
                 }
                 else
                 {
@@ -124,7 +124,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             logStr = Renveto.ZPVIP.Utils.Encryption.AesEncrypt(logStr, ZLogGlobal.TraceAesKey);
             string debugDomain = Commons.ZLog.ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
             string targetUID = Commons.Passport.UserManager.Passport.UID;
-            string index = "1";
+            string index = ZLogGlobal.Index;
             var task = new ServerApi.TraceRestTask("https://" + debugDomain + "/zenlelia/logger/api/post_log/common", "pc_clientlog.uploadstr", targetUID, index)
                 .Param("index", index)
                 .Param("logStr", logStr)
