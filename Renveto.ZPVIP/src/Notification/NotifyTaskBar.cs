@@ -74,13 +74,13 @@ namespace Renveto.ZPVIP.Notification
             notifyIcon.MouseUp += NotifyIconMouseUp;
         }
 
-        private static void NotifyIconClick(object sender, EventArgs eventA)
+        private static void NotifyIconClick(object sender, EventArgs eventArgs)
         {
             try
             {
                 // Click delivers plain EventArgs typed as MouseEventArgs; only left clicks act,
                 // and right clicks open the context menu instead.
-                if (eventA is MouseEventArgs e && e.Button == MouseButtons.Left)
+                if (eventArgs is MouseEventArgs e && e.Button == MouseButtons.Left)
                 {
                     ZLog.Trace("notify_icon_click", NotifyFlashingManager.IsFlashing ? "1" : "0");
                     ZPNoticationManager.IconClick();
@@ -220,8 +220,8 @@ namespace Renveto.ZPVIP.Notification
             items_open.Click += ItemActivate_Click;
 
             //系统设置
-            ToolStripMenuItem items_settting = new ToolStripMenuItem("系统设置");
-            items_settting.Click += ItemSetting_Click;
+            ToolStripMenuItem items_setting = new ToolStripMenuItem("系统设置");
+            items_setting.Click += ItemSetting_Click;
 
             //检查更新
             ToolStripMenuItem items_update = new ToolStripMenuItem("检查更新");
@@ -233,7 +233,7 @@ namespace Renveto.ZPVIP.Notification
 
 
             items.Add(items_open);
-            items.Add(items_settting);
+            items.Add(items_setting);
             items.Add(items_update);
             items.Add(items_exit);
 

@@ -205,14 +205,14 @@ namespace Renveto.ZPVIP.Notification
         {
             //提醒设置 获取开关
             bool msgSound = DBPublicModelManager.GetInstance().BoolValueForKey("is_sound_tip");
-            bool visiorSound = DBPublicModelManager.GetInstance().BoolValueForKey("is_sound_visitor");
+            bool visitorSound = DBPublicModelManager.GetInstance().BoolValueForKey("is_sound_visitor");
 
             //访客数
             if (info?.Type == NotifyType.VISITORS && info is NotifyVisitorsModel model)
             {
                 // Visitor sound uses its own switch and picks the multi-visitor clip when
                 // NotifyNum is above 1, e.g. 3 visitors gives the multi clip.
-                if (visiorSound)
+                if (visitorSound)
                     new SoundPlayer { Stream = model.NotifyNum > 1 ? globle.Resources.NotifyMuitNewVisior : globle.Resources.NotifyNewVisior }.Play();
             }
             else

@@ -19,7 +19,7 @@ namespace Renveto.ZPVIP.Router
         /// </summary>
         private static RouterManager _RouterManager = new RouterManager();
 
-        private DefalutRouterHandler DefalutHandler;
+        private DefalutRouterHandler DefaultHandler;
 
         private Hashtable TopHandlerTable = new Hashtable();
 
@@ -86,9 +86,9 @@ namespace Renveto.ZPVIP.Router
                 }
                 // Top handlers are tried in Hashtable order, which is not the order they were
                 // registered. The first one that returns true ends the search.
-                foreach (TopRouterHander otherHander in TopHandlerTable.Values)
+                foreach (TopRouterHander topHandler in TopHandlerTable.Values)
                 {
-                    if (otherHander.Handler(target, Context))
+                    if (topHandler.Handler(target, Context))
                     {
 						return true;
                     }
@@ -100,10 +100,10 @@ namespace Renveto.ZPVIP.Router
         //注册路由事件
         private void InitHandlers()
         {
-            if (DefalutHandler == null)
+            if (DefaultHandler == null)
             {
-                DefalutHandler = new DefalutRouterHandler();
-                RegisterTopHandler(DefalutHandler);
+                DefaultHandler = new DefalutRouterHandler();
+                RegisterTopHandler(DefaultHandler);
             }
         }
 
@@ -138,7 +138,7 @@ namespace Renveto.ZPVIP.Router
             // entries. What happens with duplicates there is up to DefalutRouterHandler.
             if (!TopHandlerTable.ContainsKey(key))
             {
-                DefalutHandler.RegisterHandler(key,type);
+                DefaultHandler.RegisterHandler(key,type);
             }
         }
 

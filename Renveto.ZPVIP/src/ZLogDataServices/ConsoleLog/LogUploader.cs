@@ -37,8 +37,8 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
 
             // The host chosen here is kept in a field and reused by every later slice and finish
             // request.
-            bool useBackup = ZLogConfig.UseDebugWosHost;
-            host = useBackup ? "wos-debug.example" : "wos.example";
+            bool useDebugHost = ZLogConfig.UseDebugWosHost;
+            host = useDebugHost ? "wos-debug.example" : "wos.example";
 
 
             // The per-step retry counters reset for each attempt, so a restart from retryIfNeeded
@@ -223,8 +223,8 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             // clientDate is the local date in yyyyMMdd, for example 20240105. This is a different
             // format from the yyMMdd used in the daily file names.
             var clientDate = DateTime.Now.ToString("yyyyMMdd");
-            RestTask<WosFileMsgData> task1 = new WosFileMsgTask("https://" + ZLogGlobal.TraceReleaseUploadHost + "/zenlelia/logger/api/common", "pcclient.generallog", uid, userId);
-            task1.Param("uid", uid)
+            RestTask<WosFileMsgData> msgTask = new WosFileMsgTask("https://" + ZLogGlobal.TraceReleaseUploadHost + "/zenlelia/logger/api/common", "pcclient.generallog", uid, userId);
+            msgTask.Param("uid", uid)
                 .Param("os", ZLogGlobal.WosFileMsgOs)
                 .Param("osv", Utils.Utils.GetOSVersion())
                 .Param("rom", "")

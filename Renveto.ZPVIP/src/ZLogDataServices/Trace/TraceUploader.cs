@@ -25,7 +25,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             FileUploadCheckTimes++;
             DBTraceProxy<ZPTraceDBModel> dbProxy = new DBTraceProxy<ZPTraceDBModel>();
             var logList = dbProxy.GetTraceDBModels(0);//获取未上传的日志
-            string debugDomain = ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
+            string uploadHost = ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
             if (logList.Count >= ZLogGlobal.TraceMinCount || FileUploadCheckTimes >= ZLogGlobal.TraceMaxTimes || desc.IsTraceUploadAll)
             {
                 // At most 50 rows per call; with 120 pending, 50 go now and the other 70 wait for
@@ -62,7 +62,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
                 }
                 string targetUid = UserManager.Passport.UID;
                 string index = ZLogGlobal.Index;
-                var task = new TraceRestTask("https://" + debugDomain + "/zenlelia/logger/api/post_log/common", "pc_clientlog.uploadstr", targetUid, index)
+                var task = new TraceRestTask("https://" + uploadHost + "/zenlelia/logger/api/post_log/common", "pc_clientlog.uploadstr", targetUid, index)
                     .Param("index", index)
                     .Param("logStr", logStr)
                     .Param("targetUid", targetUid);

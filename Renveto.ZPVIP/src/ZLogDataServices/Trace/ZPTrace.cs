@@ -122,10 +122,10 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
                 ImmediateUploadList.RemoveRange(0, tempList.Count);
             }
             logStr = Renveto.ZPVIP.Utils.Encryption.AesEncrypt(logStr, ZLogGlobal.TraceAesKey);
-            string debugDomain = Commons.ZLog.ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
+            string uploadHost = Commons.ZLog.ZLogConfig.TraceUseDebugHost ? ZLogGlobal.TraceDebugUploadHost : ZLogGlobal.TraceReleaseUploadHost;
             string targetUID = Commons.Passport.UserManager.Passport.UID;
             string index = ZLogGlobal.Index;
-            var task = new ServerApi.TraceRestTask("https://" + debugDomain + "/zenlelia/logger/api/post_log/common", "pc_clientlog.uploadstr", targetUID, index)
+            var task = new ServerApi.TraceRestTask("https://" + uploadHost + "/zenlelia/logger/api/post_log/common", "pc_clientlog.uploadstr", targetUID, index)
                 .Param("index", index)
                 .Param("logStr", logStr)
                 .Param("targetUid", targetUID);
