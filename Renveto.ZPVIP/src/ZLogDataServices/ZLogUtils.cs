@@ -16,8 +16,7 @@ namespace Renveto.ZPVIP.ZLogDataServices
         {
             // Uses the per-user LocalApplicationData folder, so logs are kept per Windows user and
             // per machine.
-            var dirPath = Path.Combine(FolderHelper.AppDataLocal, "Renveto", "ZENLELIA", "ZLogFile");
-            return dirPath;
+            return Path.Combine(FolderHelper.AppDataLocal, "Renveto", "ZENLELIA", "ZLogFile");
         }
 
         /// <summary>

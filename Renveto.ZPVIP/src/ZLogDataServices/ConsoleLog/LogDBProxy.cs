@@ -14,8 +14,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog {
         public List<LogDBModel> GetDateFiles(string dateString, string uid) {
             SemaphoreWaitOne();
             try {
-                List<LogDBModel> logList = db.Queryable<LogDBModel>().Where(it => it.date == dateString && it.uid == uid).ToList();
-                return logList;
+                return db.Queryable<LogDBModel>().Where(it => it.date == dateString && it.uid == uid).ToList();
             } finally {
                 SemphoreRelease();
             }
@@ -24,8 +23,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog {
         public List<LogDBModel> GetDateFiles(string dateString, string uid, int state) {
             SemaphoreWaitOne();
             try {
-                List<LogDBModel> logList = db.Queryable<LogDBModel>().Where(it => it.date == dateString && it.uid == uid && it.state == state).ToList();
-                return logList;
+                return db.Queryable<LogDBModel>().Where(it => it.date == dateString && it.uid == uid && it.state == state).ToList();
             } finally {
                 SemphoreRelease();
             }
@@ -34,8 +32,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog {
         public List<LogDBModel> GetDateFiles(int state) {
             SemaphoreWaitOne();
             try {
-                List<LogDBModel> logList = db.Queryable<LogDBModel>().Where(it => it.state == state).ToList();
-                return logList;
+                return db.Queryable<LogDBModel>().Where(it => it.state == state).ToList();
             } finally {
                 SemphoreRelease();
             }
@@ -44,8 +41,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog {
         public List<LogDBModel> GetDateFiles(string fileName) {
             SemaphoreWaitOne();
             try {
-                List<LogDBModel> logList = db.Queryable<LogDBModel>().Where(it => it.fileName == fileName).ToList();
-                return logList;
+                return db.Queryable<LogDBModel>().Where(it => it.fileName == fileName).ToList();
             } finally {
                 SemphoreRelease();
             }
@@ -56,8 +52,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog {
             SemaphoreWaitOne();
             try {
                 // Returns rows whose upload has not completed, with state 1 or 2.
-                List<LogDBModel> logList = db.Queryable<LogDBModel>().Where(it=>it.state == 1 || it.state == 2).ToList();
-                return logList;
+                return db.Queryable<LogDBModel>().Where(it=>it.state == 1 || it.state == 2).ToList();
             } finally {
                 SemphoreRelease();
             }
@@ -67,8 +62,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog {
             SemaphoreWaitOne();
             try {
                 // Files for one date still to be sent: state 0 (new) or 2.
-                List<LogDBModel> logList = db.Queryable<LogDBModel>().Where(it => it.date == dateString && (it.state == 0 || it.state == 2)).ToList();
-                return logList;
+                return db.Queryable<LogDBModel>().Where(it => it.date == dateString && (it.state == 0 || it.state == 2)).ToList();
             } finally {
                 SemphoreRelease();
             }

@@ -65,8 +65,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
                         {
                             WosFileMsgUploadSuccess success = ()=> {
                                 RetryTimes = 0;
-                                var uploadResult = (LogUploadResult)result;
-                                uploadResult.OnSucceed(desc);
+                                result.OnSucceed(desc);
                             };
                             WosFileMsgUploadFailed failed = (Exception exception) =>
                             {
@@ -101,8 +100,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
                                     ZLogDebuger.WriteLine("LogUploader", "all success");
                                     WosFileMsgUploadSuccess successFinish = () => {
                                         RetryTimes = 0;
-                                        var uploadFinishResult = (LogUploadResult)result;
-                                        uploadFinishResult.OnSucceed(desc);
+                                        result.OnSucceed(desc);
                                     };
                                     WosFileMsgUploadFailed failedFinish = (Exception exception) =>
                                     {
@@ -272,8 +270,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             else
             {
                 RetryTimes = 0;
-                var uploadResult = (LogUploadResult)result;
-                uploadResult.OnFailure(desc, exception.Message);
+                result.OnFailure(desc, exception.Message);
             }
         }
         private int LargeFileRetryTimes;

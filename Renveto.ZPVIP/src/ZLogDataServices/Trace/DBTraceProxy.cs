@@ -17,8 +17,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.Trace
             {
                 // State 0 marks rows waiting for upload. ResetAllTraceDBModels moves rows in state 1
                 // back to 0.
-                var ret = db.Queryable<ZPTraceDBModel>().Where(it => it.state == state).ToList();
-                return ret;
+                return db.Queryable<ZPTraceDBModel>().Where(it => it.state == state).ToList();
             }
             finally
             {
