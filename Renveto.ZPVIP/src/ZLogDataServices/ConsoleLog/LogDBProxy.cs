@@ -62,7 +62,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog {
             SemaphoreWaitOne();
             try {
                 // Files for one date still to be sent: state 0 (new) or 2.
-                return db.Queryable<LogDBModel>().Where(it => it.date == dateString && (it.state == 0 || it.state == 2)).ToList();
+                return db.Queryable<LogDBModel>().Where(it => it.date == dateString && (it.state == FileStateEnum.EFileUnUploading || it.state == 2)).ToList();
             } finally {
                 SemphoreRelease();
             }
