@@ -30,15 +30,15 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             // carry the same identity as the bundle.
             var uid = ZLogUtils.GetUIDOrLastUID();
             var userId = "1";
-            var bucket = "zlogzpvip";
+            var bucket = ZLogGlobal.WosBucketName;
             var filename = desc.FileName;
             var appId = "YOUR_APP_ID";
-            var expire = 300;
+            var expire = ZLogGlobal.WosTokenExpire;
 
             // The host chosen here is kept in a field and reused by every later slice and finish
             // request.
-            bool useBackup = ZLogConfig.UseDebugWosHost;
-            host = useBackup ? "wos-debug.example" : "wos.example";
+            bool useDebugHost = ZLogConfig.UseDebugWosHost;
+            host = useDebugHost ? "wos-debug.example" : "wos.example";
 
 
             // The per-step retry counters reset for each attempt, so a restart from retryIfNeeded
@@ -65,8 +65,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
                         {
                             WosFileMsgUploadSuccess success = ()=> {
                                 RetryTimes = 0;
-                                var uploadResult = (LogUploadResult)result;
-                                uploadResult.OnSucceed(desc);
+                                result.OnSucceed(desc);
                             };
                             WosFileMsgUploadFailed failed = (Exception exception) =>
                             {
@@ -101,8 +100,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
                                     ZLogDebuger.WriteLine("LogUploader", "all success");
                                     WosFileMsgUploadSuccess successFinish = () => {
                                         RetryTimes = 0;
-                                        var uploadFinishResult = (LogUploadResult)result;
-                                        uploadFinishResult.OnSucceed(desc);
+                                        result.OnSucceed(desc);
                                     };
                                     WosFileMsgUploadFailed failedFinish = (Exception exception) =>
                                     {
@@ -223,9 +221,9 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             // clientDate is the local date in yyyyMMdd, for example 20240105. This is a different
             // format from the yyMMdd used in the daily file names.
             var clientDate = DateTime.Now.ToString("yyyyMMdd");
-            RestTask<WosFileMsgData> task1 = new WosFileMsgTask("https://" + ZLogGlobal.TraceReleaseUploadHost + "/zenlelia/logger/api/common", "pcclient.generallog", uid, userId);
-            task1.Param("uid", uid)
-                .Param("os", "3")
+            RestTask<WosFileMsgData> msgTask = new WosFileMsgTask("https://" + ZLogGlobal.TraceReleaseUploadHost + "/zenlelia/logger/api/common", "pcclient.generallog", uid, userId);
+            msgTask.Param("uid", uid)
+                .Param("os", ZLogGlobal.WosFileMsgOs)
                 .Param("osv", Utils.Utils.GetOSVersion())
                 .Param("rom", "")
                 .Param("appversion", Utils.Utils.GetAppVersion())
@@ -272,8 +270,7 @@ namespace Renveto.ZPVIP.ZLogDataServices.ConsoleLog
             else
             {
                 RetryTimes = 0;
-                var uploadResult = (LogUploadResult)result;
-                uploadResult.OnFailure(desc, exception.Message);
+                result.OnFailure(desc, exception.Message);
             }
         }
         private int LargeFileRetryTimes;
