@@ -34,7 +34,7 @@ namespace Renveto.ZPVIP.AutoUpdate
         private static UpdateConfig _config;
         private static Window forceWindow;
 
-        public static void CheckAndStartUpdateClient(Action<CurrentClientStatus> _block)
+        public static void CheckAndStartUpdateClient(Action<CurrentClientStatus> callBack)
         {
             new UpdateTask().OnSuccess((result) => {
 
@@ -43,13 +43,13 @@ namespace Renveto.ZPVIP.AutoUpdate
                 //配置灰度包
                 RequestGrayConfig(Update?.grayconfigid);
 
-                CurrentClientStatus flag = CheckAutoUpdate();
+                CurrentClientStatus status = CheckAutoUpdate();
 
-                _block?.Invoke(flag);
+                callBack?.Invoke(status);
             }).OnFail((exception) =>
             {
                 RequestGrayConfig(null);
-                _block?.Invoke(CurrentClientStatus.CurrentClientStatus_Usable);  //什么也不做 返回到登录
+                callBack?.Invoke(CurrentClientStatus.CurrentClientStatus_Usable);  //什么也不做 返回到登录
             }).ExecPost();
         }
 
