@@ -95,7 +95,7 @@ public class WChatTest
 
     private void OnLog(string msg)
     {
-        Log.E(msg,"WChatCpp");
+        Log.E(msg,Log.WChatCppTag);
     }
 
     /// <summary>
@@ -220,7 +220,7 @@ public class WChatTest
             Log.D("errcode:"+errCode+";;errmsg:"+errMsg,Log.WChatCppTag);
             // Any non-zero errCode counts as failure. Assigning the status raises ImStatus from
             // the callback's thread, which may not be the caller's thread.
-            loginStatus = errCode == 0 ? LoginStatus.LoginSucceed : LoginStatus.LoginFailure;
+            loginStatus = errCode == ErrCode.SUCCEED.Code() ? LoginStatus.LoginSucceed : LoginStatus.LoginFailure;
             ShowTips("errcode:"+errCode+";;errmsg:"+errMsg);
         });
     }
@@ -432,7 +432,7 @@ public class WChatTest
     {
         // Asks for up to 100 talks of type 2. unReadCount comes from the callback; it is not
         // computed here.
-        _wChatClient.FetchTalksAsync(new []{2},100, (code, talks,unReadCount) =>
+        _wChatClient.FetchTalksAsync(new []{TalkTypeHelper.Code(Define.TalkType.NORMAL)},100, (code, talks,unReadCount) =>
         {
             if (code == ErrCode.SUCCEED.Code())
             {
