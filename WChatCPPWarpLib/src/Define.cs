@@ -419,9 +419,9 @@ namespace WChatCPPWarpLib
     public static class TalkTypeHelper
     {
 
-        public static int Code(this Define.TalkType status)
+        public static int Code(this Define.TalkType type)
         {
-            return (int)status;
+            return (int)type;
         }
 
         public static Define.TalkType From(int code)

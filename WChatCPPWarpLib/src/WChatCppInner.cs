@@ -107,7 +107,7 @@ namespace WChatCPPWarpLib
             [DllImport("WChatCPPLib.dll", CallingConvention = CallingConvention.Cdecl,
                 CharSet = CharSet.Ansi)]
             [HandleProcessCorruptedStateExceptions]
-            internal static extern void SetHttpExtendFlag(long level);
+            internal static extern void SetHttpExtendFlag(long flag);
 
             /// <summary>
             /// bool marshals by default as a 4-byte Win32 BOOL. The native parameter must have that
