@@ -63,11 +63,11 @@ namespace WChatSDKLib.IM.Core
             }
 
             //异步获取到之后会回调
-            if (maxCount > 5000)
+            if (maxCount > ImConstant.MaxChatListFetchSize)
             {
                 // Requests above 5000 are clamped, e.g. 8000 becomes 5000; the callback reports at
                 // most that many talks.
-                maxCount = 5000;
+                maxCount = ImConstant.MaxChatListFetchSize;
             }
 
             Utils.ImWorkerPool.Get().RunTask(new FetchRecentTalksTask(talkTypes, maxCount, new RecentTalksFetchListenerWarp(cb)));

@@ -21,7 +21,7 @@ namespace WChatSDKLib.IM.Utils
             var time = Jan1st1970;
             // Multiplies by 10000 because one millisecond is 10000 ticks; 1000 ms gives 1970-01-01
             // 00:00:01 UTC before conversion to local time.
-            time = time.Add(new TimeSpan(curMillis * 10000));
+            time = time.Add(new TimeSpan(curMillis * TimeSpan.TicksPerMillisecond));
             return time.ToLocalTime();
         }
     }
