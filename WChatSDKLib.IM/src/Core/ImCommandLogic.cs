@@ -53,11 +53,9 @@ namespace WChatSDKLib.IM.Core
                 return;
             }
 
-            const string name = "name";
-
             // A missing name yields an empty string, which the parser lookup treats like any
             // unregistered name.
-            var cmdName = JsonHelper.OptString(cmdObj, name, "");
+            var cmdName = JsonHelper.OptString(cmdObj, CmdJsonKeys.Name, "");
             var cmdData = ImParserLogic.Get().CreateCmdInstanceByName(cmdName);
             if (cmdData == null)
             {

@@ -22,8 +22,7 @@ namespace WChatSDKLib.IM.IMRefer
             SemaphoreWaitOne();
             try
             {
-                IMReferManagerData[] mArray = db.Queryable<IMReferManagerData>().Where(it => it.id == id && it.source == source).ToArray();
-                return mArray;
+                return db.Queryable<IMReferManagerData>().Where(it => it.id == id && it.source == source).ToArray();
             }
             finally
             {
