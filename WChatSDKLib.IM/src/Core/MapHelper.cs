@@ -38,12 +38,12 @@ namespace WChatSDKLib.IM.Core
                 return null;
             }
 
-            Type tag = bean.GetType();
+            Type beanType = bean.GetType();
 
             // When a type is registered under several keys, which key is returned depends on
             // dictionary enumeration order; no match gives the default, null.
             return map.FirstOrDefault(
-                pair => pair.Value == tag
+                pair => pair.Value == beanType
             ).Key;
         }
 

@@ -149,14 +149,14 @@ namespace WChatSDKLib.IM.Core
 
                 WChat.SaveFakeMsg(_msg.Buf.Build(), (code, fakeMsg) =>
                 {
-                    var fb = ToWarpBuf(fakeMsg);
+                    var fakeBuf = ToWarpBuf(fakeMsg);
                     // Ids and time from storage are copied only on success; on failure the
                     // listener still gets the message with its old values.
                     if (code == ErrCodeHelper.Code(ErrCode.SUCCEED))
                     {
-                        _msg.LocalId = fb.LocalId;
-                        _msg.MsgId = fb.MsgId;
-                        _msg.UpdateTime = fb.UpdateTime;
+                        _msg.LocalId = fakeBuf.LocalId;
+                        _msg.MsgId = fakeBuf.MsgId;
+                        _msg.UpdateTime = fakeBuf.UpdateTime;
                     }
                     _listener?.OnInsertLocalMsgResult(_msg, code);
                 });

@@ -105,16 +105,16 @@ namespace WChatSDKLib.IM.Core {
                 _msg.SendStatus = SendStatus.MSG_UNSEND;
                 _msg.ReadStatus = ReadStatus.MSG_UNREAD;
                 WChat.SaveAsync(_msg.Buf.Build(), (int saveCode, WChatCPPWarpLib.PBBean.Msg saveMsg) => {
-                    MsgBufWarp save = ToWarpBuf(saveMsg);
+                    MsgBufWarp savedBuf = ToWarpBuf(saveMsg);
                     LogD("SendMsg SaveAsync retCode:" + saveCode);
-                    LogD("SendMsg SaveAsync ===>:" + save);
+                    LogD("SendMsg SaveAsync ===>:" + savedBuf);
 
                     if (saveCode == ErrCodeHelper.Code(ErrCode.SUCCEED)) {
                         // The ids from the saved copy must be on the message before the status
                         // update, which looks the row up by local id.
-                        _msg.LocalId = save.LocalId;
-                        _msg.MsgId = save.MsgId;
-                        _msg.UpdateTime = save.UpdateTime;
+                        _msg.LocalId = savedBuf.LocalId;
+                        _msg.MsgId = savedBuf.MsgId;
+                        _msg.UpdateTime = savedBuf.UpdateTime;
                         _msg.SendStatus = SendStatus.MSG_SENDING;
                         _UpdateMsgSendStatus();
                         _SendMsg();

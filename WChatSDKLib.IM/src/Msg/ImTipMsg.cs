@@ -50,14 +50,14 @@ namespace WChatSDKLib.IM.Msg
 							{
 								// Every entry must be a JSON object; any other kind of entry
 								// throws, and the entries before it stay in the list.
-								JObject temp = (JObject)item;
+								JObject formatJson = (JObject)item;
 							  RichFormat richFormat = new RichFormat();
-							  richFormat.action_code = JsonHelper.OptString(temp, "action_code");
-							  richFormat.linktext = JsonHelper.OptString(temp, "linktext");
-							  richFormat.url = JsonHelper.OptString(temp, "url");
-							  richFormat.color = JsonHelper.OptString(temp, "color");
-							  richFormat.bold = JsonHelper.OptString(temp, "bold");
-							  richFormat.extend = JsonHelper.OptString(temp, "extend");
+							  richFormat.action_code = JsonHelper.OptString(formatJson, "action_code");
+							  richFormat.linktext = JsonHelper.OptString(formatJson, "linktext");
+							  richFormat.url = JsonHelper.OptString(formatJson, "url");
+							  richFormat.color = JsonHelper.OptString(formatJson, "color");
+							  richFormat.bold = JsonHelper.OptString(formatJson, "bold");
+							  richFormat.extend = JsonHelper.OptString(formatJson, "extend");
 							  richFormats.Add(richFormat);
 							}
 						}

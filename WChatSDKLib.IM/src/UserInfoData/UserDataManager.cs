@@ -60,41 +60,41 @@ namespace WChatSDKLib.IM.UserInfoData
 
 				return emptyResult;
                     }
-			List<string> useridLists = new List<string>();
+			List<string> idsToFetch = new List<string>();
 			List<UserData> result = new List<UserData>();
 			for (int i = 0; i < useridList.Count; i++)
 			{
 				string uid = useridList[i];
 				UserData userDataQuery = new UserData();
 				userDataQuery.userID = uid;
-				UserData userDatatmp = userDataDB.QueryableItem(userDataQuery);
-				if (userDatatmp == null)
+				UserData cachedData = userDataDB.QueryableItem(userDataQuery);
+				if (cachedData == null)
 				{
-					useridLists.Add(uid);
+					idsToFetch.Add(uid);
 					result.Add(UserData.getDefaultUserData());
 				}
 				else
 				{
 					// Convert.ToDateTime throws when dataTime is empty or cannot be parsed.
-					DateTime dt = Convert.ToDateTime(userDatatmp.dataTime);
+					DateTime dt = Convert.ToDateTime(cachedData.dataTime);
 					TimeSpan span = DateTime.Now.Subtract(dt);
 					//大于一天24小时进行更改
 					if (span.TotalHours > 24)
 					{
-						useridLists.Add(uid);
+						idsToFetch.Add(uid);
 						result.Add(UserData.getDefaultUserData());
 					}
 					else{
-						result.Add(userDatatmp);
+						result.Add(cachedData);
 					}
 				}
 			}
 
 			// Cached and fresh entries come back at once. Missing or stale ids are fetched in the
 			// background, so their placeholders are not replaced in this result.
-			if (useridLists.Count > 0)
+			if (idsToFetch.Count > 0)
 			{
-				loadNetworkUserData(useridLists);
+				loadNetworkUserData(idsToFetch);
 			}
 			return result;
 		}
@@ -102,9 +102,9 @@ namespace WChatSDKLib.IM.UserInfoData
 		private void loadNetworkUserData(List<String> userids)
 		{
 			// Ids are sent to the fetcher as one comma-joined string, so ["a","b"] becomes "a,b".
-			string params1 = string.Join(",", userids);
+			string joinedIds = string.Join(",", userids);
 			// Throws if RegFetcher has not been called, because _fetcher is still null.
-			_fetcher(params1, (isSuccess, userList) =>
+			_fetcher(joinedIds, (isSuccess, userList) =>
 			{
 				if (isSuccess)
 				{
@@ -140,11 +140,11 @@ namespace WChatSDKLib.IM.UserInfoData
 			//1.如果数据库存在直接返回，不存在从网络加载
 			UserData item = new UserData();
 			item.userID = uid;
-			UserData userDatatmp = userDataDB.QueryableItem(item);
+			UserData cachedData = userDataDB.QueryableItem(item);
 
-			if (userDatatmp != null)
+			if (cachedData != null)
 			{
-				DateTime dt = Convert.ToDateTime(userDatatmp.dataTime);
+				DateTime dt = Convert.ToDateTime(cachedData.dataTime);
 				TimeSpan span = DateTime.Now.Subtract(dt);
 				//大于一天24小时进行更改
 				if (span.TotalHours > 24)
@@ -171,7 +171,7 @@ namespace WChatSDKLib.IM.UserInfoData
 				}
 				else
 				{
-					resultCb(userDatatmp);
+					resultCb(cachedData);
 				}
 			}
 			else
@@ -212,40 +212,40 @@ namespace WChatSDKLib.IM.UserInfoData
 				userDataDB = new UserDataDB<UserData>();
 				userDataDB.CreateTable(typeof(UserData));
 			}
-			List<string> useridLists = new List<string>();
+			List<string> idsToFetch = new List<string>();
 			Dictionary<string,UserData> mapData = new Dictionary<string,UserData>();
 			for (int i = 0; i < targetUsers.Count; i++)
 			{
 				string uid = targetUsers[i].Id;
 				UserData userDataQuery = new UserData();
 				userDataQuery.userID = uid;
-				UserData userDatatmp = userDataDB.QueryableItem(userDataQuery);
-				if (userDatatmp == null)
+				UserData cachedData = userDataDB.QueryableItem(userDataQuery);
+				if (cachedData == null)
 				{
-					useridLists.Add(uid);
+					idsToFetch.Add(uid);
 					// Dictionary.Add throws when the same id appears twice in targetUsers.
 					mapData.Add(uid,UserData.getDefaultUserData());
 				}
 				else
 				{
-					DateTime dt = Convert.ToDateTime(userDatatmp.dataTime);
+					DateTime dt = Convert.ToDateTime(cachedData.dataTime);
 					TimeSpan span = DateTime.Now.Subtract(dt);
 					//大于一天24小时进行更改
 					if (span.TotalHours > 24)
 					{
-						useridLists.Add(uid);
+						idsToFetch.Add(uid);
 						mapData.Add(uid,UserData.getDefaultUserData());
 					}
 					else{
-						mapData.Add(uid,userDatatmp);
+						mapData.Add(uid,cachedData);
 					}
 				}
 			}
 
-			if (useridLists.Count > 0)
+			if (idsToFetch.Count > 0)
 			{
-				string params1 = string.Join(",", useridLists);
-				_fetcher(params1, (isSuccess, userList) =>
+				string joinedIds = string.Join(",", idsToFetch);
+				_fetcher(joinedIds, (isSuccess, userList) =>
 				 {
 					 if (isSuccess)
 					 {
@@ -254,15 +254,15 @@ namespace WChatSDKLib.IM.UserInfoData
 							 userDataDB.InsertUserDatas(userList);
 							 for (int i = 0; i < userList.Count;i++)
 							 {
-							 	UserData useroTmp = userList[i];
-							 	if(useroTmp!=null){
+							 	UserData fetchedUser = userList[i];
+							 	if(fetchedUser!=null){
 							 		// Results are keyed by userID, falling back to cUid when
 							 		// userID is empty.
-							 		string keyString = useroTmp.userID;
+							 		string keyString = fetchedUser.userID;
 							 		if(keyString==null || keyString.Length==0){
-										keyString = useroTmp.cUid;
+										keyString = fetchedUser.cUid;
 							 		}
-									mapData[keyString] = useroTmp;	
+									mapData[keyString] = fetchedUser;	
 							 	}
 							 }
 						 }
@@ -281,11 +281,11 @@ namespace WChatSDKLib.IM.UserInfoData
 		private List<UserData> sortUserDataList(List<ImUser> originalData,Dictionary<string,UserData> map){
 			List<UserData> result = new List<UserData>();
 			for(int i=0;i<originalData.Count;i++){
-				string useridTmp = originalData[i].Id;
+				string userId = originalData[i].Id;
 				// The indexer throws KeyNotFoundException for an id with no entry; the placeholder
 				// branch covers only a null value.
-				if(map[useridTmp] != null){
-					result.Add(map[useridTmp]);
+				if(map[userId] != null){
+					result.Add(map[userId]);
 				}
 				else{
 					result.Add(UserData.getDefaultUserData());

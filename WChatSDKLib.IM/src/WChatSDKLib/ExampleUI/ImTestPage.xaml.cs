@@ -25,13 +25,13 @@ namespace WChatSDKLib.ExampleUI {
         /// </summary>
         private void OnBtnClick(object sender, RoutedEventArgs e) {
 
-            Button btnLogin = sender as Button;
-            if (btnLogin == null) {
+            Button button = sender as Button;
+            if (button == null) {
                 return;
             }
 
-            LogD("click btn :" + btnLogin.Name);
-            switch (btnLogin.Name) {
+            LogD("click btn :" + button.Name);
+            switch (button.Name) {
                 case "btn_login":
                     ImSdkMgr.Get().Account.Login();
 
@@ -45,7 +45,7 @@ namespace WChatSDKLib.ExampleUI {
                     ImSdkMgr.Get().Chat.FetchRecentTalks(50, this);
                     break;
                 default:
-                    MessageBox.Show("unKnown -->" + btnLogin.Name);
+                    MessageBox.Show("unKnown -->" + button.Name);
                     break;
             }
 
