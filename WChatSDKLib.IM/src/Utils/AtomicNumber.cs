@@ -7,7 +7,7 @@ namespace WChatSDKLib.IM.Utils
     /// </summary>
     public class AtomicNumber
     {
-        private int _numberPtr = 0;
+        private int _number = 0;
 
         public AtomicNumber(int number)
         {
@@ -25,7 +25,7 @@ namespace WChatSDKLib.IM.Utils
         /// <returns></returns>
         public int DecAndGet()
         {
-            return Interlocked.Decrement(ref _numberPtr);
+            return Interlocked.Decrement(ref _number);
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace WChatSDKLib.IM.Utils
         public int SetValue(int newValue)
         {
             // Interlocked.Exchange returns the value held before the swap.
-            return Interlocked.Exchange(ref _numberPtr, newValue);
+            return Interlocked.Exchange(ref _number, newValue);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace WChatSDKLib.IM.Utils
         public int SetAndGet(int newValue)
         {
             // The exchange result is thrown away, so the returned value may already be stale.
-            Interlocked.Exchange(ref _numberPtr, newValue);
+            Interlocked.Exchange(ref _number, newValue);
             return newValue;
         }
 
@@ -59,7 +59,7 @@ namespace WChatSDKLib.IM.Utils
         {
             // CompareExchange with equal arguments never changes the field; it is used only as an
             // atomic read with a full fence.
-            return Interlocked.CompareExchange(ref _numberPtr, 0, 0);
+            return Interlocked.CompareExchange(ref _number, 0, 0);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace WChatSDKLib.IM.Utils
         /// <returns></returns>
         public int IncAndGet()
         {
-            return Interlocked.Increment(ref _numberPtr);
+            return Interlocked.Increment(ref _number);
         }
     }
 }

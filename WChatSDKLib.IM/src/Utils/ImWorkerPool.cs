@@ -21,7 +21,7 @@ namespace WChatSDKLib.IM.Utils
 
         private readonly PriorityMessageQueue _messages = new PriorityMessageQueue();
 
-        private readonly AtomicBool _isRunner = new AtomicBool(false);
+        private readonly AtomicBool _isRunning = new AtomicBool(false);
 
         private ImWorkerPool()
         {
@@ -126,7 +126,7 @@ namespace WChatSDKLib.IM.Utils
         {
             try
             {
-                if (_isRunner.Set(true))
+                if (_isRunning.Set(true))
                     return;
 
                 var thread = new Thread(DealMsg);
@@ -136,7 +136,7 @@ namespace WChatSDKLib.IM.Utils
             }
             catch (Exception e)
             {
-                _isRunner.Set(false);
+                _isRunning.Set(false);
                 Console.WriteLine(e);
             }
         }
@@ -145,7 +145,7 @@ namespace WChatSDKLib.IM.Utils
         {
             try
             {
-                _isRunner.Set(true);
+                _isRunning.Set(true);
                 // Busy-polls without sleeping while the queue is empty, so an idle dispatcher
                 // keeps one core busy.
                 while (true)
@@ -177,22 +177,22 @@ namespace WChatSDKLib.IM.Utils
             {
                 // Reached only if the loop throws, so the next AddTask can start a fresh
                 // dispatcher.
-                _isRunner.Set(false);
+                _isRunning.Set(false);
             }
         }
 
-        private void _Run(Message runner)
+        private void _Run(Message message)
         {
             // Runner takes precedence; TargetMethod runs only when Runner is null.
-            if (runner.Runner != null)
+            if (message.Runner != null)
             {
-                _FireRun(runner.Runner);
+                _FireRun(message.Runner);
                 return;
             }
 
-            if (runner.TargetMethod != null)
+            if (message.TargetMethod != null)
             {
-                _FireRun(runner.TargetMethod);
+                _FireRun(message.TargetMethod);
             }
         }
 
@@ -213,13 +213,13 @@ namespace WChatSDKLib.IM.Utils
             });
         }
 
-        private void _FireRun(RunTargetMethod runner)
+        private void _FireRun(RunTargetMethod targetMethod)
         {
             ThreadPool.QueueUserWorkItem(state =>
             {
                 try
                 {
-                    runner?.Invoke();
+                    targetMethod?.Invoke();
                 }
                 catch (Exception e)
                 {
