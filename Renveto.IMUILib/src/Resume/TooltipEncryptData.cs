@@ -46,11 +46,10 @@ namespace Renveto.IMUILib.Resume
             else
             {
 
-                GetFontLibDelegate getFontLibDelegate = FontLib.DownloadFontLib;
                 System.Threading.Tasks.Task.Run(
                     () =>
                     {
-                        var fontBean = getFontLibDelegate();
+                        var fontBean = FontLib.DownloadFontLib();
 
                         if (fontBean != null)
                         {
@@ -75,8 +74,6 @@ namespace Renveto.IMUILib.Resume
         {
             mTooltipContractView = null;
         }
-
-        private delegate FontBean GetFontLibDelegate();
     }
 
     internal class MyLoadTooltipDataCallback : ILoadTooltipDataCallback

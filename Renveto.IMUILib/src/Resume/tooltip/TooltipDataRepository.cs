@@ -18,8 +18,6 @@ namespace Renveto.IMUILib.Resume.tooltip
         public static ZPLRUCache<TooltipBean> cacheDatas = new ZPLRUCache<TooltipBean>(50);
         private static TooltipDataRepository _instance = null;
 
-        private delegate FontBean GetFontLibDelegate();
-
         private TooltipDataRepository(TooltipLocalData tooltipLocalData, TooltipRemoteData tooltipRemoteData)
         {
             mTooltipLocalData = tooltipLocalData;

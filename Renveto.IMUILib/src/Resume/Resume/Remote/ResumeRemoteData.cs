@@ -119,7 +119,7 @@ namespace Renveto.IMUILib.Resume.Resume.Remote
 
             System.Threading.Tasks.Task.Run(() =>
             {
-                bool result = new DownloadFontLibFileDelegate(FontLib.DownloadFontLibFile)(fontUrl, filePath, copyPath);
+                bool result = FontLib.DownloadFontLibFile(fontUrl, filePath, copyPath);
                 if (result)
                 {
                     ZLog.Log.Debug("下载字体库成功", TAG);
@@ -134,9 +134,6 @@ namespace Renveto.IMUILib.Resume.Resume.Remote
                 }
             });
         }
-
-        private delegate Boolean DownloadFontLibFileDelegate(string baseUrl, string savePath,
-            string copyPath);
 
     }
 }

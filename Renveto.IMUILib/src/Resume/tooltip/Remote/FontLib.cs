@@ -12,7 +12,6 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         private static string TAG = "FontLib";
 
         private static readonly object syncLocker = new object();
-        delegate FontBean GetFontLibDelegate(string baseUrl);
         public interface LoadFontLibDataCallback
         {
             void OnFontBeanLoaded(FontBean fontBean);
@@ -43,10 +42,9 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         public static void DownloadFontLib(LoadFontLibDataCallback callback)
         {
             var url = "https://font.recruit.example/font/create?serialize-type=str&font-type=ttf";
-            GetFontLibDelegate callbackDelegate = new GetFontLibDelegate(GetData);
             System.Threading.Tasks.Task.Run(() =>
             {
-                FontBean fontBean = callbackDelegate(url);
+                FontBean fontBean = GetData(url);
                 if (fontBean != null)
                 {
                     Renveto.ZPVIP.Protocol.ZLog.Log.Debug("请求字体库成功", TAG);

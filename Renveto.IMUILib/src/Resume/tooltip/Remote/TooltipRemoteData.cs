@@ -13,8 +13,6 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         private static readonly object syncLocker = new object();
         private static TooltipRemoteData _instance = null;
 
-        private delegate bool DownloadFontLibFileDelegate(string baseUrl, string savePath, string rootPath);
-
         private TooltipRemoteData()
         {
         }
@@ -92,10 +90,9 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                            }
                            var savePath = ZPEncryptConfig.TIP_FONT_PATH + fontLibName;
                            var cypePath = ZPEncryptConfig.RESUME_FONT_PATH + fontLibName;
-                           DownloadFontLibFileDelegate callbackDelegate = new DownloadFontLibFileDelegate(FontLib.DownloadFontLibFile);
                            System.Threading.Tasks.Task.Run(() =>
                            {
-                               bool result = callbackDelegate(fontLibUrl, savePath, cypePath);
+                               bool result = FontLib.DownloadFontLibFile(fontLibUrl, savePath, cypePath);
                                if (result)
                                {
                                    Renveto.ZPVIP.Protocol.ZLog.Log.Debug("下载字体库成功", TAG);
