@@ -56,21 +56,21 @@ namespace Renveto.IMUILib.ImSdk
         }
 
         private void BroadcastTimerAction(object sender,EventArgs e) {
-            List<UserData> u;
+            List<UserData> batch;
             if (dataList.Count > 10)
             {
-                u = dataList.Take(10).ToList();
+                batch = dataList.Take(10).ToList();
                 dataList.RemoveRange(0, 10);
             }
             else {
-                u = dataList.ToList();
+                batch = dataList.ToList();
                 dataList.RemoveRange(0, dataList.Count);
                 if (isTimerAction) {
                     broadcastTimer.Stop();
                     isTimerAction = false;
                 }
             }
-            ServiceLocator.Current.GetInstance<IEventAggregator>().GetEvent<UpdateUserDataEvent>().Publish(u);
+            ServiceLocator.Current.GetInstance<IEventAggregator>().GetEvent<UpdateUserDataEvent>().Publish(batch);
         }
     }
 

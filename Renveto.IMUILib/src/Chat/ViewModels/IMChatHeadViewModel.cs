@@ -67,12 +67,12 @@ namespace Renveto.IMUILib.Chat.ViewModels
             //点击展开，如果已经获取到数据，则需要通知展开列表填充数据，如果没有获取数据，则列表自己去加载
             if (isLoadTip)
             {
-                var ar = new RefreshResumeArgs();
-                ar.show = _isExpand;
-                ar.hasResume = hasResume;
-                ar.confusedResumeId = confusedResumeId;
-                ar.sex = userSex;
-                _ea.GetEvent<RefreshResumeEvent>().Publish(ar);
+                var refreshArgs = new RefreshResumeArgs();
+                refreshArgs.show = _isExpand;
+                refreshArgs.hasResume = hasResume;
+                refreshArgs.confusedResumeId = confusedResumeId;
+                refreshArgs.sex = userSex;
+                _ea.GetEvent<RefreshResumeEvent>().Publish(refreshArgs);
             }
         }
         public void CurrentChatUser(ChatUserInfo userInfo)
@@ -219,12 +219,12 @@ namespace Renveto.IMUILib.Chat.ViewModels
             if (_isExpand)
             {
                 Trace.WriteLine(TAG + "简历展开情况，直接加载数据");
-                var ar = new RefreshResumeArgs();
-                ar.show = _isExpand;
-                ar.hasResume = hasResume;
-                ar.confusedResumeId = confusedResumeId;
-                ar.sex = userSex;
-                _ea.GetEvent<RefreshResumeEvent>().Publish(ar);
+                var refreshArgs = new RefreshResumeArgs();
+                refreshArgs.show = _isExpand;
+                refreshArgs.hasResume = hasResume;
+                refreshArgs.confusedResumeId = confusedResumeId;
+                refreshArgs.sex = userSex;
+                _ea.GetEvent<RefreshResumeEvent>().Publish(refreshArgs);
             }
         }
         public void OnTooltipError(int error, string errorMessage)

@@ -75,12 +75,12 @@ namespace Renveto.IMUILib.ImSdk.Helpers
                 switch (sysMsg.Tid)
                 {
                     case ImZpSysMsg.TID_SYS_NOTIFY_MSG:
-                        SystemMessage msg1 = sysMsg?.SysMsg;
-                        if (msg1 != null && !msg.IsRead)
+                        SystemMessage systemMessage = sysMsg?.SysMsg;
+                        if (systemMessage != null && !msg.IsRead)
                         {
-                            SystemMessageManager.GetInstance().ReceiveMessage(msg1);
+                            SystemMessageManager.GetInstance().ReceiveMessage(systemMessage);
                         }
-                        ImLog.D("获取系统消息数据    " + msg1?.Title);
+                        ImLog.D("获取系统消息数据    " + systemMessage?.Title);
                         break;
 
                     case ImZpSysMsg.TID_SYS_ROUTER_MSG:

@@ -16,17 +16,17 @@ namespace Renveto.IMUILib.Resume.Utils
             return File.Exists(fontPath);
         }
 
-        public static Boolean CopyFontLib(string fontLibA, string fontLibB)
+        public static Boolean CopyFontLib(string sourcePath, string targetPath)
         {
             try
             {
-                if (File.Exists(fontLibA))
+                if (File.Exists(sourcePath))
                 {
-                    FileInfo file = new FileInfo(fontLibA);
-                    FileInfo newFile = new FileInfo(fontLibB);
-                    if (!File.Exists(fontLibB))
+                    FileInfo file = new FileInfo(sourcePath);
+                    FileInfo newFile = new FileInfo(targetPath);
+                    if (!File.Exists(targetPath))
                     {
-                        file.CopyTo(fontLibB);
+                        file.CopyTo(targetPath);
                     }
                     Renveto.ZPVIP.Protocol.ZLog.Log.Debug("复制字体文件成功：", TAG);
                     return true;

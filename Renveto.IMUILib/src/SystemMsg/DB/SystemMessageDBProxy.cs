@@ -18,24 +18,24 @@ namespace Renveto.IMUILib.SystemMsg.DB
             pageIndex = pageIndex < 1 ? 1 : pageIndex;
             int offset = PageNumber * (pageIndex - 1);
             string totalSql = "SELECT * FROM SystemMessage {0}  ORDER BY Time DESC LIMIT {1} {2}";
-            string str1 = $" OFFSET {offset}";
-            string str2 = Unread ? " UnRead = 1" : "";
-            string str3 = lastTime > 0 ? $"Time < {lastTime}" : "";
-            var txt = "";
-            if (!String.IsNullOrEmpty(str2) && !String.IsNullOrEmpty(str3))
+            string offsetClause = $" OFFSET {offset}";
+            string unreadCondition = Unread ? " UnRead = 1" : "";
+            string timeCondition = lastTime > 0 ? $"Time < {lastTime}" : "";
+            var whereClause = "";
+            if (!String.IsNullOrEmpty(unreadCondition) && !String.IsNullOrEmpty(timeCondition))
             {
-                txt = $"WHERE {str2} AND {str3}";
+                whereClause = $"WHERE {unreadCondition} AND {timeCondition}";
             }
-            else if (!String.IsNullOrEmpty(str2))
+            else if (!String.IsNullOrEmpty(unreadCondition))
             {
-                txt = $"WHERE {str2}";
+                whereClause = $"WHERE {unreadCondition}";
             }
-            else if (!String.IsNullOrEmpty(str3))
+            else if (!String.IsNullOrEmpty(timeCondition))
             {
-                txt = $"WHERE {str3}";
+                whereClause = $"WHERE {timeCondition}";
             }
 
-            totalSql = String.Format(totalSql, txt, PageNumber, str1);
+            totalSql = String.Format(totalSql, whereClause, PageNumber, offsetClause);
             try
             {
                 SemaphoreWaitOne();

@@ -68,9 +68,9 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         /// </summary>
         /// <param name="baseUrl"></param>
         /// <param name="savePath">下载临时路径</param>
-        /// <param name="cypePath">需要replace的路径</param>
+        /// <param name="copyPath">需要replace的路径</param>
         /// <returns></returns>
-        public static bool DownloadFontLibFile(string baseUrl, string savePath, string cypePath)
+        public static bool DownloadFontLibFile(string baseUrl, string savePath, string copyPath)
         {
             lock (syncLocker)
             {
@@ -100,16 +100,16 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                     }
                     outStream = File.Create(savePath);
                     inStream = wResp.GetResponseStream();
-                    int l;
+                    int bytesRead;
                     do
                     {
-                        l = inStream.Read(buffer, 0, buffer.Length);
-                        if (l > 0)
+                        bytesRead = inStream.Read(buffer, 0, buffer.Length);
+                        if (bytesRead > 0)
                         {
-                            outStream.Write(buffer, 0, l);
+                            outStream.Write(buffer, 0, bytesRead);
                         }
 
-                    } while (l > 0);
+                    } while (bytesRead > 0);
                     done = true;
                     return true;
                 }
@@ -135,7 +135,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                     // 如果下载完成且临时文件存在则重命名文件
                     if (done && File.Exists(savePath))
                     {
-                        ZPEncryptUtil.CopyFontLib(savePath, cypePath);
+                        ZPEncryptUtil.CopyFontLib(savePath, copyPath);
                     }
 
                 }
@@ -188,10 +188,10 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                         File.Delete(rootPath);
                     }
                     // base64解码
-                    var c = Convert.FromBase64String(fontBean.Content);
+                    var fontBytes = Convert.FromBase64String(fontBean.Content);
                     // 将解码的字节Buff生成文件
                     fileStream = new FileStream(rootPath, FileMode.Create, FileAccess.Write);
-                    fileStream.Write(c, 0, c.Length);
+                    fileStream.Write(fontBytes, 0, fontBytes.Length);
                     fontBean.PddPath = rootPath;
                     return fontBean;
                 }
@@ -211,8 +211,8 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                     // 临时文件的拷贝
                     if (fontBean != null && rootPath != null)
                     {
-                        var cypePath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.RESUME_FONT_PATH);
-                        ZPEncryptUtil.CopyFontLib(rootPath, cypePath);
+                        var copyPath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.RESUME_FONT_PATH);
+                        ZPEncryptUtil.CopyFontLib(rootPath, copyPath);
                     }
                 }
             }

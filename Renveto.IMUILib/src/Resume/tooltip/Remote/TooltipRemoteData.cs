@@ -89,10 +89,10 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                                return;
                            }
                            var savePath = ZPEncryptConfig.TIP_FONT_PATH + fontLibName;
-                           var cypePath = ZPEncryptConfig.RESUME_FONT_PATH + fontLibName;
+                           var copyPath = ZPEncryptConfig.RESUME_FONT_PATH + fontLibName;
                            System.Threading.Tasks.Task.Run(() =>
                            {
-                               bool result = FontLib.DownloadFontLibFile(fontLibUrl, savePath, cypePath);
+                               bool result = FontLib.DownloadFontLibFile(fontLibUrl, savePath, copyPath);
                                if (result)
                                {
                                    Renveto.ZPVIP.Protocol.ZLog.Log.Debug("下载字体库成功", TAG);
