@@ -38,10 +38,10 @@ namespace Renveto.IMUILib.Chat.Messages
                 message.Clickable = msg is ImImageMsg || msg is ImUniversalCard || msg is ImVideoMsg || msg is ImCardMsg;
             }
 
-            if (System.Math.Abs(msg.UpdateTime - chatUser.LastShortTime) > ShowTimeGap)
+            if (System.Math.Abs(msg.UpdateTime - chatUser.LastShowTime) > ShowTimeGap)
             {
                 message.ShowTime = true;
-                chatUser.LastShortTime = msg.UpdateTime;
+                chatUser.LastShowTime = msg.UpdateTime;
             }
             return message;
         }

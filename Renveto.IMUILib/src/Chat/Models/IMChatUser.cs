@@ -32,6 +32,6 @@ namespace Renveto.IMUILib.Chat.Models
         /// <summary>
         /// 最近一次显示时间的消息时间(毫秒)
         /// </summary>
-        public long LastShortTime { get; set; }
+        public long LastShowTime { get; set; }
     }
 }

@@ -256,7 +256,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
             {
                 // A null or empty first reply still triggers a top-up fetch. The next reply is then treated
                 // as a later page, because firstHistory becomes false.
-                toppingUp = p_ReloadFirstNextHistry();
+                toppingUp = p_ReloadFirstNextHistory();
                 firstHistory = false;
             }
             else
@@ -268,9 +268,9 @@ namespace Renveto.IMUILib.Chat.ViewModels
                     firstHistory = false;
                     LoadMoreVisibility = Visibility.Visible;
                     // The first page may hold fewer than maxCount items, for example after
-                    // filtering by conversation. p_ReloadFirstNextHistry fetches the shortfall,
+                    // filtering by conversation. p_ReloadFirstNextHistory fetches the shortfall,
                     // e.g. 12 shown gives a request for 8 more.
-                    toppingUp = p_ReloadFirstNextHistry();
+                    toppingUp = p_ReloadFirstNextHistory();
 
                     //处理消息提醒
                     var msgs = IMMessageConverter.Converter(ChatUser, messages);
@@ -456,7 +456,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
         /// <summary>
         /// Tops the first screen up to maxCount messages. Returns whether another fetch was issued.
         /// </summary>
-        bool p_ReloadFirstNextHistry()
+        bool p_ReloadFirstNextHistory()
         {
             // Example: with 20 per page and 15 shown, gapNum is 5. At 20 or more it is 0 or
             // negative and nothing is fetched.
@@ -608,9 +608,9 @@ namespace Renveto.IMUILib.Chat.ViewModels
             if (ChatUser != null && ChatUser.MessageList.Count > 0)
             {
                 ChatUser.MessageList.Clear();
-                // LastShortTime is reset with the list, so the next talk starts its time grouping
+                // LastShowTime is reset with the list, so the next talk starts its time grouping
                 // afresh.
-                ChatUser.LastShortTime = 0;
+                ChatUser.LastShowTime = 0;
             }
 
             LoadMoreVisibility = Visibility.Collapsed;
@@ -630,7 +630,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
                 ChatUser.User = null;
                 ChatUser.userName = null;
                 ChatUser.Header = null;
-                ChatUser.LastShortTime = 0;
+                ChatUser.LastShowTime = 0;
             }
 
             ChatViewVisibility = Visibility.Collapsed;

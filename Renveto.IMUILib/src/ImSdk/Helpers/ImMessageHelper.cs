@@ -39,7 +39,7 @@ namespace Renveto.IMUILib.ImSdk.Helpers
         public static bool JudgeEffectiveChat(List<ImMessage> messages)
         {
             bool hasSendMessage = false;
-            bool hasReceviceMsg = false;
+            bool hasReceiveMsg = false;
             foreach (ImMessage m in messages)
             {
                 if (m == null)
@@ -55,17 +55,17 @@ namespace Renveto.IMUILib.ImSdk.Helpers
                     }
                     else
                     {
-                        hasReceviceMsg = true;
+                        hasReceiveMsg = true;
                     }
                 }
 
-                if (hasSendMessage && hasReceviceMsg)
+                if (hasSendMessage && hasReceiveMsg)
                 {
                     break;
                 }
             }
 
-            return hasReceviceMsg && hasSendMessage;
+            return hasReceiveMsg && hasSendMessage;
         }
     }
 }

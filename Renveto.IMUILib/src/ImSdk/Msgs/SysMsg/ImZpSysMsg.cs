@@ -41,7 +41,7 @@ namespace Renveto.IMUILib.ImSdk.Msgs.SysMsg
             switch (Tid)
             {
                 case TID_SYS_NOTIFY_MSG:
-                    UnPackSysNitifyMsg(contentJson);
+                    UnPackSysNotifyMsg(contentJson);
                     break;
                 case TID_SYS_ROUTER_MSG:
                     UnPackSysRouterMsg(contentJson);
@@ -54,7 +54,7 @@ namespace Renveto.IMUILib.ImSdk.Msgs.SysMsg
         }
 
 
-        private void UnPackSysNitifyMsg(JObject contentJson)
+        private void UnPackSysNotifyMsg(JObject contentJson)
         {
             JObject mgsJson = contentJson.OptJObject("msg");
             if (mgsJson != null)
