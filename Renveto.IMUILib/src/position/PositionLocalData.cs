@@ -78,8 +78,7 @@ namespace Renveto.IMUILib.position
             SemaphoreWaitOne();
             try
             {
-                List<T> positionlists = db.Queryable<T>().ToList();
-                return positionlists;
+                return db.Queryable<T>().ToList();
             }
             finally
             {

@@ -42,8 +42,7 @@ namespace Renveto.IMUILib.Resume.Utils
 
         public static string JointFontPath(string fontKey, string rootPath)
         {
-            var fontPath = rootPath + fontKey + ".ttf";
-            return fontPath;
+            return rootPath + fontKey + ".ttf";
         }
 
         public static string EscapeString(string str)

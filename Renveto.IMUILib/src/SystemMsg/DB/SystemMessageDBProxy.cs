@@ -41,8 +41,7 @@ namespace Renveto.IMUILib.SystemMsg.DB
                 SemaphoreWaitOne();
                 try
                 {
-                    var result = db.Ado.SqlQuery<SystemMessage>(totalSql);
-                    return result;
+                    return db.Ado.SqlQuery<SystemMessage>(totalSql);
                 }
                 finally
                 {
