@@ -130,7 +130,7 @@ namespace Renveto.IMUILib.ImSdk
                     var uid = UserManager.Passport.UID;
                     var deviceId = DeviceIdUtils.Instance.DeviceId;
                     var token = response.Data.token;
-                    var imUser = new ImUser(uid, 2);
+                    var imUser = new ImUser(uid, (int)UserSource.RENVETO);
                     var auth = new ImAuthInfo(imUser, deviceId, token);
                     cb.Invoke(auth);
                 }).OnFail(exception =>

@@ -20,6 +20,7 @@ namespace Renveto.IMUILib.WebRTC
     using WPFMediaKit.DirectShow.MediaPlayers;
     using Action = System.Action;
     using IFrame = CefSharp.IFrame;
+    using WChatCPPWarpLib.Bean;
 
     public partial class VideoWindow
     {
@@ -128,7 +129,7 @@ namespace Renveto.IMUILib.WebRTC
             WChatSDKLib.IM.ImSdkMgr.Instance.Command.VideoCall(user, roomId, callType, "",
                 (errCode, errMsg, content) =>
                 {
-                    if (errCode != 0)
+                    if (errCode != ErrCodeHelper.Code(ErrCode.SUCCEED))
                     {
                         MessageToastManager.ShowMessage(string.IsNullOrEmpty(errMsg) ? "聊天室创建失败" : errMsg);
 

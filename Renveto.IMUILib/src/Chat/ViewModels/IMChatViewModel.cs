@@ -669,7 +669,7 @@ namespace Renveto.IMUILib.Chat.ViewModels
             // The callback's errCode of 0 is reported to the caller as success.
             ImSdkMgr.Instance.Contact.UpdateRemarkInfo(ChatUser.User, remark, (errCode, errMsg) =>
             {
-                finishDelegate?.Invoke(errCode == 0);
+                finishDelegate?.Invoke(errCode == ErrCodeHelper.Code(ErrCode.SUCCEED));
             });
         }
         #endregion

@@ -217,7 +217,7 @@ namespace Renveto.IMUILib.Resume.Resume
         /// With no explicit eviction, entries drop out only when the cache evicts them at its
         /// 50-entry limit or when DeleteResumeData removes them.
         /// </summary>
-        public static ZPLRUCache<ResumeBean> cacheDatas = new ZPLRUCache<ResumeBean>(50);
+        public static ZPLRUCache<ResumeBean> cacheDatas = new ZPLRUCache<ResumeBean>(ZPEncryptConfig.RESUME_CACHE_SIZE);
         private static ResumeDataRepository _instance = null;
 
         private bool mCacheIsDirty = false;

@@ -15,7 +15,7 @@ namespace Renveto.IMUILib.Resume.tooltip
         private TooltipRemoteData mTooltipRemoteData;
 
         private static readonly object syncLocker = new object();
-        public static ZPLRUCache<TooltipBean> cacheDatas = new ZPLRUCache<TooltipBean>(50);
+        public static ZPLRUCache<TooltipBean> cacheDatas = new ZPLRUCache<TooltipBean>(Utils.ZPEncryptConfig.TIP_CACHE_SIZE);
         private static TooltipDataRepository _instance = null;
 
         private TooltipDataRepository(TooltipLocalData tooltipLocalData, TooltipRemoteData tooltipRemoteData)

@@ -59,7 +59,7 @@ namespace Renveto.IMUILib.Resume.Resume.Remote
                         callback.OnDataNotAvailable(netBean.code, netBean.message);
                         return;
                     }
-                    if (netBean.code == 0)
+                    if (netBean.code == ResumeCode.RESUME_SUCCEED)
                     {
                         ResumeBean resumeBean = netBean.data;
                         // If the server's font key matches the requested one and that font file
@@ -84,12 +84,12 @@ namespace Renveto.IMUILib.Resume.Resume.Remote
                 catch (Exception e)
                 {
                     ZLog.Log.Debug("请求简历数据操作失败", TAG);
-                    callback.OnDataNotAvailable(101, e.Message);
+                    callback.OnDataNotAvailable(ResumeCode.RESUME_DEFAULT_FAIL, e.Message);
                 }
             }).OnFail((exception) =>
             {
                 ZLog.Log.Debug("请求简历数据失败:" + exception.Message, TAG);
-                callback.OnDataNotAvailable(101, exception.Message);
+                callback.OnDataNotAvailable(ResumeCode.RESUME_DEFAULT_FAIL, exception.Message);
             }).ExecGet();
         }
 
@@ -130,7 +130,7 @@ namespace Renveto.IMUILib.Resume.Resume.Remote
                 }
                 else
                 {
-                    callback.OnDataNotAvailable(101, TAG + "下载新的字体库失败");
+                    callback.OnDataNotAvailable(ResumeCode.RESUME_DEFAULT_FAIL, TAG + "下载新的字体库失败");
                 }
             });
         }
