@@ -155,7 +155,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                 Renveto.ZPVIP.Protocol.ZLog.Log.Debug("GetData", TAG);
                 FileStream fileStream = null;
                 FontBean fontBean = null;
-                String rootPath = null;
+                String fontFilePath = null;
                 try
                 {
                     WebRequest myRequest = WebRequest.Create(url);
@@ -182,17 +182,17 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                         Directory.CreateDirectory(ZPEncryptConfig.RESUME_FONT_PATH);
                     }
                     // 文件路径、名称
-                    rootPath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.TIP_FONT_PATH);
-                    if (File.Exists(rootPath))
+                    fontFilePath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.TIP_FONT_PATH);
+                    if (File.Exists(fontFilePath))
                     {
-                        File.Delete(rootPath);
+                        File.Delete(fontFilePath);
                     }
                     // base64解码
                     var fontBytes = Convert.FromBase64String(fontBean.Content);
                     // 将解码的字节Buff生成文件
-                    fileStream = new FileStream(rootPath, FileMode.Create, FileAccess.Write);
+                    fileStream = new FileStream(fontFilePath, FileMode.Create, FileAccess.Write);
                     fileStream.Write(fontBytes, 0, fontBytes.Length);
-                    fontBean.PddPath = rootPath;
+                    fontBean.PddPath = fontFilePath;
                     return fontBean;
                 }
 
@@ -209,10 +209,10 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                     }
 
                     // 临时文件的拷贝
-                    if (fontBean != null && rootPath != null)
+                    if (fontBean != null && fontFilePath != null)
                     {
                         var copyPath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.RESUME_FONT_PATH);
-                        ZPEncryptUtil.CopyFontLib(rootPath, copyPath);
+                        ZPEncryptUtil.CopyFontLib(fontFilePath, copyPath);
                     }
                 }
             }
