@@ -15,10 +15,8 @@ namespace Renveto.IMUILib.Resume.tooltip
         private TooltipRemoteData mTooltipRemoteData;
 
         private static readonly object syncLocker = new object();
-        public static ZPLRUCache<TooltipBean> cacheDatas = new ZPLRUCache<TooltipBean>(50);
+        public static ZPLRUCache<TooltipBean> cacheDatas = new ZPLRUCache<TooltipBean>(Utils.ZPEncryptConfig.TIP_CACHE_SIZE);
         private static TooltipDataRepository _instance = null;
-
-        private delegate FontBean GetFontLibDelegate();
 
         private TooltipDataRepository(TooltipLocalData tooltipLocalData, TooltipRemoteData tooltipRemoteData)
         {

@@ -12,7 +12,6 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         private static string TAG = "FontLib";
 
         private static readonly object syncLocker = new object();
-        delegate FontBean GetFontLibDelegate(string baseUrl);
         public interface LoadFontLibDataCallback
         {
             void OnFontBeanLoaded(FontBean fontBean);
@@ -43,10 +42,9 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         public static void DownloadFontLib(LoadFontLibDataCallback callback)
         {
             var url = "https://font.recruit.example/font/create?serialize-type=str&font-type=ttf";
-            GetFontLibDelegate callbackDelegate = new GetFontLibDelegate(GetData);
             System.Threading.Tasks.Task.Run(() =>
             {
-                FontBean fontBean = callbackDelegate(url);
+                FontBean fontBean = GetData(url);
                 if (fontBean != null)
                 {
                     Renveto.ZPVIP.Protocol.ZLog.Log.Debug("请求字体库成功", TAG);
@@ -70,9 +68,9 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         /// </summary>
         /// <param name="baseUrl"></param>
         /// <param name="savePath">下载临时路径</param>
-        /// <param name="cypePath">需要replace的路径</param>
+        /// <param name="copyPath">需要replace的路径</param>
         /// <returns></returns>
-        public static bool DownloadFontLibFile(string baseUrl, string savePath, string cypePath)
+        public static bool DownloadFontLibFile(string baseUrl, string savePath, string copyPath)
         {
             lock (syncLocker)
             {
@@ -102,16 +100,16 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                     }
                     outStream = File.Create(savePath);
                     inStream = wResp.GetResponseStream();
-                    int l;
+                    int bytesRead;
                     do
                     {
-                        l = inStream.Read(buffer, 0, buffer.Length);
-                        if (l > 0)
+                        bytesRead = inStream.Read(buffer, 0, buffer.Length);
+                        if (bytesRead > 0)
                         {
-                            outStream.Write(buffer, 0, l);
+                            outStream.Write(buffer, 0, bytesRead);
                         }
 
-                    } while (l > 0);
+                    } while (bytesRead > 0);
                     done = true;
                     return true;
                 }
@@ -137,7 +135,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                     // 如果下载完成且临时文件存在则重命名文件
                     if (done && File.Exists(savePath))
                     {
-                        ZPEncryptUtil.CopyFontLib(savePath, cypePath);
+                        ZPEncryptUtil.CopyFontLib(savePath, copyPath);
                     }
 
                 }
@@ -157,7 +155,7 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                 Renveto.ZPVIP.Protocol.ZLog.Log.Debug("GetData", TAG);
                 FileStream fileStream = null;
                 FontBean fontBean = null;
-                String rootPath = null;
+                String fontFilePath = null;
                 try
                 {
                     WebRequest myRequest = WebRequest.Create(url);
@@ -184,17 +182,17 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                         Directory.CreateDirectory(ZPEncryptConfig.RESUME_FONT_PATH);
                     }
                     // 文件路径、名称
-                    rootPath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.TIP_FONT_PATH);
-                    if (File.Exists(rootPath))
+                    fontFilePath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.TIP_FONT_PATH);
+                    if (File.Exists(fontFilePath))
                     {
-                        File.Delete(rootPath);
+                        File.Delete(fontFilePath);
                     }
                     // base64解码
-                    var c = Convert.FromBase64String(fontBean.Content);
+                    var fontBytes = Convert.FromBase64String(fontBean.Content);
                     // 将解码的字节Buff生成文件
-                    fileStream = new FileStream(rootPath, FileMode.Create, FileAccess.Write);
-                    fileStream.Write(c, 0, c.Length);
-                    fontBean.PddPath = rootPath;
+                    fileStream = new FileStream(fontFilePath, FileMode.Create, FileAccess.Write);
+                    fileStream.Write(fontBytes, 0, fontBytes.Length);
+                    fontBean.PddPath = fontFilePath;
                     return fontBean;
                 }
 
@@ -211,10 +209,10 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                     }
 
                     // 临时文件的拷贝
-                    if (fontBean != null && rootPath != null)
+                    if (fontBean != null && fontFilePath != null)
                     {
-                        var cypePath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.RESUME_FONT_PATH);
-                        ZPEncryptUtil.CopyFontLib(rootPath, cypePath);
+                        var copyPath = ZPEncryptUtil.JointFontPath(fontBean.FontKey, ZPEncryptConfig.RESUME_FONT_PATH);
+                        ZPEncryptUtil.CopyFontLib(fontFilePath, copyPath);
                     }
                 }
             }

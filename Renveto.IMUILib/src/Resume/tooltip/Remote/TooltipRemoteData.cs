@@ -13,8 +13,6 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
         private static readonly object syncLocker = new object();
         private static TooltipRemoteData _instance = null;
 
-        private delegate bool DownloadFontLibFileDelegate(string baseUrl, string savePath, string rootPath);
-
         private TooltipRemoteData()
         {
         }
@@ -91,11 +89,10 @@ namespace Renveto.IMUILib.Resume.tooltip.Remote
                                return;
                            }
                            var savePath = ZPEncryptConfig.TIP_FONT_PATH + fontLibName;
-                           var cypePath = ZPEncryptConfig.RESUME_FONT_PATH + fontLibName;
-                           DownloadFontLibFileDelegate callbackDelegate = new DownloadFontLibFileDelegate(FontLib.DownloadFontLibFile);
+                           var copyPath = ZPEncryptConfig.RESUME_FONT_PATH + fontLibName;
                            System.Threading.Tasks.Task.Run(() =>
                            {
-                               bool result = callbackDelegate(fontLibUrl, savePath, cypePath);
+                               bool result = FontLib.DownloadFontLibFile(fontLibUrl, savePath, copyPath);
                                if (result)
                                {
                                    Renveto.ZPVIP.Protocol.ZLog.Log.Debug("下载字体库成功", TAG);
